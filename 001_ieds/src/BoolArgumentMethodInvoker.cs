@@ -1,0 +1,4 @@
+namespace SM120Configurator
+{
+    delegate void BoolArgumentMethodInvoker(bool value);
+}

@@ -1,0 +1,8 @@
+namespace IED
+{
+    public enum ConnectionPhysicalLayer
+    {
+        RS485,
+        Ethernet
+    }
+}

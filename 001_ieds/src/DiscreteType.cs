@@ -1,0 +1,9 @@
+namespace IED
+{
+    public enum DiscreteType
+    {
+        None,
+        TU,
+        TS
+    }
+}

@@ -1,0 +1,9 @@
+namespace IED
+{
+    public enum Harmonic
+    {
+        None,
+        RMS,
+        First
+    }
+}

@@ -1,0 +1,7 @@
+namespace IED.Protocols
+{
+    public interface IRequestBuilder
+    {
+        byte[] GetBytes();
+    }
+}

@@ -1,0 +1,4 @@
+namespace SM120Configurator
+{
+    delegate void Int32ArgumentMethodInvoker(int value);
+}

@@ -1,0 +1,8 @@
+namespace IED
+{
+    public enum ModbusRegisterType
+    {
+        Measurement,
+        Discrete
+    }
+}

@@ -1,0 +1,13 @@
+namespace IED
+{
+    public enum Phase
+    {
+        None,
+        A,
+        B,
+        C,
+        AB,
+        AC,
+        BC
+    }
+}

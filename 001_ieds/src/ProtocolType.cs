@@ -1,0 +1,8 @@
+namespace IED
+{
+    public enum ProtocolType
+    {
+        FT3,
+        Modbus
+    }
+}

@@ -1,0 +1,9 @@
+namespace IED
+{
+    public enum QuantityGenerationNature
+    {
+        GenerationAndMeasurement,
+        GenerationOnly,
+        MeasurementOnly
+    }
+}

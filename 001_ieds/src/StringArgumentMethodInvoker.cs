@@ -1,0 +1,4 @@
+namespace SM120Configurator
+{
+    delegate void StringArgumentMethodInvoker(string value);
+}

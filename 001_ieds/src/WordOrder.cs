@@ -1,0 +1,8 @@
+namespace IED.Protocols.Modbus
+{
+    public enum WordOrder
+    {
+        LowFirst,
+        HighFirst
+    }
+}

@@ -1,0 +1,8 @@
+namespace Ied
+{
+	public enum ProtocolType
+	{
+		FT3, // для приборов с USB
+		Modbus
+	}
+}

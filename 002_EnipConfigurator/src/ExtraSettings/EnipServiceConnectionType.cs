@@ -1,0 +1,11 @@
+namespace Ied
+{
+	public enum EnipServiceConnectionType
+	{
+		None,
+		RS232,
+		RS485,
+		Ethernet,
+		Usb,
+	}
+}

@@ -1,0 +1,8 @@
+namespace Ied
+{
+	public enum ConnectionType
+	{
+		Serial = 0,
+		Lan = 1
+	}
+}

@@ -1,0 +1,10 @@
+namespace Ied
+{
+	public enum EnipModel
+	{
+		Unknown,
+		Base,
+		BaseWithRTC,
+		Extended
+	}
+}

@@ -1,0 +1,11 @@
+namespace Ied.ExtraSettings
+{
+	public interface IExtraSetting
+	{
+		bool Enabled { get; set; }
+		int BytesCount { get; }
+
+		string GetIniString();
+		byte[] GetBytes();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Ied.ExtraSettings
+{
+	public enum SettingsEnabledState
+	{
+		Disabled, Enabled, Indeterminate
+	}
+}

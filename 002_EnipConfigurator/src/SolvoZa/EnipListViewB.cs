@@ -1,0 +1,17 @@
+using System.Windows.Forms;
+
+namespace SolvoZa
+{
+    public enum ListViewItemMoveDirection
+    {
+        Up,
+        Down,
+    }
+
+    public enum ListViewItemAction
+    {
+        Move,
+        Copy,
+    }
+    
+}
