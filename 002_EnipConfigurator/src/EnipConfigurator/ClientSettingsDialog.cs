@@ -516,7 +516,7 @@ namespace EnipConfigurator
         private void cmbProtocol_SelectedIndexChanged(object sender, EventArgs e)
         {
             EthernetProtocol protocol = (EthernetProtocol)cmbProtocol.SelectedIndex;
-            if (protocol < EthernetProtocol.Iec104 || protocol > EthernetProtocol.ModbusTcp)
+            if (protocol < EthernetProtocol.Iec104 || protocol > EthernetProtocol.Iec61850)
                 protocol = EthernetProtocol.Iec104;
             foreach (int num in lbClientIP.SelectedIndices)
             {

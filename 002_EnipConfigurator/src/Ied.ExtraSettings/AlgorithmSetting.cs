@@ -194,12 +194,12 @@ namespace Ied.ExtraSettings
 
         public AlgorithmSetting(String name, String xmlName, UInt16 address, PhysicalMeaning physicalMeaning)
         {
-            Initialize(name, xmlName, name, address, physicalMeaning, (physicalMeaning == PhysicalMeaning.ActiveEnergy || physicalMeaning == PhysicalMeaning.ReactiveEnergy) ? AlgorithmGroup.Energy : ((physicalMeaning == PhysicalMeaning.Discrete) ? AlgorithmGroup.Discrete : AlgorithmGroup.MeasTrue));
+            Initialize(name, xmlName, name, address, physicalMeaning, (physicalMeaning == PhysicalMeaning.ActiveEnergy || physicalMeaning == PhysicalMeaning.ReactiveEnergy) ? AlgorithmGroup.Energy : ((physicalMeaning == PhysicalMeaning.Discrete) ? AlgorithmGroup.Discrete : AlgorithmGroup.RMS));
         }
 
         public AlgorithmSetting(String name, String xmlName, String iniName, UInt16 address, PhysicalMeaning physicalMeaning)
         {
-            Initialize(name, xmlName, iniName, address, physicalMeaning, (physicalMeaning == PhysicalMeaning.ActiveEnergy || physicalMeaning == PhysicalMeaning.ReactiveEnergy) ? AlgorithmGroup.Energy : ((physicalMeaning == PhysicalMeaning.Discrete) ? AlgorithmGroup.Discrete : AlgorithmGroup.MeasTrue));
+            Initialize(name, xmlName, iniName, address, physicalMeaning, (physicalMeaning == PhysicalMeaning.ActiveEnergy || physicalMeaning == PhysicalMeaning.ReactiveEnergy) ? AlgorithmGroup.Energy : ((physicalMeaning == PhysicalMeaning.Discrete) ? AlgorithmGroup.Discrete : AlgorithmGroup.RMS));
         }
 
         public AlgorithmSetting(String name, String xmlName, String iniName, UInt16 address, PhysicalMeaning physicalMeaning, AlgorithmGroup algorithmGroup)

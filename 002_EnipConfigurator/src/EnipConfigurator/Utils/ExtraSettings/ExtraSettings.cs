@@ -261,7 +261,7 @@ namespace Ied.ExtraSettings
                 }
                 reader.Read();
                 reader.ReadStartElement();
-                foreach (var setting in this.ClientAlgorithmSettings[i])
+                foreach (AlgorithmSetting setting in this.ClientAlgorithmSettings[i])
                 {
                     reader.MoveToContent();
                     setting.Enabled = bool.Parse(reader["Enabled"]);
@@ -367,7 +367,7 @@ namespace Ied.ExtraSettings
                 writer.WriteStartElement("AlgorithmSettings");
 
                 {
-                    foreach (var algSetting in this.ClientAlgorithmSettings[i])
+                    foreach (AlgorithmSetting algSetting in this.ClientAlgorithmSettings[i])
                     {
                         writer.WriteStartElement("Setting");
                         writer.WriteAttributeString("Name", algSetting.Name);
@@ -378,7 +378,7 @@ namespace Ied.ExtraSettings
                         writer.WriteAttributeString("Period", algSetting.Period.RealValue.ToString(CultureInfo.InvariantCulture));
                         writer.WriteAttributeString("AsduCode", algSetting.AsduCode.ToString(CultureInfo.InvariantCulture));
                         writer.WriteStartAttribute("Groups");
-                        foreach (var groupSetting in algSetting.BitSettings)
+                        foreach (BitSetting groupSetting in algSetting.BitSettings)
                         {
                             writer.WriteValue(groupSetting.Value ? 1 : 0);
                         }
@@ -667,7 +667,7 @@ namespace Ied.ExtraSettings
 
                     writer.WriteStartElement("Groups");
                     writer.WriteStartAttribute("Value");
-                    foreach (var groupSetting in setting.BitSettings)
+                    foreach (BitSetting groupSetting in setting.BitSettings)
                     {
                         writer.WriteValue(groupSetting.Value ? 1 : 0);
                     }
