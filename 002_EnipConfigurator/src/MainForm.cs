@@ -77,7 +77,7 @@ namespace EnipConfigurator
             saveFileDialog.Filter = "Документ XML (*.xml)|*.xml";
             openFileDialog.Filter = saveFileDialog.Filter;
             saveFileDialog.DefaultExt = "xml";
-            openFileDialog.DefaultExt = openFileDialog.DefaultExt;
+            openFileDialog.DefaultExt = saveFileDialog.DefaultExt;
 
             fileDrop = new FileDrop(new string[] {".xml"});
 

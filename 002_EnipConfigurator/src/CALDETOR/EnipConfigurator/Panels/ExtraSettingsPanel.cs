@@ -757,6 +757,8 @@ namespace EnipConfigurator
 
             chbServiceRs485.CheckedChanged += chbServiceRs485_CheckedChanged;
 
+            rbServiceUsb.CheckedChanged += UpdateServiceSettings;
+            cmbServicePortName.SelectedIndexChanged += UpdateServiceSettings;
             rbServiceRs232.CheckedChanged += UpdateServiceSettings;
             chbServiceRs485.CheckedChanged += UpdateServiceSettings;
             cmbServiceBaudRate.SelectedIndexChanged += UpdateServiceSettings;
