@@ -1,6 +1,6 @@
 using System;
 
-namespace IED
+namespace Ied
 {
     public class Measurement
     {
@@ -34,11 +34,11 @@ namespace IED
         public Measurement(int id)
         {
             _id = id;
-            foreach (ModbusMeasurementRegisterLocation location in ModbusAddressConfiguration.Default.MeasurementRegisterLocations)
-                if (location.Id == _id)
+            foreach (ModbusMeasurementRegister register in ModbusAddressConfiguration.BaseModelDefault.Measurements)
+                if (register.Id == _id)
                 {
-                    this.definition = location.Definition;
-                    this.measurementType = location.MeasurementType;
+                    this.definition = register.Definition;
+                    this.measurementType = register.MeasurementType;
                     break;
                 }
         }
@@ -64,7 +64,18 @@ namespace IED
             get { return _number; }
         }
 
-        public bool Value
+        /// <summary>
+        /// Название сигнала (ТС1, ТУ1...)
+        /// </summary>
+        public string Name
+        {
+            get { return (_type == DiscreteType.Input ? "ТС" : "ТУ") + _number; }
+        }
+
+        /// <summary>
+        /// Состояние сигнала (null - неизвестно)
+        /// </summary>
+        public bool? Value
         {
             get;
             set;

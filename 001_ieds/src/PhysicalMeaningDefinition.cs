@@ -1,10 +1,16 @@
-namespace IED
+namespace Ied
 {
     public class PhysicalMeaningDefinition
     {
+        private PhysicalMeaning _physicalMeaning;
         private string _unit;
         private string _name;
         private string _shortName;
+
+        public PhysicalMeaning PhysicalMeaning
+        {
+            get { return _physicalMeaning; }
+        }
 
         public string Unit
         {
@@ -21,8 +27,9 @@ namespace IED
             get { return _shortName; }
         }
 
-        public PhysicalMeaningDefinition(string unit, string name, string shortName)
+        public PhysicalMeaningDefinition(PhysicalMeaning physicalMeaning, string name, string shortName, string unit)
         {
+            _physicalMeaning = physicalMeaning;
             _unit = unit;
             _name = name;
             _shortName = shortName;

@@ -71,7 +71,7 @@ namespace Ied
 			{
                 ComObject dataPoint = new ComObject();
                 dataPoint.ReadXml(reader, domVersion);
-				objects.Add(dataPoint);
+				Add(dataPoint);
 			}
             reader.ReadEndElement();
 		}

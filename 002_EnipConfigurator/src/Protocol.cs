@@ -4,19 +4,6 @@ using System.Collections.ObjectModel;
 
 namespace Ied
 {
-	public enum ProtocolType
-	{
-		None,
-		FT3,
-		Modbus
-	}
-
-	public enum ConnectionType
-	{
-		Serial,
-		Network
-	};
-
 	public class Protocol
 	{
 		private static ReadOnlyCollection<int> FT3BaudRates

@@ -6,8 +6,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Globalization;
 using Ied.Protocols.Modbus;
-using Ied.Protocols.BelvitroCommonProtocol;
-using Ied.Protocols.IEC608705103;
 using Ied.ExtraSettings;
 using SolvoZa;
 
@@ -107,9 +105,9 @@ namespace Ied
 
                         if (reader.Name == "Resolution")
                         {
-                            reader.ReadStartElement();
                             UInt16 current = UInt16.Parse(reader["Current"]);
                             UInt16 voltage = UInt16.Parse(reader["Voltage"]);
+                            reader.Skip();
 
                             foreach (EnipResolution res in EnipResolution.Resolutions)
                                 if ((Resolution)res.Current == current && (Resolution)res.Voltage == voltage)
@@ -117,8 +115,6 @@ namespace Ied
                                     enip.UserDefinedResolution = res.Clone();
                                     break;
                                 }
-
-                            reader.ReadEndElement();
                         }
 
                         enip.UserDefinedEthernetPorts = Int32.Parse(reader.ReadElementString("EthernetPorts"));

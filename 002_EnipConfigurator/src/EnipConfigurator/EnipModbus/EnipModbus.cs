@@ -210,6 +210,7 @@ namespace Ied
                 case RequestType.TryReadPeriodicalModbusSettings:
                     if (++Failures >= 5)
                     {
+                        Failures = 0;
                         ConnectFast();
                     }
                     else

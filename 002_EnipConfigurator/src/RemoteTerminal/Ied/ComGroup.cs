@@ -189,7 +189,7 @@ namespace Ied
         {
             lock (this.SyncRoot)
             {
-                if (this.Protocol.ConnectionType == ConnectionType.ComPort)
+                if (this.Protocol.ConnectionType == ConnectionType.Serial)
                 {
                     return this.IndexOf(conection.BaudRate, conection.Address, this.devices);
                 }
@@ -213,7 +213,7 @@ namespace Ied
         {
             lock (this.SyncRoot)
             {
-                if (this.Protocol.ConnectionType == ConnectionType.ComPort)
+                if (this.Protocol.ConnectionType == ConnectionType.Serial)
                 {
                     return this.IndexOf(device.BaudRate, device.Address, this.devices);
                 }

@@ -1,16 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
+using System.Globalization;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
 
-using IED.Protocols.Modbus;
+using Ied.Protocols.Modbus;
+using SolvoZa;
 
-namespace IED
+namespace Ied
 {
     /// <summary>
     ///     <para>Конфигурация адресации Modbus регистров по умолчанию</para>
     /// </summary>
-    public class ModbusAddressConfiguration
+    public class ModbusAddressConfiguration : IXmlSerializable
     {
         public const ushort MaximumMeasurementRegistersCount = 236;
         public const ushort MaximumDiscreteRegistersCount = 16;
@@ -18,253 +22,297 @@ namespace IED
         #region Константные наборы регистров
 
         #region Константный набор регистров измерений ShMv2
-        private static readonly ReadOnlyCollection<ModbusMeasurementRegisterLocation> MeasurementLocations =
-            new ReadOnlyCollection<ModbusMeasurementRegisterLocation>(new[]
+        private static readonly ReadOnlyCollection<ModbusMeasurementRegister> MeasurementLocations =
+            new ReadOnlyCollection<ModbusMeasurementRegister>(new[]
                 {
-                    new ModbusMeasurementRegisterLocation(0, QuantityDefinition.FirstHarmonicPhaseAVoltage), // Напряжение 1-ой гармоники, фаза A, В
-                    new ModbusMeasurementRegisterLocation(1, QuantityDefinition.FirstHarmonicPhaseBVoltage), // Напряжение 1-ой гармоники, фаза B, В
-                    new ModbusMeasurementRegisterLocation(2, QuantityDefinition.FirstHarmonicPhaseCVoltage), // Напряжение 1-ой гармоники, фаза C, В
-                    new ModbusMeasurementRegisterLocation(3, QuantityDefinition.FirstHarmonicPhaseACurrent), // Ток 1-ой гармоники, фаза A, А
-                    new ModbusMeasurementRegisterLocation(4, QuantityDefinition.FirstHarmonicPhaseBCurrent), // Ток 1-ой гармоники, фаза B, А
-                    new ModbusMeasurementRegisterLocation(5, QuantityDefinition.FirstHarmonicPhaseCCurrent), // Ток 1-ой гармоники, фаза C, А
-                    new ModbusMeasurementRegisterLocation(6, QuantityDefinition.FirstHarmonicPhaseATotalPower), // Полная мощность 1-ой гармоники, фаза A, Ква
-                    new ModbusMeasurementRegisterLocation(7, QuantityDefinition.FirstHarmonicPhaseBTotalPower), // Полная мощность 1-ой гармоники, фаза B, Ква
-                    new ModbusMeasurementRegisterLocation(8, QuantityDefinition.FirstHarmonicPhaseCTotalPower), // Полная мощность 1-ой гармоники, фаза C, Ква
-                    new ModbusMeasurementRegisterLocation(9, QuantityDefinition.PhaseAVoltage), // Напряжение, фаза A, В
-                    new ModbusMeasurementRegisterLocation(10, QuantityDefinition.PhaseBVoltage), // Напряжение, фаза B, В
-                    new ModbusMeasurementRegisterLocation(11, QuantityDefinition.PhaseCVoltage), // Напряжение, фаза C, В
-                    new ModbusMeasurementRegisterLocation(12, QuantityDefinition.PhaseACurrent), // Ток, фаза A, А
-                    new ModbusMeasurementRegisterLocation(13, QuantityDefinition.PhaseBCurrent), // Ток, фаза B, А
-                    new ModbusMeasurementRegisterLocation(14, QuantityDefinition.PhaseCCurrent), // Ток, фаза C, А
-                    new ModbusMeasurementRegisterLocation(15, QuantityDefinition.PhaseATotalPower), // Полная мощность, фаза A, Ква
-                    new ModbusMeasurementRegisterLocation(16, QuantityDefinition.PhaseBTotalPower), // Полная мощность, фаза B, Ква
-                    new ModbusMeasurementRegisterLocation(17, QuantityDefinition.PhaseCTotalPower), // Полная мощность, фаза C, Ква
-                    new ModbusMeasurementRegisterLocation(18, QuantityDefinition.FirstHarmonicPhaseAActivePower), // Активная мощность 1-ой гармоники, фаза A, кВт
-                    new ModbusMeasurementRegisterLocation(19, QuantityDefinition.FirstHarmonicPhaseBActivePower), // Активная мощность 1-ой гармоники, фаза B, кВт
-                    new ModbusMeasurementRegisterLocation(20, QuantityDefinition.FirstHarmonicPhaseCActivePower), // Активная мощность 1-ой гармоники, фаза C, кВт
-                    new ModbusMeasurementRegisterLocation(21, QuantityDefinition.FirstHarmonicPhaseAReactivePower), // Реактивная мощность 1-ой гармоники, фаза A, кВт
-                    new ModbusMeasurementRegisterLocation(22, QuantityDefinition.FirstHarmonicPhaseBReactivePower), // Реактивная мощность 1-ой гармоники, фаза B, кВт
-                    new ModbusMeasurementRegisterLocation(23, QuantityDefinition.FirstHarmonicPhaseCReactivePower), // Реактивная мощность 1-ой гармоники, фаза C, кВт
-                    new ModbusMeasurementRegisterLocation(24, QuantityDefinition.PhaseAActivePower), // Активная мощность, фаза A, кВт
-                    new ModbusMeasurementRegisterLocation(25, QuantityDefinition.PhaseBActivePower), // Активная мощность, фаза B, кВт
-                    new ModbusMeasurementRegisterLocation(26, QuantityDefinition.PhaseCActivePower), // Активная мощность, фаза C, кВт
-                    new ModbusMeasurementRegisterLocation(27, QuantityDefinition.PhaseAReactivePower), // Реактивная мощность, фаза A, кВт
-                    new ModbusMeasurementRegisterLocation(28, QuantityDefinition.PhaseBReactivePower), // Реактивная мощность, фаза B, кВт
-                    new ModbusMeasurementRegisterLocation(29, QuantityDefinition.PhaseCReactivePower), // Реактивная мощность, фаза C, кВт
-                    new ModbusMeasurementRegisterLocation(30, QuantityDefinition.Frequency), // Частота, Гц
-                    new ModbusMeasurementRegisterLocation(31, QuantityDefinition.Discretes), // Дискретные сигналы
-                    new ModbusMeasurementRegisterLocation(76, QuantityDefinition.PhaseAPowerFactor), // Коэффициент мощности, фаза A, о.е.
-                    new ModbusMeasurementRegisterLocation(77, QuantityDefinition.PhaseBPowerFactor), // Коэффициент мощности, фаза B, о.е.
-                    new ModbusMeasurementRegisterLocation(78, QuantityDefinition.PhaseCPowerFactor), // Коэффициент мощности, фаза C, о.е.
-                    new ModbusMeasurementRegisterLocation(79, QuantityDefinition.PowerFactor), // Коэффициент мощности, о.е.
-                    new ModbusMeasurementRegisterLocation(81, QuantityDefinition.Temperature), // Температура, С
-                    new ModbusMeasurementRegisterLocation(83, QuantityDefinition.LineVoltageAB), // Линейное напряжение, AB
-                    new ModbusMeasurementRegisterLocation(84, QuantityDefinition.LineVoltageAC), // Линейное напряжение, AC
-                    new ModbusMeasurementRegisterLocation(85, QuantityDefinition.LineVoltageBC), // Линейное напряжение, BC
-                    new ModbusMeasurementRegisterLocation(86, QuantityDefinition.ActivePower), // Активная мощность, Вт
-                    new ModbusMeasurementRegisterLocation(87, QuantityDefinition.ReactivePower), // Реактивная мощность, Вар
-                    new ModbusMeasurementRegisterLocation(88, QuantityDefinition.FirstHarmonicActivePower), // Активная мощность 1-й гармоники, Вт
-                    new ModbusMeasurementRegisterLocation(89, QuantityDefinition.FirstHarmonicReactivePower), // Реактивная мощность 1-й гармоники, Вар
-                    new ModbusMeasurementRegisterLocation(90, QuantityDefinition.TotalPower), // Полная мощность, кВА
-                    new ModbusMeasurementRegisterLocation(91, QuantityDefinition.FirstHarmonicTotalPower), // Полная мощность 1-й гармоники, кВА
-                    new ModbusMeasurementRegisterLocation(92, QuantityDefinition.FirstHarmonicAverageVoltage), // Среднее напряжение 1-й гармоники, В
-                    new ModbusMeasurementRegisterLocation(93, QuantityDefinition.FirstHarmonicAverageCurrent), // Средний ток 1-й гармоники, А
-                    new ModbusMeasurementRegisterLocation(94, QuantityDefinition.AverageVoltage), // Среднее напряжение, В
-                    new ModbusMeasurementRegisterLocation(95, QuantityDefinition.AverageCurrent), // Средний ток, А
-                    new ModbusMeasurementRegisterLocation(96, QuantityDefinition.AverageLinearVoltage), // Среднее линейное напряжение, 
+                    ModbusMeasurementRegister.GetById(0), // Напряжение 1-ой гармоники, фаза A, В
+                    ModbusMeasurementRegister.GetById(1), // Напряжение 1-ой гармоники, фаза B, В
+                    ModbusMeasurementRegister.GetById(2), // Напряжение 1-ой гармоники, фаза C, В
+                    ModbusMeasurementRegister.GetById(3), // Ток 1-ой гармоники, фаза A, А
+                    ModbusMeasurementRegister.GetById(4), // Ток 1-ой гармоники, фаза B, А
+                    ModbusMeasurementRegister.GetById(5), // Ток 1-ой гармоники, фаза C, А
+                    ModbusMeasurementRegister.GetById(6), // Полная мощность 1-ой гармоники, фаза A, Ква
+                    ModbusMeasurementRegister.GetById(7), // Полная мощность 1-ой гармоники, фаза B, Ква
+                    ModbusMeasurementRegister.GetById(8), // Полная мощность 1-ой гармоники, фаза C, Ква
+                    ModbusMeasurementRegister.GetById(9), // Напряжение, фаза A, В
+                    ModbusMeasurementRegister.GetById(10), // Напряжение, фаза B, В
+                    ModbusMeasurementRegister.GetById(11), // Напряжение, фаза C, В
+                    ModbusMeasurementRegister.GetById(12), // Ток, фаза A, А
+                    ModbusMeasurementRegister.GetById(13), // Ток, фаза B, А
+                    ModbusMeasurementRegister.GetById(14), // Ток, фаза C, А
+                    ModbusMeasurementRegister.GetById(15), // Полная мощность, фаза A, Ква
+                    ModbusMeasurementRegister.GetById(16), // Полная мощность, фаза B, Ква
+                    ModbusMeasurementRegister.GetById(17), // Полная мощность, фаза C, Ква
+                    ModbusMeasurementRegister.GetById(18), // Активная мощность 1-ой гармоники, фаза A, кВт
+                    ModbusMeasurementRegister.GetById(19), // Активная мощность 1-ой гармоники, фаза B, кВт
+                    ModbusMeasurementRegister.GetById(20), // Активная мощность 1-ой гармоники, фаза C, кВт
+                    ModbusMeasurementRegister.GetById(21), // Реактивная мощность 1-ой гармоники, фаза A, кВт
+                    ModbusMeasurementRegister.GetById(22), // Реактивная мощность 1-ой гармоники, фаза B, кВт
+                    ModbusMeasurementRegister.GetById(23), // Реактивная мощность 1-ой гармоники, фаза C, кВт
+                    ModbusMeasurementRegister.GetById(24), // Активная мощность, фаза A, кВт
+                    ModbusMeasurementRegister.GetById(25), // Активная мощность, фаза B, кВт
+                    ModbusMeasurementRegister.GetById(26), // Активная мощность, фаза C, кВт
+                    ModbusMeasurementRegister.GetById(27), // Реактивная мощность, фаза A, кВт
+                    ModbusMeasurementRegister.GetById(28), // Реактивная мощность, фаза B, кВт
+                    ModbusMeasurementRegister.GetById(29), // Реактивная мощность, фаза C, кВт
+                    ModbusMeasurementRegister.GetById(30), // Частота, Гц
+                    ModbusMeasurementRegister.GetById(31), // Дискретные сигналы
+                    ModbusMeasurementRegister.GetById(76), // Коэффициент мощности, фаза A, о.е.
+                    ModbusMeasurementRegister.GetById(77), // Коэффициент мощности, фаза B, о.е.
+                    ModbusMeasurementRegister.GetById(78), // Коэффициент мощности, фаза C, о.е.
+                    ModbusMeasurementRegister.GetById(79), // Коэффициент мощности, о.е.
+                    ModbusMeasurementRegister.GetById(81), // Температура, С
+                    ModbusMeasurementRegister.GetById(83), // Линейное напряжение, AB
+                    ModbusMeasurementRegister.GetById(84), // Линейное напряжение, AC
+                    ModbusMeasurementRegister.GetById(85), // Линейное напряжение, BC
+                    ModbusMeasurementRegister.GetById(86), // Активная мощность, Вт
+                    ModbusMeasurementRegister.GetById(87), // Реактивная мощность, Вар
+                    ModbusMeasurementRegister.GetById(88), // Активная мощность 1-й гармоники, Вт
+                    ModbusMeasurementRegister.GetById(89), // Реактивная мощность 1-й гармоники, Вар
+                    ModbusMeasurementRegister.GetById(90), // Полная мощность, кВА
+                    ModbusMeasurementRegister.GetById(91), // Полная мощность 1-й гармоники, кВА
+                    ModbusMeasurementRegister.GetById(92), // Среднее напряжение 1-й гармоники, В
+                    ModbusMeasurementRegister.GetById(93), // Средний ток 1-й гармоники, А
+                    ModbusMeasurementRegister.GetById(94), // Среднее напряжение, В
+                    ModbusMeasurementRegister.GetById(95), // Средний ток, А
+                    ModbusMeasurementRegister.GetById(96), // Среднее линейное напряжение, 
 
-                    new ModbusMeasurementRegisterLocation(104, QuantityDefinition.FirstHarmonicPhaseAVoltage), // Напряжение 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(105, QuantityDefinition.FirstHarmonicPhaseBVoltage), // Напряжение 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(106, QuantityDefinition.FirstHarmonicPhaseCVoltage), // Напряжение 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(107, QuantityDefinition.FirstHarmonicPhaseACurrent), // Ток 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(108, QuantityDefinition.FirstHarmonicPhaseBCurrent), // Ток 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(109, QuantityDefinition.FirstHarmonicPhaseCCurrent), // Ток 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(110, QuantityDefinition.FirstHarmonicPhaseATotalPower), // Полная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(111, QuantityDefinition.FirstHarmonicPhaseBTotalPower), // Полная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(112, QuantityDefinition.FirstHarmonicPhaseCTotalPower), // Полная мощность 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(113, QuantityDefinition.PhaseAVoltage), // Напряжение, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(114, QuantityDefinition.PhaseBVoltage), // Напряжение, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(115, QuantityDefinition.PhaseCVoltage), // Напряжение, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(116, QuantityDefinition.PhaseACurrent), // Ток, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(117, QuantityDefinition.PhaseBCurrent), // Ток, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(118, QuantityDefinition.PhaseCCurrent), // Ток, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(119, QuantityDefinition.PhaseATotalPower), // Полная мощность, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(120, QuantityDefinition.PhaseBTotalPower), // Полная мощность, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(121, QuantityDefinition.PhaseCTotalPower), // Полная мощность, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(122, QuantityDefinition.FirstHarmonicPhaseAActivePower), // Активная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(123, QuantityDefinition.FirstHarmonicPhaseBActivePower), // Активная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(124, QuantityDefinition.FirstHarmonicPhaseCActivePower), // Активная мощность 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(125, QuantityDefinition.FirstHarmonicPhaseAReactivePower), // Реактивная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(126, QuantityDefinition.FirstHarmonicPhaseBReactivePower), // Реактивная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(127, QuantityDefinition.FirstHarmonicPhaseCReactivePower), // Реактивная мощность 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(128, QuantityDefinition.PhaseAActivePower), // Активная мощность, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(129, QuantityDefinition.PhaseBActivePower), // Активная мощность, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(130, QuantityDefinition.PhaseCActivePower), // Активная мощность, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(131, QuantityDefinition.PhaseAReactivePower), // Реактивная мощность, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(132, QuantityDefinition.PhaseBReactivePower), // Реактивная мощность, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(133, QuantityDefinition.PhaseCReactivePower), // Реактивная мощность, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(134, QuantityDefinition.Frequency), // Частота, МАКС
-                    new ModbusMeasurementRegisterLocation(135, QuantityDefinition.LineVoltageAB), // Линейное напряжение, AB
-                    new ModbusMeasurementRegisterLocation(136, QuantityDefinition.LineVoltageAC), // Линейное напряжение, AC
-                    new ModbusMeasurementRegisterLocation(137, QuantityDefinition.LineVoltageBC), // Линейное напряжение, BC
-                    new ModbusMeasurementRegisterLocation(138, QuantityDefinition.ActivePower), // Активная мощность, Вт
-                    new ModbusMeasurementRegisterLocation(139, QuantityDefinition.ReactivePower), // Реактивная мощность, Вар
-                    new ModbusMeasurementRegisterLocation(140, QuantityDefinition.FirstHarmonicActivePower), // Активная мощность 1-й гармоники, Вт
-                    new ModbusMeasurementRegisterLocation(141, QuantityDefinition.FirstHarmonicReactivePower), // Реактивная мощность 1-й гармоники, Вар
-                    new ModbusMeasurementRegisterLocation(142, QuantityDefinition.TotalPower), // Полная мощность, кВА
-                    new ModbusMeasurementRegisterLocation(143, QuantityDefinition.FirstHarmonicTotalPower), // Полная мощность 1-й гармоники, кВА
-                    new ModbusMeasurementRegisterLocation(144, QuantityDefinition.FirstHarmonicAverageVoltage), // Среднее напряжение 1-й гармоники, В
-                    new ModbusMeasurementRegisterLocation(145, QuantityDefinition.FirstHarmonicAverageCurrent), // Средний ток 1-й гармоники, А
-                    new ModbusMeasurementRegisterLocation(146, QuantityDefinition.AverageVoltage), // Среднее напряжение, В
-                    new ModbusMeasurementRegisterLocation(147, QuantityDefinition.AverageCurrent), // Средний ток, А
-                    new ModbusMeasurementRegisterLocation(148, QuantityDefinition.AverageLinearVoltage), // Среднее линейное напряжение,
+                    ModbusMeasurementRegister.GetById(104), // Напряжение 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(105), // Напряжение 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(106), // Напряжение 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(107), // Ток 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(108), // Ток 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(109), // Ток 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(110), // Полная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(111), // Полная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(112), // Полная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(113), // Напряжение, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(114), // Напряжение, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(115), // Напряжение, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(116), // Ток, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(117), // Ток, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(118), // Ток, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(119), // Полная мощность, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(120), // Полная мощность, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(121), // Полная мощность, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(122), // Активная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(123), // Активная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(124), // Активная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(125), // Реактивная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(126), // Реактивная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(127), // Реактивная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(128), // Активная мощность, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(129), // Активная мощность, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(130), // Активная мощность, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(131), // Реактивная мощность, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(132), // Реактивная мощность, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(133), // Реактивная мощность, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(134), // Частота, МАКС
+                    ModbusMeasurementRegister.GetById(135), // Линейное напряжение, AB
+                    ModbusMeasurementRegister.GetById(136), // Линейное напряжение, AC
+                    ModbusMeasurementRegister.GetById(137), // Линейное напряжение, BC
+                    ModbusMeasurementRegister.GetById(138), // Активная мощность, Вт
+                    ModbusMeasurementRegister.GetById(139), // Реактивная мощность, Вар
+                    ModbusMeasurementRegister.GetById(140), // Активная мощность 1-й гармоники, Вт
+                    ModbusMeasurementRegister.GetById(141), // Реактивная мощность 1-й гармоники, Вар
+                    ModbusMeasurementRegister.GetById(142), // Полная мощность, кВА
+                    ModbusMeasurementRegister.GetById(143), // Полная мощность 1-й гармоники, кВА
+                    ModbusMeasurementRegister.GetById(144), // Среднее напряжение 1-й гармоники, В
+                    ModbusMeasurementRegister.GetById(145), // Средний ток 1-й гармоники, А
+                    ModbusMeasurementRegister.GetById(146), // Среднее напряжение, В
+                    ModbusMeasurementRegister.GetById(147), // Средний ток, А
+                    ModbusMeasurementRegister.GetById(148), // Среднее линейное напряжение,
                     
-                    new ModbusMeasurementRegisterLocation(160, QuantityDefinition.PhaseAPowerFactor), // Коэффициент мощности, фаза A, о.е.
-                    new ModbusMeasurementRegisterLocation(161, QuantityDefinition.PhaseBPowerFactor), // Коэффициент мощности, фаза B, о.е.
-                    new ModbusMeasurementRegisterLocation(162, QuantityDefinition.PhaseCPowerFactor), // Коэффициент мощности, фаза C, о.е.
-                    new ModbusMeasurementRegisterLocation(163, QuantityDefinition.PowerFactor), // Коэффициент мощности, о.е.
-                    new ModbusMeasurementRegisterLocation(165, QuantityDefinition.Temperature), // Температура, С, о.е.
-                    new ModbusMeasurementRegisterLocation(178, QuantityDefinition.CurrentCoefficient), // Коэффициент трансформации по току
-                    new ModbusMeasurementRegisterLocation(179, QuantityDefinition.VoltageCoefficient), // Коэффициент трансформации по напряжению
-                    new ModbusMeasurementRegisterLocation(180, QuantityDefinition.CurrentResolution), // Разрешающая способность АЦП по току
-                    new ModbusMeasurementRegisterLocation(181, QuantityDefinition.VoltageResolution), // Разрешающая способность АЦП по напряжению
+                    ModbusMeasurementRegister.GetById(160), // Коэффициент мощности, фаза A, о.е.
+                    ModbusMeasurementRegister.GetById(161), // Коэффициент мощности, фаза B, о.е.
+                    ModbusMeasurementRegister.GetById(162), // Коэффициент мощности, фаза C, о.е.
+                    ModbusMeasurementRegister.GetById(163), // Коэффициент мощности, о.е.
+                    ModbusMeasurementRegister.GetById(165), // Температура, С, о.е.
+                    ModbusMeasurementRegister.GetById(178), // Коэффициент трансформации по току
+                    ModbusMeasurementRegister.GetById(179), // Коэффициент трансформации по напряжению
+                    ModbusMeasurementRegister.GetById(180), // Разрешающая способность АЦП по току
+                    ModbusMeasurementRegister.GetById(181), // Разрешающая способность АЦП по напряжению
                 });
         #endregion
 
         #region Константный набор регистров измерений ЩМ120
-        private static readonly ReadOnlyCollection<ModbusMeasurementRegisterLocation> IndicatorMeasurementLocations =
-            new ReadOnlyCollection<ModbusMeasurementRegisterLocation>(new[]
+        private static readonly ReadOnlyCollection<ModbusMeasurementRegister> IndicatorMeasurementLocations =
+            new ReadOnlyCollection<ModbusMeasurementRegister>(new[]
                 {
-                    new ModbusMeasurementRegisterLocation(104, QuantityDefinition.FirstHarmonicPhaseAVoltage), // Напряжение 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(105, QuantityDefinition.FirstHarmonicPhaseBVoltage), // Напряжение 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(106, QuantityDefinition.FirstHarmonicPhaseCVoltage), // Напряжение 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(107, QuantityDefinition.FirstHarmonicPhaseACurrent), // Ток 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(108, QuantityDefinition.FirstHarmonicPhaseBCurrent), // Ток 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(109, QuantityDefinition.FirstHarmonicPhaseCCurrent), // Ток 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(140, QuantityDefinition.FirstHarmonicActivePower), // Активная мощность 1-й гармоники, Вт
-                    new ModbusMeasurementRegisterLocation(122, QuantityDefinition.FirstHarmonicPhaseAActivePower), // Активная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(123, QuantityDefinition.FirstHarmonicPhaseBActivePower), // Активная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(124, QuantityDefinition.FirstHarmonicPhaseCActivePower), // Активная мощность 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(141, QuantityDefinition.FirstHarmonicReactivePower), // Реактивная мощность 1-й гармоники, Вар
-                    new ModbusMeasurementRegisterLocation(125, QuantityDefinition.FirstHarmonicPhaseAReactivePower), // Реактивная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(126, QuantityDefinition.FirstHarmonicPhaseBReactivePower), // Реактивная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(127, QuantityDefinition.FirstHarmonicPhaseCReactivePower), // Реактивная мощность 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(143, QuantityDefinition.FirstHarmonicTotalPower), // Полная мощность 1-й гармоники, кВА
-                    new ModbusMeasurementRegisterLocation(110, QuantityDefinition.FirstHarmonicPhaseATotalPower), // Полная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(111, QuantityDefinition.FirstHarmonicPhaseBTotalPower), // Полная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(112, QuantityDefinition.FirstHarmonicPhaseCTotalPower), // Полная мощность 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(113, QuantityDefinition.PhaseAVoltage), // Напряжение, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(114, QuantityDefinition.PhaseBVoltage), // Напряжение, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(115, QuantityDefinition.PhaseCVoltage), // Напряжение, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(116, QuantityDefinition.PhaseACurrent), // Ток, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(117, QuantityDefinition.PhaseBCurrent), // Ток, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(118, QuantityDefinition.PhaseCCurrent), // Ток, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(138, QuantityDefinition.ActivePower), // Активная мощность, Вт
-                    new ModbusMeasurementRegisterLocation(128, QuantityDefinition.PhaseAActivePower), // Активная мощность, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(129, QuantityDefinition.PhaseBActivePower), // Активная мощность, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(130, QuantityDefinition.PhaseCActivePower), // Активная мощность, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(139, QuantityDefinition.ReactivePower), // Реактивная мощность, Вар
-                    new ModbusMeasurementRegisterLocation(131, QuantityDefinition.PhaseAReactivePower), // Реактивная мощность, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(132, QuantityDefinition.PhaseBReactivePower), // Реактивная мощность, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(133, QuantityDefinition.PhaseCReactivePower), // Реактивная мощность, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(142, QuantityDefinition.TotalPower), // Полная мощность, кВА
-                    new ModbusMeasurementRegisterLocation(119, QuantityDefinition.PhaseATotalPower), // Полная мощность, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(120, QuantityDefinition.PhaseBTotalPower), // Полная мощность, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(121, QuantityDefinition.PhaseCTotalPower), // Полная мощность, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(134, QuantityDefinition.Frequency), // Частота, МАКС
-                    new ModbusMeasurementRegisterLocation(135, QuantityDefinition.LineVoltageAB), // Линейное напряжение, AB
-                    new ModbusMeasurementRegisterLocation(137, QuantityDefinition.LineVoltageBC), // Линейное напряжение, BC
-                    new ModbusMeasurementRegisterLocation(136, QuantityDefinition.LineVoltageAC), // Линейное напряжение, AC
-                    new ModbusMeasurementRegisterLocation(31, QuantityDefinition.Discretes), // Дискретные сигналы
-                    new ModbusMeasurementRegisterLocation(144, QuantityDefinition.FirstHarmonicAverageVoltage), // Среднее напряжение 1-й гармоники, В
-                    new ModbusMeasurementRegisterLocation(145, QuantityDefinition.FirstHarmonicAverageCurrent), // Средний ток 1-й гармоники, А
-                    new ModbusMeasurementRegisterLocation(146, QuantityDefinition.AverageVoltage), // Среднее напряжение, В
-                    new ModbusMeasurementRegisterLocation(147, QuantityDefinition.AverageCurrent), // Средний ток, А
-                    new ModbusMeasurementRegisterLocation(148, QuantityDefinition.AverageLinearVoltage), // Среднее линейное напряжение,
-                    new ModbusMeasurementRegisterLocation(160, QuantityDefinition.PhaseAPowerFactor), // Коэффициент мощности, фаза A, о.е.
-                    new ModbusMeasurementRegisterLocation(161, QuantityDefinition.PhaseBPowerFactor), // Коэффициент мощности, фаза B, о.е.
-                    new ModbusMeasurementRegisterLocation(162, QuantityDefinition.PhaseCPowerFactor), // Коэффициент мощности, фаза C, о.е.
-                    new ModbusMeasurementRegisterLocation(163, QuantityDefinition.PowerFactor), // Коэффициент мощности, о.е.
-                    new ModbusMeasurementRegisterLocation(178, QuantityDefinition.CurrentCoefficient), // Коэффициент трансформации по току
-                    new ModbusMeasurementRegisterLocation(179, QuantityDefinition.VoltageCoefficient), // Коэффициент трансформации по напряжению
-                    new ModbusMeasurementRegisterLocation(180, QuantityDefinition.CurrentResolution), // Разрешающая способность АЦП по току
-                    new ModbusMeasurementRegisterLocation(181, QuantityDefinition.VoltageResolution), // Разрешающая способность АЦП по напряжению
+                    ModbusMeasurementRegister.GetById(104), // Напряжение 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(105), // Напряжение 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(106), // Напряжение 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(107), // Ток 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(108), // Ток 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(109), // Ток 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(140), // Активная мощность 1-й гармоники, Вт
+                    ModbusMeasurementRegister.GetById(122), // Активная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(123), // Активная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(124), // Активная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(141), // Реактивная мощность 1-й гармоники, Вар
+                    ModbusMeasurementRegister.GetById(125), // Реактивная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(126), // Реактивная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(127), // Реактивная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(143), // Полная мощность 1-й гармоники, кВА
+                    ModbusMeasurementRegister.GetById(110), // Полная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(111), // Полная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(112), // Полная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(113), // Напряжение, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(114), // Напряжение, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(115), // Напряжение, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(116), // Ток, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(117), // Ток, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(118), // Ток, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(138), // Активная мощность, Вт
+                    ModbusMeasurementRegister.GetById(128), // Активная мощность, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(129), // Активная мощность, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(130), // Активная мощность, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(139), // Реактивная мощность, Вар
+                    ModbusMeasurementRegister.GetById(131), // Реактивная мощность, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(132), // Реактивная мощность, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(133), // Реактивная мощность, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(142), // Полная мощность, кВА
+                    ModbusMeasurementRegister.GetById(119), // Полная мощность, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(120), // Полная мощность, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(121), // Полная мощность, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(134), // Частота, МАКС
+                    ModbusMeasurementRegister.GetById(135), // Линейное напряжение, AB
+                    ModbusMeasurementRegister.GetById(137), // Линейное напряжение, BC
+                    ModbusMeasurementRegister.GetById(136), // Линейное напряжение, AC
+                    ModbusMeasurementRegister.GetById(31), // Дискретные сигналы
+                    ModbusMeasurementRegister.GetById(144), // Среднее напряжение 1-й гармоники, В
+                    ModbusMeasurementRegister.GetById(145), // Средний ток 1-й гармоники, А
+                    ModbusMeasurementRegister.GetById(146), // Среднее напряжение, В
+                    ModbusMeasurementRegister.GetById(147), // Средний ток, А
+                    ModbusMeasurementRegister.GetById(148), // Среднее линейное напряжение,
+                    ModbusMeasurementRegister.GetById(160), // Коэффициент мощности, фаза A, о.е.
+                    ModbusMeasurementRegister.GetById(161), // Коэффициент мощности, фаза B, о.е.
+                    ModbusMeasurementRegister.GetById(162), // Коэффициент мощности, фаза C, о.е.
+                    ModbusMeasurementRegister.GetById(163), // Коэффициент мощности, о.е.
+                    ModbusMeasurementRegister.GetById(178), // Коэффициент трансформации по току
+                    ModbusMeasurementRegister.GetById(179), // Коэффициент трансформации по напряжению
+                    ModbusMeasurementRegister.GetById(180), // Разрешающая способность АЦП по току
+                    ModbusMeasurementRegister.GetById(181), // Разрешающая способность АЦП по напряжению
 
                     // Empty Locations
-                    ModbusMeasurementRegisterLocation.Empty,
-                    ModbusMeasurementRegisterLocation.Empty,
-                    ModbusMeasurementRegisterLocation.Empty,
-                    ModbusMeasurementRegisterLocation.Empty,
-                    ModbusMeasurementRegisterLocation.Empty,
-                    ModbusMeasurementRegisterLocation.Empty,
-                    ModbusMeasurementRegisterLocation.Empty,
-                    ModbusMeasurementRegisterLocation.Empty,
+                    ModbusMeasurementRegister.Empty,
+                    ModbusMeasurementRegister.Empty,
+                    ModbusMeasurementRegister.Empty,
+                    ModbusMeasurementRegister.Empty,
+                    ModbusMeasurementRegister.Empty,
+                    ModbusMeasurementRegister.Empty,
+                    ModbusMeasurementRegister.Empty,
+                    ModbusMeasurementRegister.Empty,
 
-                    new ModbusMeasurementRegisterLocation(104, QuantityDefinition.FirstHarmonicPhaseAVoltage), // Напряжение 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(105, QuantityDefinition.FirstHarmonicPhaseBVoltage), // Напряжение 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(106, QuantityDefinition.FirstHarmonicPhaseCVoltage), // Напряжение 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(107, QuantityDefinition.FirstHarmonicPhaseACurrent), // Ток 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(108, QuantityDefinition.FirstHarmonicPhaseBCurrent), // Ток 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(109, QuantityDefinition.FirstHarmonicPhaseCCurrent), // Ток 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(140, QuantityDefinition.FirstHarmonicActivePower), // Активная мощность 1-й гармоники, Вт
-                    new ModbusMeasurementRegisterLocation(122, QuantityDefinition.FirstHarmonicPhaseAActivePower), // Активная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(123, QuantityDefinition.FirstHarmonicPhaseBActivePower), // Активная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(124, QuantityDefinition.FirstHarmonicPhaseCActivePower), // Активная мощность 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(141, QuantityDefinition.FirstHarmonicReactivePower), // Реактивная мощность 1-й гармоники, Вар
-                    new ModbusMeasurementRegisterLocation(125, QuantityDefinition.FirstHarmonicPhaseAReactivePower), // Реактивная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(126, QuantityDefinition.FirstHarmonicPhaseBReactivePower), // Реактивная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(127, QuantityDefinition.FirstHarmonicPhaseCReactivePower), // Реактивная мощность 1-ой гармоники, фаза C, МАКС
-                    new ModbusMeasurementRegisterLocation(143, QuantityDefinition.FirstHarmonicTotalPower), // Полная мощность 1-й гармоники, кВА
-                    new ModbusMeasurementRegisterLocation(110, QuantityDefinition.FirstHarmonicPhaseATotalPower), // Полная мощность 1-ой гармоники, фаза A, МАКС
-                    new ModbusMeasurementRegisterLocation(111, QuantityDefinition.FirstHarmonicPhaseBTotalPower), // Полная мощность 1-ой гармоники, фаза B, МАКС
-                    new ModbusMeasurementRegisterLocation(112, QuantityDefinition.FirstHarmonicPhaseCTotalPower), // Полная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(104), // Напряжение 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(105), // Напряжение 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(106), // Напряжение 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(107), // Ток 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(108), // Ток 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(109), // Ток 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(140), // Активная мощность 1-й гармоники, Вт
+                    ModbusMeasurementRegister.GetById(122), // Активная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(123), // Активная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(124), // Активная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(141), // Реактивная мощность 1-й гармоники, Вар
+                    ModbusMeasurementRegister.GetById(125), // Реактивная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(126), // Реактивная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(127), // Реактивная мощность 1-ой гармоники, фаза C, МАКС
+                    ModbusMeasurementRegister.GetById(143), // Полная мощность 1-й гармоники, кВА
+                    ModbusMeasurementRegister.GetById(110), // Полная мощность 1-ой гармоники, фаза A, МАКС
+                    ModbusMeasurementRegister.GetById(111), // Полная мощность 1-ой гармоники, фаза B, МАКС
+                    ModbusMeasurementRegister.GetById(112), // Полная мощность 1-ой гармоники, фаза C, МАКС
                 });
         #endregion
 
         #region Константный набор дискретных регистров ShMv2
-        private static readonly ReadOnlyCollection<ModbusDiscreteRegisterLocation> DiscreteLocations =
-            new ReadOnlyCollection<ModbusDiscreteRegisterLocation>(new[]
+        private static readonly ReadOnlyCollection<ModbusDiscreteRegister> DiscreteLocations =
+            new ReadOnlyCollection<ModbusDiscreteRegister>(new[]
                 {
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 1, 10),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 2, 11),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 3, 12),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 4, 13),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 5, 14),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 6, 15),
+                    ModbusDiscreteRegister.GetById(10),
+                    ModbusDiscreteRegister.GetById(11),
+                    ModbusDiscreteRegister.GetById(12),
+                    ModbusDiscreteRegister.GetById(13),
+                    ModbusDiscreteRegister.GetById(14),
+                    ModbusDiscreteRegister.GetById(15),
                 });
         #endregion
 
         #region Константный набор дискретных регистров ЩМ120
-        private static readonly ReadOnlyCollection<ModbusDiscreteRegisterLocation> IndicatorDiscreteLocations =
-            new ReadOnlyCollection<ModbusDiscreteRegisterLocation>(new[]
+        private static readonly ReadOnlyCollection<ModbusDiscreteRegister> IndicatorDiscreteLocations =
+            new ReadOnlyCollection<ModbusDiscreteRegister>(new[]
                 {
-                    ModbusDiscreteRegisterLocation.Empty,
-                    ModbusDiscreteRegisterLocation.Empty,
-                    ModbusDiscreteRegisterLocation.Empty,
-                    ModbusDiscreteRegisterLocation.Empty,
-                    ModbusDiscreteRegisterLocation.Empty,
-                    ModbusDiscreteRegisterLocation.Empty,
-                    ModbusDiscreteRegisterLocation.Empty,
-                    ModbusDiscreteRegisterLocation.Empty,
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 1, 10),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 2, 11),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 3, 12),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 4, 13),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 5, 14),
-                    new ModbusDiscreteRegisterLocation(DiscreteType.TS, 6, 15),
+                    ModbusDiscreteRegister.Empty,
+                    ModbusDiscreteRegister.Empty,
+                    ModbusDiscreteRegister.Empty,
+                    ModbusDiscreteRegister.Empty,
+                    ModbusDiscreteRegister.Empty,
+                    ModbusDiscreteRegister.Empty,
+                    ModbusDiscreteRegister.Empty,
+                    ModbusDiscreteRegister.Empty,
+                    ModbusDiscreteRegister.GetById(10),
+                    ModbusDiscreteRegister.GetById(11),
+                    ModbusDiscreteRegister.GetById(12),
+                    ModbusDiscreteRegister.GetById(13),
+                    ModbusDiscreteRegister.GetById(14),
+                    ModbusDiscreteRegister.GetById(15),
                 });
         #endregion
+
+        #region Константный набор регистров измерений порта 3 (расширенная модель)
+        // Порядок ЩМ120, быстрые измерения; за ним с адреса 358 идут регистры с плавающей точкой
+        private static readonly ReadOnlyCollection<ModbusMeasurementRegister> ExtendedMeasurementLocations =
+            new ReadOnlyCollection<ModbusMeasurementRegister>(Array.ConvertAll(new ushort[]
+                {
+                    0, 1, 2, 3, 4, 5,       // Напряжения и токи 1-ой гармоники, фазы A, B, C
+                    88, 18, 19, 20,         // Активная мощность 1-ой гармоники: сумма, фазы A, B, C
+                    89, 21, 22, 23,         // Реактивная мощность 1-ой гармоники: сумма, фазы A, B, C
+                    91, 6, 7, 8,            // Полная мощность 1-ой гармоники: сумма, фазы A, B, C
+                    9, 10, 11, 12, 13, 14,  // Напряжения и токи, фазы A, B, C
+                    86, 24, 25, 26,         // Активная мощность: сумма, фазы A, B, C
+                    87, 27, 28, 29,         // Реактивная мощность: сумма, фазы A, B, C
+                    90, 15, 16, 17,         // Полная мощность: сумма, фазы A, B, C
+                    30,                     // Частота
+                    83, 85, 84,             // Линейные напряжения AB, BC, AC
+                    31,                     // Дискретные сигналы
+                    92, 93, 94, 95, 96,     // Средние напряжения и токи
+                    76, 77, 78, 79,         // Коэффициенты мощности, фазы A, B, C и общий
+                    178, 179, 180, 181,     // Коэффициенты трансформации и разрешающая способность АЦП
+                }, ModbusMeasurementRegister.GetById));
+        #endregion
+
+        #region Константный набор регистров измерений с плавающей точкой (расширенная модель)
+        private static readonly ReadOnlyCollection<ModbusMeasurementRegister> FloatMeasurementLocations =
+            new ReadOnlyCollection<ModbusMeasurementRegister>(GetRegisters(256, 354, true));
+        #endregion
+
+        #region Набор регистров измерений ранних версий (по порядку кодов, без настройки)
+        private static readonly ReadOnlyCollection<ModbusMeasurementRegister> OldMeasurementLocations =
+            new ReadOnlyCollection<ModbusMeasurementRegister>(GetRegisters(0, 181, false));
+        #endregion
+
+        /// <summary>
+        ///     <para>Возвращает регистры с кодами от first до last в порядке адресов: 
+        ///     регистр занимает адреса кодов first + смещение, свободные адреса - Empty</para>
+        /// </summary>
+        private static List<ModbusMeasurementRegister> GetRegisters(ushort first, ushort last, bool floats)
+        {
+            List<ModbusMeasurementRegister> result = new List<ModbusMeasurementRegister>();
+            for (ushort id = first; id <= last; id += result[result.Count - 1].RegisterCount)
+                result.Add(ModbusMeasurementRegister.GetById(id, floats) ?? ModbusMeasurementRegister.Empty);
+            return result;
+        }
         #endregion
 
         #region Конфигурации по умолчанию
 
-        // Конфигурация адресации регистров по умолчанию
-        private static readonly ModbusAddressConfiguration defaultConfig 
+        // Конфигурация адресации регистров по умолчанию (порты 1 и 2)
+        private static readonly ModbusAddressConfiguration baseModelDefault 
             = new ModbusAddressConfiguration(MeasurementLocations, DiscreteLocations);
 
-        public static ModbusAddressConfiguration Default
+        public static ModbusAddressConfiguration BaseModelDefault
         {
-            get { return defaultConfig; }
+            get { return baseModelDefault; }
         }
 
         private static readonly ModbusAddressConfiguration indicatorCompatible
@@ -275,21 +323,58 @@ namespace IED
             get { return indicatorCompatible; }
         }
 
+        // Неизменяемая адресация порта 3 расширенной модели
+        private static readonly ModbusAddressConfiguration extendedModelDefault
+            = new ModbusAddressConfiguration(ExtendedMeasurementLocations, DiscreteLocations);
+
+        public static ModbusAddressConfiguration ExtendedModelDefault
+        {
+            get { return extendedModelDefault; }
+        }
+
+        private static readonly ModbusAddressConfiguration extendedModelFloat
+            = new ModbusAddressConfiguration(358, FloatMeasurementLocations, 16, DiscreteLocations);
+
+        public static ModbusAddressConfiguration ExtendedModelFloat
+        {
+            get { return extendedModelFloat; }
+        }
+
+        // Адресация портов 1 и 2 ранних версий
+        private static readonly ModbusAddressConfiguration baseModelOld
+            = new ModbusAddressConfiguration(OldMeasurementLocations, DiscreteLocations);
+
+        public static ModbusAddressConfiguration BaseModelOld
+        {
+            get { return baseModelOld; }
+        }
+
         #endregion
 
         #region Поля и конструкторы
 
-        private List<ModbusMeasurementRegisterLocation> _measurementRegisterLocations;
-        private List<ModbusDiscreteRegisterLocation> _discreteRegisterLocations;
+        private readonly RestrictedList<ModbusMeasurementRegister> _measurements
+            = new RestrictedList<ModbusMeasurementRegister>(MaximumMeasurementRegistersCount);
+        private readonly RestrictedList<ModbusDiscreteRegister> _discretes
+            = new RestrictedList<ModbusDiscreteRegister>(MaximumDiscreteRegistersCount);
+        private readonly PeriodicalModbusSettings _periodical = new PeriodicalModbusSettings();
 
-        public List<ModbusMeasurementRegisterLocation> MeasurementRegisterLocations
+        public RestrictedList<ModbusMeasurementRegister> Measurements
         {
-            get { return _measurementRegisterLocations; }
+            get { return _measurements; }
         }
 
-        public List<ModbusDiscreteRegisterLocation> DiscreteRegisterLocations
+        public RestrictedList<ModbusDiscreteRegister> Discretes
         {
-            get { return _discreteRegisterLocations; }
+            get { return _discretes; }
+        }
+
+        /// <summary>
+        ///     <para>Настройки периодической передачи регистров</para>
+        /// </summary>
+        public PeriodicalModbusSettings Periodical
+        {
+            get { return _periodical; }
         }
 
         public ushort DiscretesStartingAddress
@@ -312,8 +397,6 @@ namespace IED
         /// </summary>
         public ModbusAddressConfiguration()
         {
-            _measurementRegisterLocations = new List<ModbusMeasurementRegisterLocation>();
-            _discreteRegisterLocations = new List<ModbusDiscreteRegisterLocation>();
         }
 
         /// <summary>
@@ -324,11 +407,11 @@ namespace IED
         /// </summary>
         /// <param name="measurementDataLocations">Конфигурация адресации регистров измерений</param>
         /// <param name="discreteDataLocations">Конфигурация адресации дискретных регистров</param>
-        public ModbusAddressConfiguration(IEnumerable<ModbusMeasurementRegisterLocation> measurementDataLocations,
-            IEnumerable<ModbusDiscreteRegisterLocation> discreteDataLocations)
+        public ModbusAddressConfiguration(IEnumerable<ModbusMeasurementRegister> measurementDataLocations,
+            IEnumerable<ModbusDiscreteRegister> discreteDataLocations)
         {
-            _measurementRegisterLocations = new List<ModbusMeasurementRegisterLocation>(measurementDataLocations);
-            _discreteRegisterLocations = new List<ModbusDiscreteRegisterLocation>(discreteDataLocations);
+            _measurements.AddRange(measurementDataLocations);
+            _discretes.AddRange(discreteDataLocations);
         }
 
         /// <summary>
@@ -339,182 +422,132 @@ namespace IED
         /// <param name="discretesStartingAddress">Начальный адрес дискретных регистров</param>
         /// <param name="discreteDataLocations">Конфигурация адресации дискретных регистров</param>
         public ModbusAddressConfiguration(ushort measurementsStartingAddress,
-            IEnumerable<ModbusMeasurementRegisterLocation> measurementDataLocations,
+            IEnumerable<ModbusMeasurementRegister> measurementDataLocations,
             ushort discretesStartingAddress,
-            IEnumerable<ModbusDiscreteRegisterLocation> discreteDataLocations)
+            IEnumerable<ModbusDiscreteRegister> discreteDataLocations)
+            : this(measurementDataLocations, discreteDataLocations)
         {
             _measurementsStartingAddress = measurementsStartingAddress;
-            _measurementRegisterLocations = new List<ModbusMeasurementRegisterLocation>(measurementDataLocations);
             _discretesStartingAddress = discretesStartingAddress;
-            _discreteRegisterLocations = new List<ModbusDiscreteRegisterLocation>(discreteDataLocations);
         }
         #endregion
 
         #region Методы для управления адресами регистров
         /// <summary>
-        ///     <para>Метод перемещения элементов в списке ModbusMeasurementRegisterLocations, 
+        ///     <para>Метод перемещения элементов в списке Measurements, 
         ///     как в буфере обмена </para>
         /// </summary>
         /// <param name="fromIndex">Индекс перемещаемого элемента</param>
         /// <param name="toIndex">Индекс, куда перемещается элемент</param>
-        public void MoveMeasurementRegisterLocation(int fromIndex, int toIndex)
+        public void MoveMeasurementRegister(int fromIndex, int toIndex)
         {
-            ModbusMeasurementRegisterLocation location = _measurementRegisterLocations[fromIndex];
+            ModbusMeasurementRegister register = _measurements[fromIndex];
 
-            _measurementRegisterLocations.Remove(location);
-            _measurementRegisterLocations.Insert(toIndex, new ModbusMeasurementRegisterLocation(location.Id,
-                location.Definition));
+            _measurements.RemoveAt(fromIndex);
+            _measurements.Insert(toIndex, register);
         }
 
         /// <summary>
-        ///     <para>Метод копирования элементов в списке ModbusMeasurementRegisterLocations</para>
+        ///     <para>Метод копирования элементов в списке Measurements</para>
         /// </summary>
         /// <param name="fromIndex">Индекс копируемого элемента</param>
         /// <param name="toIndex">Индекс, куда вставляется копия элемента</param>
-        public void CopyMeasurementRegisterLocation(int fromIndex, int toIndex)
+        public void CopyMeasurementRegister(int fromIndex, int toIndex)
         {
-            ModbusMeasurementRegisterLocation location = new ModbusMeasurementRegisterLocation(_measurementRegisterLocations[fromIndex].Id,
-                _measurementRegisterLocations[fromIndex].Definition);
-            if (toIndex < _measurementRegisterLocations.Count) _measurementRegisterLocations.Insert(toIndex, location);
-            else _measurementRegisterLocations.Add(location);
+            ModbusMeasurementRegister register = _measurements[fromIndex];
+            if (toIndex < _measurements.Count) _measurements.Insert(toIndex, register);
+            else _measurements.Add(register);
         }
 
         /// <summary>
-        ///     <para>Метод удаления элемента в списке ModbusMeasurementRegisterLocations</para>
+        ///     <para>Метод удаления элемента в списке Measurements</para>
         /// </summary>
         /// <param name="index">Индекс удаляемого элемента</param>
-        public void RemoveMeasurementRegisterLocation(int index)
+        public void RemoveMeasurementRegister(int index)
         {
-            _measurementRegisterLocations.RemoveAt(index);
+            _measurements.RemoveAt(index);
         }
 
         /// <summary>
-        ///     <para>Метод вставки элемента в конец списка ModbusMeasurementRegisterLocations</para>
+        ///     <para>Метод вставки элемента в конец списка Measurements</para>
         /// </summary>
-        /// <param name="location">Добавляемый элемент</param>
-        public void AddMeasurementRegisterLocation(ModbusMeasurementRegisterLocation location)
+        /// <param name="register">Добавляемый элемент</param>
+        public void AddMeasurementRegister(ModbusMeasurementRegister register)
         {
-            _measurementRegisterLocations.Add(location);
+            _measurements.Add(register);
         }
 
 
 
         /// <summary>
-        ///     <para>Метод перемещения элементов в списке ModbusDiscreteRegisterLocations, 
+        ///     <para>Метод перемещения элементов в списке Discretes, 
         ///     как в буфере обмена </para>
         /// </summary>
         /// <param name="fromIndex">Индекс перемещаемого элемента</param>
         /// <param name="toIndex">Индекс, куда перемещается элемент</param>
-        public void MoveDiscreteRegisterLocation(int fromIndex, int toIndex)
+        public void MoveDiscreteRegister(int fromIndex, int toIndex)
         {
-            ModbusDiscreteRegisterLocation location = _discreteRegisterLocations[fromIndex];
+            ModbusDiscreteRegister register = _discretes[fromIndex];
 
-            _discreteRegisterLocations.Remove(location);
-            _discreteRegisterLocations.Insert(toIndex, new ModbusDiscreteRegisterLocation(location.DiscreteType,
-                location.Number, location.Id));
+            _discretes.RemoveAt(fromIndex);
+            _discretes.Insert(toIndex, register);
         }
 
         /// <summary>
-        ///     <para>Метод копирования элементов в списке ModbusDiscreteRegisterLocations</para>
+        ///     <para>Метод копирования элементов в списке Discretes</para>
         /// </summary>
         /// <param name="fromIndex">Индекс копируемого элемента</param>
         /// <param name="toIndex">Индекс, куда вставляется копия элемента</param>
-        public void CopyDiscreteRegisterLocation(int fromIndex, int toIndex)
+        public void CopyDiscreteRegister(int fromIndex, int toIndex)
         {
-            ModbusDiscreteRegisterLocation location = new ModbusDiscreteRegisterLocation(
-                _discreteRegisterLocations[fromIndex].DiscreteType,
-                _discreteRegisterLocations[fromIndex].Number,
-                _discreteRegisterLocations[fromIndex].Id);
-            if (toIndex < _discreteRegisterLocations.Count) _discreteRegisterLocations.Insert(toIndex, location);
-            else _discreteRegisterLocations.Add(location);
+            ModbusDiscreteRegister register = _discretes[fromIndex];
+            if (toIndex < _discretes.Count) _discretes.Insert(toIndex, register);
+            else _discretes.Add(register);
         }
 
         /// <summary>
-        ///     <para>Метод удаления элемента в списке ModbusDiscreteRegisterLocations</para>
+        ///     <para>Метод удаления элемента в списке Discretes</para>
         /// </summary>
         /// <param name="index">Индекс удаляемого элемента</param>
-        public void RemoveDiscreteRegisterLocation(int index)
+        public void RemoveDiscreteRegister(int index)
         {
-            _discreteRegisterLocations.RemoveAt(index);
+            _discretes.RemoveAt(index);
         }
 
         /// <summary>
-        ///     <para>Метод вставки элемента в конец списка ModbusDiscreteRegisterLocations</para>
+        ///     <para>Метод вставки элемента в конец списка Discretes</para>
         /// </summary>
-        /// <param name="location">Добавляемый элемент</param>
-        public void AddDiscreteRegisterLocation(ModbusDiscreteRegisterLocation location)
+        /// <param name="register">Добавляемый элемент</param>
+        public void AddDiscreteRegister(ModbusDiscreteRegister register)
         {
-            _discreteRegisterLocations.Add(location);
+            _discretes.Add(register);
         }
 
         /// <summary>
-        ///     <para>Метод поиска конфигурации расположения регистров измерений по идентификатору</para>
-        /// </summary>
-        /// <param name="id">Идентификатор регистров измерений</param>
-        /// <returns>
-        ///     В случае успешного выполнения метод возвращает конфигурацию расположения измерений, 
-        ///     а в случае неудачи - Empty
-        /// </returns>
-        public ModbusMeasurementRegisterLocation GetMeasurementRegisterLocationById(int id)
-        {
-            foreach (ModbusMeasurementRegisterLocation measurementRegister in _measurementRegisterLocations)
-                if (measurementRegister.Id == id)
-                    return measurementRegister;
-
-            return ModbusMeasurementRegisterLocation.Empty;
-        }
-
-        /// <summary>
-        ///     <para>Метод поиска конфигурации расположения дискретных регистров по идентификатору</para>
-        /// </summary>
-        /// <param name="id">Идентификатор дискретных регистров</param>
-        /// <returns>
-        ///     В случае успешного выполнения метод возвращает конфигурацию расположения дискретных регистров, 
-        ///     а в случае неудачи - Empty
-        /// </returns>
-        public ModbusDiscreteRegisterLocation GetDiscreteRegisterLocationById(int id)
-        {
-            foreach (ModbusDiscreteRegisterLocation discreteRegister in _discreteRegisterLocations)
-                if (discreteRegister.Id == id)
-                    return discreteRegister;
-
-            return ModbusDiscreteRegisterLocation.Empty;
-        }
-
-        /// <summary>
-        ///     <para>Метод восстановления конфигурации из бинарных данных</para>
+        ///     <para>Метод восстановления конфигурации из бинарных данных 
+        ///     (регистры 60100-60351: 16 кодов дискретных регистров, затем 236 кодов регистров измерений)</para>
         /// </summary>
         /// <param name="data">Бинарные данные</param>
-        public void RestoreLocationsFromBinaryData(byte[] data)
+        public void RestoreFromBinaryData(byte[] data)
         {
-            this._discreteRegisterLocations = new List<ModbusDiscreteRegisterLocation>();
+            _discretes.Clear();
 
             for (int i = 0; i < 32; i += 2)
             {
-                int value = ModbusBitConverter.ToUInt16(data, i);
-                ModbusDiscreteRegisterLocation discreteRegisterLocation = ModbusAddressConfiguration.Default.GetDiscreteRegisterLocationById(value);
-                if (discreteRegisterLocation != (ModbusDiscreteRegisterLocation)null)
-                {
-                    this._discreteRegisterLocations.Add(new ModbusDiscreteRegisterLocation(
-                        discreteRegisterLocation.DiscreteType, discreteRegisterLocation.Number, discreteRegisterLocation.Id));
-                }
-                else
-                {
-                    this._discreteRegisterLocations.Add(ModbusDiscreteRegisterLocation.Empty);
-                }
+                ushort value = ModbusBitConverter.ToUInt16(data, i);
+                _discretes.Add(ModbusDiscreteRegister.GetById(value) ?? ModbusDiscreteRegister.Empty);
             }
 
-            this._measurementRegisterLocations = new List<ModbusMeasurementRegisterLocation>();
+            _measurements.Clear();
             int registerCount = 0;            
             for (int i = 32; i < data.Length; i += 2)
             {                
-                int value = ModbusBitConverter.ToUInt16(data, i);
-                ModbusMeasurementRegisterLocation measurementRegisterLocation = ModbusAddressConfiguration.Default.GetMeasurementRegisterLocationById(value);
-                if (measurementRegisterLocation != (ModbusMeasurementRegisterLocation)null)
+                ushort value = ModbusBitConverter.ToUInt16(data, i);
+                ModbusMeasurementRegister register = ModbusMeasurementRegister.GetById(value, true);
+                if (register != null)
                 {
-                    this._measurementRegisterLocations.Add(new ModbusMeasurementRegisterLocation(
-                        measurementRegisterLocation.Id, measurementRegisterLocation.Definition));
-                    registerCount = measurementRegisterLocation.RegisterCount;
+                    _measurements.Add(register);
+                    registerCount = register.RegisterCount;
                 }
                 else if (registerCount > 1)
                 {
@@ -522,15 +555,15 @@ namespace IED
                 }
                 else
                 {
-                    this._measurementRegisterLocations.Add(ModbusMeasurementRegisterLocation.Empty);
+                    _measurements.Add(ModbusMeasurementRegister.Empty);
                 }
             }
 
-            for (int i = this._discreteRegisterLocations.Count - 1; i >= 0; i--)
+            for (int i = _discretes.Count - 1; i >= 0; i--)
             {
-                if (this._discreteRegisterLocations[i] == ModbusDiscreteRegisterLocation.Empty)
+                if (_discretes[i] == ModbusDiscreteRegister.Empty)
                 {
-                    this._discreteRegisterLocations.RemoveAt(i);
+                    _discretes.RemoveAt(i);
                 }
                 else
                 {
@@ -538,11 +571,11 @@ namespace IED
                 }
             }
 
-            for (int i = this._measurementRegisterLocations.Count - 1; i >= 0; i--)
+            for (int i = _measurements.Count - 1; i >= 0; i--)
             {
-                if (this._measurementRegisterLocations[i] == ModbusMeasurementRegisterLocation.Empty)
+                if (_measurements[i] == ModbusMeasurementRegister.Empty)
                 {
-                    this._measurementRegisterLocations.RemoveAt(i);
+                    _measurements.RemoveAt(i);
                 }
                 else
                 {
@@ -554,7 +587,7 @@ namespace IED
 
         #region Методы для обработки конфигурации
         /// <summary>
-        /// Метод, который генерирует массив конфигурации регистров устройства
+        /// Метод, который генерирует массив конфигурации регистров устройства (регистры 60098-60351)
         /// </summary>
         /// <returns>Массив ushort конфигурации регистров устройства</returns>
         public ushort[] GetConfigurationDataArray()
@@ -568,13 +601,13 @@ namespace IED
             int i = 0;
             while (start < 18)
             {
-                if (i < this._discreteRegisterLocations.Count)
+                if (i < this._discretes.Count)
                 {
-                    data[start] = this._discreteRegisterLocations[i++].Id;
+                    data[start] = this._discretes[i++].Id;
                 }
                 else
                 {
-                    data[start] = ModbusDiscreteRegisterLocation.Empty.Id;
+                    data[start] = ModbusDiscreteRegister.Empty.Id;
                 }
                 start++;
             }
@@ -583,17 +616,17 @@ namespace IED
             start = 18;
             while (start < data.Length)
             {
-                if (j < this._measurementRegisterLocations.Count)
+                if (j < this._measurements.Count)
                 {
-                    for (int k = 0; k < this._measurementRegisterLocations[j].RegisterCount; k++)
+                    for (int k = 0; k < this._measurements[j].RegisterCount; k++)
                     {
-                        data[start] = (ushort)(this._measurementRegisterLocations[j].Id + k);
+                        data[start] = (ushort)(this._measurements[j].Id + k);
                         start++;
                     }
                 }
                 else
                 {
-                    data[start++] = ModbusMeasurementRegisterLocation.Empty.Id;
+                    data[start++] = ModbusMeasurementRegister.Empty.Id;
                 }
 
                 j++;
@@ -604,44 +637,100 @@ namespace IED
 
         /// <summary>
         ///     <para>Метод создания копий объектов ModbusAddressConfiguration,
-        ///     чтобы не изменить оригинал, который находится в Default</para>
+        ///     чтобы не изменить оригинал, который находится в BaseModelDefault</para>
         /// </summary>
         /// <returns>Возвращает копию объекта класса ModbusAddressConfiguration</returns>
         public ModbusAddressConfiguration Clone()
         {
-            ModbusAddressConfiguration result =
-                new ModbusAddressConfiguration(this._measurementRegisterLocations, this._discreteRegisterLocations);
-            result.MeasurementsStartingAddress = _measurementsStartingAddress;
-            result.DiscretesStartingAddress = _discretesStartingAddress;
+            ModbusAddressConfiguration result = new ModbusAddressConfiguration(
+                _measurementsStartingAddress, _measurements, _discretesStartingAddress, _discretes);
+            result.Periodical.Enabled = _periodical.Enabled;
+            result.Periodical.StartingAddress = _periodical.StartingAddress;
+            result.Periodical.Count = _periodical.Count;
+            result.Periodical.Interval = _periodical.Interval;
             return result;
         }
 
-        internal void Unwrap(ModbusAddressConfigurationWrapper wrapper)
+        #endregion
+
+        #region XML
+
+        public XmlSchema GetSchema()
         {
-            this._measurementsStartingAddress = wrapper.MeasurementsStartingAddress;
-            this._discretesStartingAddress = wrapper.DiscretesStartingAddress;
+            return null;
+        }
 
-            this._measurementRegisterLocations.Clear();
-            foreach (RegisterLocationWrapper wrappedRegisterLocation in wrapper.MeasurementRegisters)
-            {
-                this._measurementRegisterLocations.Add(
-                    ModbusAddressConfiguration.Default.GetMeasurementRegisterLocationById(wrappedRegisterLocation.Id));
+        public void ReadXml(XmlReader reader)
+        {
+            ReadXml(reader, 1);
+        }
 
-                if (this._measurementRegisterLocations.Count == MaximumMeasurementRegistersCount)
-                    break;
-            }
+        /// <summary>
+        ///     <para>Читает конфигурацию из элемента, на котором стоит reader, до его конца</para>
+        /// </summary>
+        /// <param name="version">Версия файла проекта (формат конфигурации во всех версиях один)</param>
+        public void ReadXml(XmlReader reader, int version)
+        {
+            _measurementsStartingAddress = UInt16.Parse(reader["MeasurementsStartingAddress"], CultureInfo.InvariantCulture);
+            _discretesStartingAddress = UInt16.Parse(reader["DiscretesStartingAddress"], CultureInfo.InvariantCulture);
+            reader.ReadStartElement();
 
+            reader.MoveToContent();
+            _periodical.Enabled = Boolean.Parse(reader["Enabled"]);
+            _periodical.StartingAddress = UInt16.Parse(reader["StartingAddress"], CultureInfo.InvariantCulture);
+            _periodical.Count = UInt16.Parse(reader["Count"], CultureInfo.InvariantCulture);
+            _periodical.Interval = UInt16.Parse(reader["Interval"], CultureInfo.InvariantCulture);
+            reader.Skip();
 
-            this._discreteRegisterLocations.Clear();
-            foreach (RegisterLocationWrapper wrappedRegisterLocation in wrapper.DiscreteRegisters)
-            {
-                this._discreteRegisterLocations.Add(
-                    ModbusAddressConfiguration.Default.GetDiscreteRegisterLocationById(wrappedRegisterLocation.Id));
+            _measurements.Clear();
+            foreach (ushort id in ReadIds(reader, "Measurements"))
+                _measurements.Add(ModbusMeasurementRegister.GetById(id, true) ?? ModbusMeasurementRegister.Empty);
 
-                if (this._discreteRegisterLocations.Count == MaximumDiscreteRegistersCount)
-                    break;
-            }
+            _discretes.Clear();
+            foreach (ushort id in ReadIds(reader, "Discretes"))
+                _discretes.Add(ModbusDiscreteRegister.GetById(id) ?? ModbusDiscreteRegister.Empty);
 
+            reader.ReadEndElement();
+        }
+
+        public void WriteXml(XmlWriter writer)
+        {
+            WriteXml(writer, 1);
+        }
+
+        /// <summary>
+        ///     <para>Записывает конфигурацию в открытый элемент writer</para>
+        /// </summary>
+        /// <param name="version">Версия файла проекта (формат конфигурации во всех версиях один)</param>
+        public void WriteXml(XmlWriter writer, int version)
+        {
+            writer.WriteAttributeString("MeasurementsStartingAddress", _measurementsStartingAddress.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("DiscretesStartingAddress", _discretesStartingAddress.ToString(CultureInfo.InvariantCulture));
+
+            writer.WriteStartElement("Periodical");
+            writer.WriteAttributeString("Enabled", _periodical.Enabled.ToString(CultureInfo.InvariantCulture).ToLowerInvariant());
+            writer.WriteAttributeString("StartingAddress", _periodical.StartingAddress.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("Count", _periodical.Count.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("Interval", _periodical.Interval.ToString(CultureInfo.InvariantCulture));
+            writer.WriteEndElement();
+
+            // Коды регистров через пробел
+            List<string> ids = new List<string>();
+            foreach (ModbusMeasurementRegister register in _measurements)
+                ids.Add(register.Id.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("Measurements", String.Join(" ", ids));
+
+            ids.Clear();
+            foreach (ModbusDiscreteRegister register in _discretes)
+                ids.Add(register.Id.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString("Discretes", String.Join(" ", ids));
+        }
+
+        private static ushort[] ReadIds(XmlReader reader, string name)
+        {
+            return Array.ConvertAll(
+                reader.ReadElementString(name).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries),
+                id => UInt16.Parse(id, CultureInfo.InvariantCulture));
         }
 
         #endregion

@@ -14,7 +14,7 @@ namespace Ied.Protocols.FT3
             : this(address, command, null)
         { }
 
-		public RequestBuilder(byte address, Command command, byte[] parameters)
+		public RequestBuilder(byte address, Command command, params byte[] parameters)
             :this(address, command.Code, parameters)
             {}
 
