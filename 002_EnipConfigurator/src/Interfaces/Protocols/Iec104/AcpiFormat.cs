@@ -4,7 +4,8 @@ namespace Ied.Protocols.Iec104
 	{
 		FormatI = 0,
 		FormatS = 1,
-		FormatU = 3
+		FormatU = 3,
+		Unknown = -1
 	}
 
 	public enum AcpiFormatUCommand

@@ -24,6 +24,88 @@ namespace Ied.Protocols.Iec104
 
             return (AcpiFormat)(data[index] & 0x03);
         }
+
+        // Порядковые номера передаются 15 битами, младший бит первого байта — признак формата
+        protected ushort GetNumber(int index)
+        {
+            return (ushort)((Packet[index] >> 1) | (Packet[index + 1] << 7));
+        }
+
+        protected void SetNumber(int index, int number)
+        {
+            Packet[index] = (byte)(number << 1);
+            Packet[index + 1] = (byte)(number >> 7);
+        }
+    }
+    public class AcpiFormatI : Acpi
+    {
+        public override AcpiFormat Format
+        {
+            get
+            {
+                return AcpiFormat.FormatI;
+            }
+        }
+
+        public ushort SentNumber
+        {
+            get
+            {
+                return GetNumber(0);
+            }
+        }
+
+        public ushort ReceivedNumber
+        {
+            get
+            {
+                return GetNumber(2);
+            }
+        }
+
+        public AcpiFormatI(byte[] data, int index)
+        {
+            if (Acpi.GetFormat(data, index) != Format)
+                throw new InvalidOperationException("Неверный формат ACPI");
+            Array.Copy(data, index, Packet, 0, Packet.Length);
+        }
+
+        public AcpiFormatI(int sentNumber, int receivedNumber)
+        {
+            SetNumber(0, sentNumber);
+            SetNumber(2, receivedNumber);
+        }
+    }
+    public class AcpiFormatS : Acpi
+    {
+        public override AcpiFormat Format
+        {
+            get
+            {
+                return AcpiFormat.FormatS;
+            }
+        }
+
+        public ushort ReceivedNumber
+        {
+            get
+            {
+                return GetNumber(2);
+            }
+        }
+
+        public AcpiFormatS(byte[] data, int index)
+        {
+            if (Acpi.GetFormat(data, index) != Format)
+                throw new InvalidOperationException("Неверный формат ACPI");
+            Array.Copy(data, index, Packet, 0, Packet.Length);
+        }
+
+        public AcpiFormatS(ushort receivedNumber)
+        {
+            Packet[0] = (byte)Format;
+            SetNumber(2, receivedNumber);
+        }
     }
     public class AcpiFormatU : Acpi
     {
