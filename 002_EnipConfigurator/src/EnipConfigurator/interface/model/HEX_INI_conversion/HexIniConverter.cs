@@ -747,7 +747,7 @@ namespace Ied.ExtraSettings
                 else
                     throw new InvalidExtraSettingsFileFormatException("Данный файл не соответствует формату hex");
             }
-            if (dataIndex != data.Length)
+            if (data == null || dataIndex != data.Length)
                 throw new InvalidExtraSettingsFileFormatException("Данный файл не соответствует формату hex");
 
             dataIndex = 8;
