@@ -5,7 +5,7 @@ namespace Ied.Protocols.Iec104
 		FormatI = 0,
 		FormatS = 1,
 		FormatU = 3,
-		Unknown = -1
+		Unknown = 4 // не распознан
 	}
 
 	public enum AcpiFormatUCommand
