@@ -1,17 +1,33 @@
-// Стоит вместо прибора ЭНИП (временная точка входа помощника h2: только сервисный порт;
-// её заменяет Program.cs заглушки счётчика, где режимы FT3/Modbus, ft12 и iec104).
-using System;
-
-static class Program
+// Stand-in for the ENIP meter (the device itself): started by socat on a pty or a TCP port, it reads the
+// requests on standard input and writes the replies on standard output.
+//   EnipMeter.exe <state-file>               the meter's RS-485 port: FT3 and Modbus RTU (Meter.cs)
+//   EnipMeter.exe <state-file> ft12|iec104   the meter's service port (ServicePort.cs)
+namespace EnipMeter
 {
-    static int Main(string[] args)
+    using System;
+
+    internal static class Program
     {
-        if (args.Length != 2)
+        private static int Main(string[] args)
         {
-            Console.Error.WriteLine("EnipMeter.exe <state-file> ft12|iec104");
-            return 1;
+            if (args.Length < 1 || args.Length > 2)
+            {
+                Console.Error.WriteLine("usage: EnipMeter.exe <state-file> [ft12|iec104]");
+                return 2;
+            }
+
+            var input = Console.OpenStandardInput();
+            var output = Console.OpenStandardOutput();
+            if (args.Length == 2)
+            {
+                ServicePort.Run(args[1], input, output, args[0]);
+            }
+            else
+            {
+                new Meter(new MeterState(args[0])).Run(input, output);
+            }
+
+            return 0;
         }
-        ServicePort.Run(args[1], Console.OpenStandardInput(), Console.OpenStandardOutput(), args[0]);
-        return 0;
     }
 }
