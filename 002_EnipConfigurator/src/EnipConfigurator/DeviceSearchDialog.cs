@@ -109,6 +109,9 @@ namespace EnipConfigurator
                     Post(new Action<string>(ShowError), Properties.Resources.PortException);
                 }
 
+                // порт освобождается для групп окна, в которые перейдут найденные устройства
+                result.Disconnect();
+
                 // найденные устройства входят в группу результата только после перебора:
                 // пока идёт поиск, в группе одно проверяемое устройство
                 foreach (Enip device in found)
