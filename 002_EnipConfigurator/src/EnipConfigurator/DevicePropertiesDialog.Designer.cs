@@ -94,6 +94,7 @@ namespace EnipConfigurator
             this.tbName.Name = "tbName";
             this.tbName.Size = new System.Drawing.Size(164, 20);
             this.tbName.TabIndex = 1;
+            this.tbName.TextChanged += new System.EventHandler(this.Value_Changed);
             // 
             // cmbBaudRate
             // 
@@ -183,7 +184,6 @@ namespace EnipConfigurator
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Свойства устройства";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DevicePropertiesDialog_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.nudAddress)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

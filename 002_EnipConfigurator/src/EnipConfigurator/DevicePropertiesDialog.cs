@@ -104,13 +104,9 @@ namespace EnipConfigurator
             get { return cmbEthernetPorts.SelectedIndex; }
         }
 
-        private void DevicePropertiesDialog_FormClosing(object sender, FormClosingEventArgs e)
+        private void Value_Changed(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK && DeviceName.Length == 0)
-            {
-                MessageBox.Show(this, "Укажите имя устройства.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                e.Cancel = true;
-            }
+            btnOK.Enabled = DeviceName.Length > 0;
         }
     }
 }

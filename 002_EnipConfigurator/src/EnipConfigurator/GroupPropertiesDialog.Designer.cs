@@ -71,6 +71,7 @@ namespace EnipConfigurator
             this.tbName.Name = "tbName";
             this.tbName.Size = new System.Drawing.Size(184, 20);
             this.tbName.TabIndex = 1;
+            this.tbName.TextChanged += new System.EventHandler(this.Value_Changed);
             // 
             // cmbPortName
             // 
@@ -79,6 +80,7 @@ namespace EnipConfigurator
             this.cmbPortName.Name = "cmbPortName";
             this.cmbPortName.Size = new System.Drawing.Size(184, 21);
             this.cmbPortName.TabIndex = 3;
+            this.cmbPortName.SelectedIndexChanged += new System.EventHandler(this.Value_Changed);
             // 
             // cmbProtocol
             // 
@@ -87,6 +89,7 @@ namespace EnipConfigurator
             this.cmbProtocol.Name = "cmbProtocol";
             this.cmbProtocol.Size = new System.Drawing.Size(184, 21);
             this.cmbProtocol.TabIndex = 5;
+            this.cmbProtocol.SelectedIndexChanged += new System.EventHandler(this.Value_Changed);
             // 
             // btnOK
             // 
@@ -134,7 +137,6 @@ namespace EnipConfigurator
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Свойства группы";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.GroupPropertiesDialog_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -69,13 +69,9 @@ namespace EnipConfigurator
             get { return (Protocol)cmbProtocol.SelectedItem; }
         }
 
-        private void GroupPropertiesDialog_FormClosing(object sender, FormClosingEventArgs e)
+        private void Value_Changed(object sender, EventArgs e)
         {
-            if (DialogResult == DialogResult.OK && (GroupName.Length == 0 || PortName == null || Protocol == null))
-            {
-                MessageBox.Show(this, "Укажите имя группы, порт и протокол.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                e.Cancel = true;
-            }
+            btnOK.Enabled = GroupName.Length > 0 && PortName != null && Protocol != null;
         }
     }
 }
