@@ -85,7 +85,7 @@ namespace EnipConfigurator
             1,
             0,
             0,
-            2});
+            131072});
             this.nudPrimaryCurrent.Name = "nudPrimaryCurrent";
             this.nudPrimaryCurrent.Size = new System.Drawing.Size(100, 20);
             this.nudPrimaryCurrent.TabIndex = 0;
@@ -105,7 +105,7 @@ namespace EnipConfigurator
             1,
             0,
             0,
-            2});
+            131072});
             this.nudSecondaryCurrent.Name = "nudSecondaryCurrent";
             this.nudSecondaryCurrent.Size = new System.Drawing.Size(100, 20);
             this.nudSecondaryCurrent.TabIndex = 1;
@@ -154,7 +154,7 @@ namespace EnipConfigurator
             1,
             0,
             0,
-            2});
+            131072});
             this.nudPrimaryVoltage.Name = "nudPrimaryVoltage";
             this.nudPrimaryVoltage.Size = new System.Drawing.Size(100, 20);
             this.nudPrimaryVoltage.TabIndex = 0;
@@ -174,7 +174,7 @@ namespace EnipConfigurator
             1,
             0,
             0,
-            2});
+            131072});
             this.nudSecondaryVoltage.Name = "nudSecondaryVoltage";
             this.nudSecondaryVoltage.Size = new System.Drawing.Size(100, 20);
             this.nudSecondaryVoltage.TabIndex = 1;
