@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -9,6 +10,11 @@ namespace SolvoZa
     public class SplitButton : Button
     {
         private const int SplitWidth = 18;
+
+        /// <summary>
+        /// Кнопка мыши нажата на стрелке: отпускание не считается щелчком
+        /// </summary>
+        private bool arrowPressed;
 
         public SplitButton()
         {
@@ -27,12 +33,33 @@ namespace SolvoZa
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left && OverArrow(e.Location))
+            arrowPressed = e.Button == MouseButtons.Left && OverArrow(e.Location);
+            if (arrowPressed)
             {
                 SplitMenuStrip.Show(this, new Point(0, Height));
                 return;
             }
             base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs mevent)
+        {
+            base.OnMouseUp(mevent);
+            arrowPressed = false;
+        }
+
+        protected override void OnKeyDown(KeyEventArgs kevent)
+        {
+            arrowPressed = false;
+            base.OnKeyDown(kevent);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (!arrowPressed)
+            {
+                base.OnClick(e);
+            }
         }
 
         protected override void OnPaint(PaintEventArgs pevent)
