@@ -45,7 +45,9 @@ namespace EnipConfigurator.Tests
 
         private void Start()
         {
-            string meter = Path.Combine(Path.GetDirectoryName(typeof(MeterFixture).Assembly.Location), "EnipMeter.exe");
+            // CodeBase: the test assembly may run from a shadow copy
+            string tests = Path.GetDirectoryName(new Uri(typeof(MeterFixture).Assembly.CodeBase).LocalPath);
+            string meter = Path.Combine(tests, "EnipMeter.exe");
             socat = Process.Start(new ProcessStartInfo("socat")
             {
                 Arguments = string.Format("pty,raw,echo=0,link={0} \"exec:mono {1} {2}\"", PortName, meter, StateFile),
