@@ -1,4 +1,5 @@
-// Stand-in for the ENIP meter's RS-485 port (an ЭНИП-3 of the base model with a real-time clock): answers,
+// Stand-in for the ENIP meter's RS-485 port (an ЭНИП-3 with a real-time clock, of the base model with its Modbus
+// address table, or of the extended model with the fixed layout and float registers): answers,
 // at its own address, the FT3 and Modbus RTU requests of the configurator (GAPS.md §5, EnipFT3.cs, EnipModbus.cs)
 // with measurement values of its own (a steady three-phase load with slight variation over time), and keeps
 // what the program writes in the state file (MeterState). It speaks one protocol at a time, telling the
@@ -14,6 +15,9 @@ namespace EnipMeter
     {
         private const ushort HardwareId = 13200; // ЭНИП-3
         private const byte ModelBase = 1;
+        private const byte ModelExtended = 3;
+        private const int FloatRegister = 358;
+        private const int FloatRegisterCount = 122;
         private const byte RealTimeClock = 0x80;
         private const byte SoftVersion = 5;
         private const int DataLength = 146;
@@ -38,6 +42,16 @@ namespace EnipMeter
             { 122, 6 }, { 124, 7 }, { 126, 8 }, { 128, 15 }, { 130, 16 }, { 132, 17 },
             { 134, 86 }, { 136, 87 }, { 138, 88 }, { 140, 89 }, { 142, 90 }, { 144, 91 },
         };
+
+        /// <summary>Float registers 256, 258 … 354 of the extended model: the id of the quantity each one gives.</summary>
+        private static readonly int[] FloatSources =
+        {
+            0, 1, 2, 3, 4, 5, 88, 18, 19, 20, 89, 21, 22, 23, 91, 6, 7, 8, 9, 10, 11, 12, 13, 14,
+            86, 24, 25, 26, 87, 27, 28, 29, 90, 15, 16, 17, 30, 83, 85, 84, 81, 92, 93, 94, 95, 96, 76, 77, 78, 79,
+        };
+
+        private static readonly int[] Voltages = { 0, 1, 2, 9, 10, 11, 83, 84, 85, 92, 94, 96 };
+        private static readonly int[] Currents = { 3, 4, 5, 12, 13, 14, 93, 95 };
 
         private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1);
 
@@ -112,7 +126,7 @@ namespace EnipMeter
                 case 0x08: // описание
                     var description = new byte[10];
                     BitConverter.GetBytes(HardwareId).CopyTo(description, 0);
-                    description[2] = ModelBase;
+                    description[2] = state.Extended ? ModelExtended : ModelBase;
                     description[3] = (byte)(RatedValuesType() << 4);
                     description[4] = RealTimeClock;
                     description[5] = SoftVersion;
@@ -275,7 +289,7 @@ namespace EnipMeter
             byte function = request[1];
             int start = (request[2] << 8) | request[3];
             int value = (request[4] << 8) | request[5];
-            ushort[] table = state.ModbusTable;
+            ushort[] table = state.Extended ? MeterState.ExtendedTable() : state.ModbusTable;
             var reply = new List<byte> { request[0], function };
 
             switch (function)
@@ -358,9 +372,14 @@ namespace EnipMeter
         /// <summary>Registers 60000-60013 (settings), 60098-60351 (address table), the measurements by id; -1 if none.</summary>
         private int ReadRegister(int address, ushort[] table)
         {
+            if (state.Extended && address >= FloatRegister && address < FloatRegister + FloatRegisterCount)
+            {
+                return FloatWord(address - FloatRegister);
+            }
+
             if (address >= TableRegister && address < TableRegister + TableLength)
             {
-                return table[address - TableRegister];
+                return state.Extended ? -1 : table[address - TableRegister];
             }
 
             if (address >= table[1] && address < table[1] + TableLength - 18)
@@ -392,7 +411,7 @@ namespace EnipMeter
         /// <summary>Writes a register; address and baud rate take effect on restart (60006 = 55AA).</summary>
         private bool WriteRegister(int address, ushort value, ushort[] table)
         {
-            if (address >= TableRegister && address < TableRegister + TableLength)
+            if (address >= TableRegister && address < TableRegister + TableLength && !state.Extended)
             {
                 table[address - TableRegister] = value;
                 state.ModbusTable = table;
@@ -566,6 +585,30 @@ namespace EnipMeter
                 case 181: return state.VoltageResolution;
                 default: return 0; // энергия выдачи и ёмкостная, пустые регистры
             }
+        }
+
+        /// <summary>
+        /// Extended model, registers from 358: floats (low word first) with the ids 256-354 of
+        /// ModbusMeasurementRegister, in the program's units; after them zeros.
+        /// </summary>
+        private ushort FloatWord(int offset)
+        {
+            if (offset / 2 >= FloatSources.Length)
+            {
+                return 0;
+            }
+
+            int id = FloatSources[offset / 2];
+            double raw = id == 30 || id == 81 || Voltages.Contains(id) || Currents.Contains(id) ? (double)Word(id) : (short)Word(id);
+            double ni = Math.Round(state.CurrentResolution / 1000.0, 3);
+            double nu = Math.Round(state.VoltageResolution / 10.0, 3);
+            double value = Voltages.Contains(id) ? raw * 0.01 * nu
+                : Currents.Contains(id) ? raw * 0.001 * ni
+                : id == 30 || (id >= 76 && id <= 79) ? raw * 0.001
+                : id == 81 ? raw * 0.01
+                : raw * 0.1 * ni * nu;
+            uint bits = BitConverter.ToUInt32(BitConverter.GetBytes((float)value), 0);
+            return Half(bits, offset % 2);
         }
 
         private static ushort Half(uint value, int high)

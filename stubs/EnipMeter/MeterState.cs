@@ -1,4 +1,4 @@
-// Stand-in for the ENIP meter's non-volatile memory: what the program writes (address, baud rate, protocol,
+// Stand-in for the ENIP meter's non-volatile memory: its model ("model=extended" or the base one) and what the program writes (address, baud rate, protocol,
 // coefficients, resolutions, FT3 special options, Modbus address table, periodical settings, clock, energy
 // reset time) kept in a plain "key=value" text file, read back by the next connection. Keys this file does not
 // know (e.g. those of the service port) are kept as they are.
@@ -28,6 +28,12 @@ namespace EnipMeter
         {
             get { return Get("protocol", "FT3") == "Modbus"; }
             set { Set("protocol", value ? "Modbus" : "FT3"); }
+        }
+
+        /// <summary>"model=extended": the extended model (fixed Modbus layout with floats, no address table).</summary>
+        public bool Extended
+        {
+            get { return Get("model", "base") == "extended"; }
         }
 
         public byte Address
@@ -104,6 +110,21 @@ namespace EnipMeter
         {
             get { return new DateTime(GetInt("energy-reset", new DateTime(2026, 1, 1).Ticks), DateTimeKind.Utc); }
             set { Set("energy-reset", value.Ticks); }
+        }
+
+        /// <summary>Fixed registers of the extended model from 304 (ModbusAddressConfiguration.ExtendedModelDefault).</summary>
+        public static ushort[] ExtendedTable()
+        {
+            var ids = new List<int> { 16, 304 };
+            ids.AddRange(DefaultIds().Take(16));
+            ids.AddRange(new[]
+            {
+                0, 1, 2, 3, 4, 5, 88, 18, 19, 20, 89, 21, 22, 23, 91, 6, 7, 8, 9, 10, 11, 12, 13, 14,
+                86, 24, 25, 26, 87, 27, 28, 29, 90, 15, 16, 17, 30, 83, 85, 84, 31, 92, 93, 94, 95, 96,
+                76, 77, 78, 79, 178, 179, 180, 181,
+            });
+            ids.AddRange(Enumerable.Repeat(177, 254 - ids.Count));
+            return ids.Select(i => (ushort)i).ToArray();
         }
 
         private static IEnumerable<int> DefaultIds()

@@ -63,19 +63,23 @@ namespace EnipConfigurator.Tests
             }
         }
 
-        // Опрос по FT3 и по Modbus: получены значения прибора (57,7 В, 4 А, 50 Гц при разрешении 5 А / 100 В).
+        // Опрос по FT3, по Modbus и по Modbus с плавающей точкой (расширенная модель, пункт меню «Значения с
+        // плавающей точкой»): получены значения прибора (57,7 В, 4 А, 50 Гц при разрешении 5 А / 100 В).
         [Theory]
-        [InlineData("FT3")]
-        [InlineData("Modbus")]
-        public void PollingReceivesMeterValues(string protocol)
+        [InlineData("FT3", "base")]
+        [InlineData("Modbus", "base")]
+        [InlineData("Modbus", "extended")]
+        public void PollingReceivesMeterValues(string protocol, string model)
         {
-            using (var meter = new MeterFixture("protocol=" + protocol))
+            using (var meter = new MeterFixture("protocol=" + protocol, "model=" + model))
             {
                 ComGroup group = NewGroup(protocol == "FT3" ? Protocol.FT3 : Protocol.Modbus, meter);
                 Enip device = Add(group, 1);
                 try
                 {
                     Assert.True(Wait(h => device.Connected += h, device.Connect));
+                    Assert.Equal(model == "base" ? EnipModel.Base : EnipModel.Extended, device.Description.Model);
+                    device.FloatValues = model == "extended";
                     Idle(group);
                     Assert.True(Wait(h => device.MeasurementDataReceived += h, () => device.StartDataDemand(100)));
                     AssertMeterValues(device.MeasurementData);
