@@ -1,4 +1,7 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using Ied;
@@ -109,6 +112,73 @@ namespace EnipConfigurator.Tests
                 Assert.Equal("00100000", Bits(settings[0, 2]));
                 Assert.Equal("01100000", Bits(settings[0, 1]));
                 Assert.Equal("10000000", Bits(settings[0, 3]));
+            }
+        }
+
+        // Выполняет act, когда condition станет истинным (опрос таймером окна, не дольше 15 с).
+        static void Until(Func<bool> condition, Action act)
+        {
+            var timer = new Timer { Interval = 50 };
+            int ticks = 0;
+            timer.Tick += (s, e) =>
+            {
+                if (condition() || ++ticks > 300)
+                {
+                    timer.Dispose();
+                    act();
+                }
+            };
+            timer.Start();
+        }
+
+        // Открывает диалог конфигурации портов, запоминает показанное, задаёт порту 1 новые значения и записывает.
+        static string[] EditPorts(PortConfigurationDialog dialog, ushort address, int baudRate, ProtocolType protocol)
+        {
+            var shown = new string[3];
+            WhenShown<PortConfigurationDialog>(f =>
+            {
+                var write = Get<Button>(f, "btnWrite");
+                var status = Get<Label>(f, "lStatus");
+                Until(() => write.Enabled, () =>
+                {
+                    shown[0] = string.Format("{0} {1} {2}", Get<NumericUpDown>(f, "nudAddress1").Value, Get<ComboBox>(f, "cmbBaudRate1").SelectedItem, Get<ComboBox>(f, "cmbProtocol1").SelectedIndex);
+                    shown[1] = string.Format("{0} {1} {2}", Get<NumericUpDown>(f, "nudAddress2").Value, Get<ComboBox>(f, "cmbBaudRate2").SelectedItem, Get<ComboBox>(f, "cmbProtocol2").SelectedIndex);
+                    Get<NumericUpDown>(f, "nudAddress1").Value = address;
+                    Get<ComboBox>(f, "cmbBaudRate1").SelectedItem = baudRate;
+                    Get<ComboBox>(f, "cmbProtocol1").SelectedIndex = (int)protocol;
+                    write.PerformClick();
+                    Until(() => write.Enabled, () => { shown[2] = status.Text; f.Close(); });
+                });
+            });
+            dialog.ShowDialog();
+            return shown;
+        }
+
+        // Конфигурация портов 1 и 2 читается с прибора (заглушка по МЭК 104 на 127.0.0.1:2404),
+        // изменённая записывается в его информационный блок и читается следующим подключением.
+        [Fact]
+        public void PortConfigurationIsReadAndWrittenThroughServicePort()
+        {
+            string tests = Path.GetDirectoryName(new Uri(typeof(ExtraSettingsDialogTests).Assembly.CodeBase).LocalPath);
+            string state = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var socat = Process.Start(new ProcessStartInfo("socat", string.Format(
+                "tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork \"exec:mono {0} {1} iec104\"", Path.Combine(tests, "EnipMeter.exe"), state)) { UseShellExecute = false });
+            try
+            {
+                System.Threading.Thread.Sleep(500);
+                string[] first = EditPorts(new PortConfigurationDialog(IPAddress.Loopback, 1), 12, 4800, ProtocolType.Modbus);
+                string[] second = EditPorts(new PortConfigurationDialog(IPAddress.Loopback, 1), 12, 4800, ProtocolType.Modbus);
+
+                Assert.Equal(new[] { "1 19200 0", "1 19200 0", "Конфигурация портов записана" }, first);
+                Assert.Equal(new[] { "12 4800 1", "1 19200 0", "Конфигурация портов записана" }, second);
+                // порт 1: адрес 12, индекс скорости 3 (4800), Modbus; порт 2 по умолчанию
+                Assert.Equal("0C00030101000100", File.ReadAllLines(state + ".service")[0].Substring(32, 16));
+            }
+            finally
+            {
+                Process.Start("kill", socat.Id.ToString()).WaitForExit();
+                socat.WaitForExit();
+                File.Delete(state + ".service");
             }
         }
 
