@@ -55,6 +55,7 @@ namespace EnipConfigurator
             enipService = service;
             enipService.Connected += new EventHandler(enipService_Connected);
             enipService.ConnectionFailed += new EventHandler(enipService_ConnectionFailed);
+            enipService.UnknownVersionEncountered += new EventHandler(enipService_UnknownVersionEncountered);
             enipService.ConfigurationWritten += new EventHandler(enipService_ConfigurationWritten);
             enipService.ConfigurationWriteError += new EventHandler(enipService_ConfigurationWriteError);
         }
@@ -117,6 +118,7 @@ namespace EnipConfigurator
         {
             enipService.Connected -= new EventHandler(enipService_Connected);
             enipService.ConnectionFailed -= new EventHandler(enipService_ConnectionFailed);
+            enipService.UnknownVersionEncountered -= new EventHandler(enipService_UnknownVersionEncountered);
             enipService.ConfigurationWritten -= new EventHandler(enipService_ConfigurationWritten);
             enipService.ConfigurationWriteError -= new EventHandler(enipService_ConfigurationWriteError);
             enipService.Disconnect();
@@ -167,6 +169,14 @@ namespace EnipConfigurator
 
             SetControls(false);
             lStatus.Text = "Соединение разорвано";
+        }
+
+        private void enipService_UnknownVersionEncountered(object sender, EventArgs e)
+        {
+            if (InvokedElsewhere(enipService_UnknownVersionEncountered, sender, e))
+                return;
+
+            lStatus.Text = "Версия ЭНИП не поддерживается";
         }
 
         private void enipService_ConfigurationWritten(object sender, EventArgs e)
