@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Ied;
 using Xunit;
@@ -30,6 +32,44 @@ namespace EnipConfigurator.Tests
                     }
             };
             Application.Idle += idle;
+        }
+
+        // Показывает окно модально и проходит шаги по таймеру: шаг возвращает true, когда выполнен.
+        // Если шаги не пройдены за 60 с, окно закрывается (Cancel).
+        static DialogResult Drive(Form dialog, params Func<bool>[] steps)
+        {
+            int step = 0;
+            DateTime end = DateTime.Now.AddSeconds(60);
+            var timer = new System.Windows.Forms.Timer { Interval = 20 };
+            timer.Tick += (s, e) =>
+            {
+                if (step < steps.Length && steps[step]())
+                    step++;
+                if (step == steps.Length || DateTime.Now > end)
+                {
+                    timer.Stop();
+                    if (step < steps.Length)
+                        dialog.Close();
+                }
+            };
+            timer.Start();
+            DialogResult result = dialog.ShowDialog();
+            timer.Dispose();
+            Assert.Equal(steps.Length, step);
+            return result;
+        }
+
+        // Устройство, с которым главное окно установило связь (окна коэффициентов и значений открываются для таких).
+        static Enip Connected(MeterFixture meter, Protocol protocol, byte address)
+        {
+            var group = new ComGroup(new ComObject("Объект"), "Группа", protocol, meter.PortName);
+            Enip device = Enip.Create(group, "Устройство", protocol.BaudRates[0], address);
+            group.Add(device);
+            var done = new ManualResetEvent(false);
+            device.Connected += (s, e) => done.Set();
+            device.Connect();
+            Assert.True(done.WaitOne(5000));
+            return device;
         }
 
         // «О программе» показывает название, версию и права из атрибутов сборки.
@@ -145,6 +185,111 @@ namespace EnipConfigurator.Tests
                     Get<ComboBox>(dialog, "cmbResolution").SelectedIndex = 0;
                     Assert.Null(dialog.EnipResolution);
                 }
+            }
+        }
+
+        // Поиск по всем группам объекта: порт без прибора пропускается, прибор находится, поиск останавливается,
+        // найденное устройство отдаётся в SearchResult в группе с тем же портом и протоколом.
+        [Fact]
+        public void DeviceSearchFindsTheMeterAndCanBeStopped()
+        {
+            using (var meter = new MeterFixture("address=3"))
+            {
+                var obj = new ComObject("Объект");
+                obj.Add(new ComGroup(obj, "Нет порта", Protocol.FT3, meter.PortName + "-none"));
+                obj.Add(new ComGroup(obj, "Прибор", Protocol.FT3, meter.PortName));
+                using (var dialog = new DeviceSearchDialog(obj))
+                {
+                    var found = Get<ListView>(dialog, "lvDevices");
+                    Assert.Equal(DialogResult.OK, Drive(dialog,
+                        () => found.Items.Count > 0 && Click(Get<Button>(dialog, "btnStop")),
+                        () => Get<Button>(dialog, "btnOK").Enabled && Click(Get<Button>(dialog, "btnOK"))));
+                    Assert.StartsWith("Поиск остановлен", Get<Label>(dialog, "lProgress").Text);
+
+                    Assert.Equal(new[] { meter.PortName + "-none", meter.PortName }, dialog.SearchResult.Groups.Select(g => g.PortName));
+                    Assert.Empty(dialog.SearchResult.Groups[0].Devices);
+                    ComGroup result = dialog.SearchResult.Groups[1];
+                    Assert.Same(Protocol.FT3, result.Protocol);
+                    Enip device = Assert.Single(result.Devices);
+                    Assert.Equal(3, device.Address);
+                    Assert.Equal(Protocol.FT3.BaudRates[0], device.BaudRate);
+                    Assert.True(device.IsConnected);
+                    Assert.Same(result, device.Parent);
+                    Assert.False(result.PortIsOpen);
+                    foreach (ComGroup group in dialog.SearchResult.Groups)
+                        group.Dispose();
+                }
+            }
+        }
+
+        static bool Click(Button button)
+        {
+            button.PerformClick();
+            return true;
+        }
+
+        // Коэффициенты читаются из прибора при открытии, записываются и проверяются чтением (FT3 и Modbus).
+        [Fact]
+        public void CoefficientsAreReadAndWritten()
+        {
+            foreach (Protocol protocol in Protocol.Protocols)
+            {
+                using (var meter = new MeterFixture("protocol=" + protocol, "ct=40", "vt=35"))
+                {
+                    Enip device = Connected(meter, protocol, 1);
+                    using (var dialog = new CoefficientsDialog(device))
+                    {
+                        var write = Get<Button>(dialog, "btnWrite");
+                        var current = Get<NumericUpDown>(dialog, "nudCurrentCoefficient");
+                        var voltage = Get<NumericUpDown>(dialog, "nudVoltageCoefficient");
+                        decimal[] read = null;
+                        Drive(dialog,
+                            () => write.Enabled && Click(write, () => { read = new[] { current.Value, voltage.Value }; current.Value = 120; voltage.Value = 60; }),
+                            () => write.Enabled && Click(Get<Button>(dialog, "btnClose")));
+                        Assert.Equal(new decimal[] { 40, 35 }, read);
+                        Assert.Equal("Коэффициенты записаны", Get<SolvoZa.StatusLabel>(dialog, "lStatus").Text);
+                    }
+                    device.Parent.Dispose();
+                    string[] state = File.ReadAllLines(meter.StateFile);
+                    Assert.Contains("ct=120", state);
+                    Assert.Contains("vt=60", state);
+                }
+            }
+        }
+
+        static bool Click(Button button, Action before)
+        {
+            before();
+            return Click(button);
+        }
+
+        // Окно опрашивает прибор, показывает значения и отмечает изменившиеся; при закрытии опрос прекращается.
+        [Fact]
+        public void WatchedValuesAreShownAndChangesMarked()
+        {
+            using (var meter = new MeterFixture())
+            {
+                Enip device = Connected(meter, Protocol.FT3, 1);
+                using (var dialog = new WatchValuesChangeDialog(device))
+                {
+                    var grid = Get<DataGridView>(dialog, "dgvValues");
+                    Func<DataGridViewRow, int> changes = r => (int)r.Cells[3].Value;
+                    Drive(dialog, () => grid.Rows.Cast<DataGridViewRow>().Any(r => changes(r) > 1) && Click(Get<Button>(dialog, "btnClose")));
+
+                    MeasurementData data = device.MeasurementData;
+                    Assert.Equal(data.Count(q => q.ValueType != typeof(DateTime)) + data.Discretes.Count, grid.Rows.Count);
+                    Assert.Equal(data.Frequency.Definition.Name + ", " + data.Frequency.Definition.Unit, grid[0, 0].Value);
+                    foreach (DataGridViewRow row in grid.Rows)
+                    {
+                        Assert.Equal(changes(row) > 0, (string)row.Cells[2].Value != "");
+                        Assert.Equal(changes(row) > 0, row.DefaultCellStyle.BackColor == System.Drawing.Color.LightYellow);
+                    }
+                    Assert.False(device.DataDemandInProgress);
+
+                    Click(Get<Button>(dialog, "btnReset"));
+                    Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal(0, changes(r)));
+                }
+                device.Parent.Dispose();
             }
         }
     }

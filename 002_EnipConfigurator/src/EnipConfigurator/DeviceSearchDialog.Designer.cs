@@ -28,7 +28,7 @@ namespace EnipConfigurator
         /// </summary>
         private void InitializeComponent()
         {
-            this.lStatus = new System.Windows.Forms.Label();
+            this.lProgress = new System.Windows.Forms.Label();
             this.progressBar = new System.Windows.Forms.ProgressBar();
             this.lvDevices = new System.Windows.Forms.ListView();
             this.chPort = new System.Windows.Forms.ColumnHeader();
@@ -39,17 +39,20 @@ namespace EnipConfigurator
             this.btnStop = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
+            this.statusStrip1 = new System.Windows.Forms.StatusStrip();
+            this.lStatus = new SolvoZa.StatusLabel();
             System.Windows.Forms.Label label1 = new System.Windows.Forms.Label();
+            this.statusStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // lStatus
+            // lProgress
             // 
-            this.lStatus.AutoEllipsis = true;
-            this.lStatus.Location = new System.Drawing.Point(12, 9);
-            this.lStatus.Name = "lStatus";
-            this.lStatus.Size = new System.Drawing.Size(400, 13);
-            this.lStatus.TabIndex = 0;
-            this.lStatus.Text = "Поиск устройств...";
+            this.lProgress.AutoEllipsis = true;
+            this.lProgress.Location = new System.Drawing.Point(12, 9);
+            this.lProgress.Name = "lProgress";
+            this.lProgress.Size = new System.Drawing.Size(400, 13);
+            this.lProgress.TabIndex = 0;
+            this.lProgress.Text = "Поиск устройств...";
             // 
             // progressBar
             // 
@@ -143,20 +146,40 @@ namespace EnipConfigurator
             this.btnCancel.Text = "Отмена";
             this.btnCancel.UseVisualStyleBackColor = true;
             // 
+            // statusStrip1
+            // 
+            this.statusStrip1.BackColor = System.Drawing.Color.Transparent;
+            this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.lStatus});
+            this.statusStrip1.Location = new System.Drawing.Point(0, 282);
+            this.statusStrip1.Name = "statusStrip1";
+            this.statusStrip1.RenderMode = System.Windows.Forms.ToolStripRenderMode.Professional;
+            this.statusStrip1.Size = new System.Drawing.Size(424, 22);
+            this.statusStrip1.SizingGrip = false;
+            this.statusStrip1.TabIndex = 7;
+            this.statusStrip1.Text = "statusStrip1";
+            // 
+            // lStatus
+            // 
+            this.lStatus.Name = "lStatus";
+            this.lStatus.Padding = new System.Windows.Forms.Padding(0);
+            this.lStatus.Size = new System.Drawing.Size(0, 17);
+            // 
             // DeviceSearchDialog
             // 
             this.AcceptButton = this.btnOK;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(424, 282);
+            this.ClientSize = new System.Drawing.Size(424, 304);
+            this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.btnStop);
             this.Controls.Add(this.lvDevices);
             this.Controls.Add(label1);
             this.Controls.Add(this.progressBar);
-            this.Controls.Add(this.lStatus);
+            this.Controls.Add(this.lProgress);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -168,13 +191,15 @@ namespace EnipConfigurator
             this.Text = "Поиск устройств";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DeviceSearchDialog_FormClosing);
             this.Shown += new System.EventHandler(this.DeviceSearchDialog_Shown);
+            this.statusStrip1.ResumeLayout(false);
+            this.statusStrip1.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
         #endregion
 
-        private System.Windows.Forms.Label lStatus;
+        private System.Windows.Forms.Label lProgress;
         private System.Windows.Forms.ProgressBar progressBar;
         private System.Windows.Forms.ListView lvDevices;
         private System.Windows.Forms.ColumnHeader chPort;
@@ -185,5 +210,7 @@ namespace EnipConfigurator
         private System.Windows.Forms.Button btnStop;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.StatusStrip statusStrip1;
+        private SolvoZa.StatusLabel lStatus;
     }
 }

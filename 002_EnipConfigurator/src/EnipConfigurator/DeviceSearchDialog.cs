@@ -34,6 +34,7 @@ namespace EnipConfigurator
         {
             InitializeComponent();
             groups.AddRange(obj.Groups);
+            SolvoZa.Notifier.Set(lStatus);
             SearchResult = new ComObject(obj.Name);
         }
 
@@ -45,6 +46,7 @@ namespace EnipConfigurator
         {
             InitializeComponent();
             groups.Add(group);
+            SolvoZa.Notifier.Set(lStatus);
             SearchResult = new ComObject(group.Parent == null ? string.Empty : group.Parent.Name);
         }
 
@@ -102,11 +104,11 @@ namespace EnipConfigurator
                 }
                 catch (UnauthorizedAccessException)
                 {
-                    Post(new Action<string>(ShowError), string.Format(Properties.Resources.PortUnauthorizedAccess, group.PortName));
+                    SolvoZa.Notifier.Show(string.Format(Properties.Resources.PortUnauthorizedAccess, group.PortName));
                 }
                 catch (Exception)
                 {
-                    Post(new Action<string>(ShowError), Properties.Resources.PortException);
+                    SolvoZa.Notifier.Show(Properties.Resources.PortException);
                 }
 
                 // порт освобождается для групп окна, в которые перейдут найденные устройства
@@ -187,7 +189,7 @@ namespace EnipConfigurator
 
         private void ShowProgress(string message)
         {
-            lStatus.Text = message;
+            lProgress.Text = message;
             if (progressBar.Value < progressBar.Maximum)
             {
                 progressBar.Value++;
@@ -203,16 +205,11 @@ namespace EnipConfigurator
             item.SubItems.Add(device.ModelName);
         }
 
-        private void ShowError(string message)
-        {
-            MessageBox.Show(this, message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-        }
-
         private void SearchFinished()
         {
             thread = null;
             progressBar.Value = progressBar.Maximum;
-            lStatus.Text = string.Format("{0}. Найдено устройств: {1}", stopping ? "Поиск остановлен" : "Поиск завершён", lvDevices.Items.Count);
+            lProgress.Text = string.Format("{0}. Найдено устройств: {1}", stopping ? "Поиск остановлен" : "Поиск завершён", lvDevices.Items.Count);
             btnStop.Enabled = false;
             btnOK.Enabled = lvDevices.Items.Count > 0;
         }
@@ -228,7 +225,7 @@ namespace EnipConfigurator
         {
             stopping = true;
             btnStop.Enabled = false;
-            lStatus.Text = "Остановка поиска...";
+            lProgress.Text = "Остановка поиска...";
         }
 
         private void DeviceSearchDialog_FormClosing(object sender, FormClosingEventArgs e)
@@ -243,6 +240,8 @@ namespace EnipConfigurator
             {
                 SearchResult.Dispose();
             }
+
+            SolvoZa.Notifier.Reset();
         }
         #endregion
     }
