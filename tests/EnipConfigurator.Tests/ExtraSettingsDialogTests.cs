@@ -36,7 +36,7 @@ namespace EnipConfigurator.Tests
 
         static void Call(object target, string method)
         {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { null, EventArgs.Empty });
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[2]);
         }
 
         static void Select(DataGridView grid, int column, params int[] rows)
@@ -131,8 +131,8 @@ namespace EnipConfigurator.Tests
             timer.Start();
         }
 
-        // Открывает диалог конфигурации портов, запоминает показанное, задаёт порту 1 новые значения и записывает.
-        static string[] EditPorts(PortConfigurationDialog dialog, ushort address, int baudRate, ProtocolType protocol)
+        // Открывает из панели диалог конфигурации портов, запоминает показанное, задаёт порту 1 новые значения и записывает.
+        static string[] EditPorts(ExtraSettingsPanel panel, ushort address, int baudRate, ProtocolType protocol)
         {
             var shown = new string[3];
             WhenShown<PortConfigurationDialog>(f =>
@@ -150,12 +150,12 @@ namespace EnipConfigurator.Tests
                     Until(() => write.Enabled, () => { shown[2] = status.Text; f.Close(); });
                 });
             });
-            dialog.ShowDialog();
+            Call(panel, "lPortConfiguration_LinkClicked");
             return shown;
         }
 
-        // Конфигурация портов 1 и 2 читается с прибора (заглушка по МЭК 104 на 127.0.0.1:2404),
-        // изменённая записывается в его информационный блок и читается следующим подключением.
+        // «Конфигурация портов 1 и 2...» панели (служебный порт Ethernet): конфигурация читается с прибора (заглушка
+        // по МЭК 104 на 127.0.0.1:2404), изменённая записывается в его информационный блок и читается следующим подключением.
         [Fact]
         public void PortConfigurationIsReadAndWrittenThroughServicePort()
         {
@@ -166,8 +166,11 @@ namespace EnipConfigurator.Tests
             try
             {
                 System.Threading.Thread.Sleep(500);
-                string[] first = EditPorts(new PortConfigurationDialog(IPAddress.Loopback, 1), 12, 4800, ProtocolType.Modbus);
-                string[] second = EditPorts(new PortConfigurationDialog(IPAddress.Loopback, 1), 12, 4800, ProtocolType.Modbus);
+                var enip = new EnipFT3(null, "ЭНИП", 38400, 5) { ServiceConnectionType = EnipServiceConnectionType.Ethernet, ServiceIPAddress = IPAddress.Loopback, ServiceAsduAddress = 1 };
+                var panel = new ExtraSettingsPanel();
+                panel.SetDevice(enip);
+                string[] first = EditPorts(panel, 12, 4800, ProtocolType.Modbus);
+                string[] second = EditPorts(panel, 12, 4800, ProtocolType.Modbus);
 
                 Assert.Equal(new[] { "1 19200 0", "1 19200 0", "Конфигурация портов записана" }, first);
                 Assert.Equal(new[] { "12 4800 1", "1 19200 0", "Конфигурация портов записана" }, second);
@@ -190,24 +193,41 @@ namespace EnipConfigurator.Tests
             return bits;
         }
 
-        // Калькулятор: ТТ 600/5 и ТН 10000/100 при разрешении 5 А; 57,7 В дают 120 и 100,
-        // ТТ 600/1 при разрешении 1 А - 600 * 5 (прибор пишет коэффициент / 5).
+        // Калькулятор панели: ТТ 600/5 и ТН 10000/100 при номинале 5 А; 57,7 В дают 120 и 100, ТТ 600/1 при номинале
+        // 1 А - 600 * 5 (ЭНИП 1 А пишет коэффициент по току / 5); результат уходит в настройки Modbus и поля панели,
+        // а следующий вызов начинает с них.
         [Fact]
-        public void CalculatorComputesCoefficientsForResolution()
+        public void CalculatorSetsPanelCoefficients()
         {
-            var calc = new CoefficientsCalculator(1, 1, null);
-            Get<NumericUpDown>(calc, "nudPrimaryCurrent").Value = 600;
-            Get<NumericUpDown>(calc, "nudSecondaryCurrent").Value = 5;
-            Get<NumericUpDown>(calc, "nudPrimaryVoltage").Value = 10000;
-            Get<NumericUpDown>(calc, "nudSecondaryVoltage").Value = 100;
-            Assert.Equal(120, calc.CurrentCoefficient);
-            Assert.Equal(100, calc.VoltageCoefficient);
-            Assert.True(calc.Resolution == EnipResolution.Resolutions[0]);
+            var enip = new EnipFT3(null, "ЭНИП", 38400, 5) { ExtraSettingsEnabled = true };
+            var panel = new ExtraSettingsPanel();
+            panel.SetDevice(enip);
+            ModbusSettings ms = enip.ExtraSettings.ModbusSettings;
 
-            Get<NumericUpDown>(calc, "nudSecondaryCurrent").Value = 1;
-            Get<ComboBox>(calc, "cmbResolution").SelectedIndex = 2;
-            Assert.Equal(3000, calc.CurrentCoefficient);
-            Assert.True(calc.Resolution == EnipResolution.Resolutions[2]);
+            var shown = new ushort[2];
+            WhenShown<CoefficientsCalculator>(f =>
+            {
+                Get<NumericUpDown>(f, "nudPrimaryCurrent").Value = 600;
+                Get<NumericUpDown>(f, "nudSecondaryCurrent").Value = 5;
+                Get<NumericUpDown>(f, "nudPrimaryVoltage").Value = 10000;
+                Get<NumericUpDown>(f, "nudSecondaryVoltage").Value = 100;
+                shown = new[] { f.CurrentCoefficient, f.VoltageCoefficient };
+                Get<NumericUpDown>(f, "nudSecondaryCurrent").Value = 1;
+                Get<ComboBox>(f, "cmbResolution").SelectedIndex = 2;
+                Get<Button>(f, "btnOk").PerformClick();
+            });
+            Call(panel, "btnCalculator_Click");
+
+            Assert.Equal(new ushort[] { 120, 100 }, shown);
+            Assert.Equal(new ushort[] { 3000, 100 }, new[] { ms.CurrentCoefficient, ms.VoltageCoefficient });
+            Assert.True(ms.Resolution == EnipResolution.Resolutions[2]);
+            Assert.Equal(3000, Get<NumericUpDown>(panel, "nudCurrentCoefficient").Value);
+
+            decimal primary = 0;
+            WhenShown<CoefficientsCalculator>(f => { primary = Get<NumericUpDown>(f, "nudPrimaryCurrent").Value; Get<Button>(f, "btnCancel").PerformClick(); });
+            Call(panel, "btnCalculator_Click");
+            Assert.Equal(600, primary);
+            Assert.Equal(3000, ms.CurrentCoefficient);
         }
     }
 }
