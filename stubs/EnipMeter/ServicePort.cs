@@ -99,7 +99,7 @@ static class ServicePort
 
     static void RunIec104(Stream input, Stream output)
     {
-        int sent = 0, received = 0, start;
+        int sent = 0, received = 0, confirmed = 0, start;
         while ((start = input.ReadByte()) >= 0)
         {
             if (start != 0x68)
@@ -116,8 +116,11 @@ static class ServicePort
                     Write(output, new byte[] { 0x68, 4, (byte)((command << 1) | 0x03), 0, 0, 0 });
                 continue;
             }
-            if (Number(apdu, 2) != sent)
-                return;     // подтвержден не тот кадр
+            // N(R) подтверждает кадры до N(R)-1: не раньше уже подтвержденных и не дальше отправленных
+            int acknowledged = Number(apdu, 2);
+            if (((sent - acknowledged) & 0x7FFF) > ((sent - confirmed) & 0x7FFF))
+                return;
+            confirmed = acknowledged;
             if ((apdu[0] & 0x01) == 0x01)
                 continue;   // S
             if (Number(apdu, 0) != received || length < 4 + AsduControlLength)

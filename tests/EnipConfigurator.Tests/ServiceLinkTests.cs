@@ -1,0 +1,312 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Ied;
+using Ied.ExtraSettings;
+using Ied.Protocols.Iec101;
+using Ied.Protocols.Iec104;
+using Xunit;
+
+namespace EnipConfigurator.Tests
+{
+    // Сервисный порт по МЭК 104 всегда на 127.0.0.1:2404, поэтому эти тесты идут друг за другом.
+    [Collection("Service port 2404")]
+    public class ServiceLinkTests
+    {
+        private const int Timeout = 20000;
+
+        // Заглушка счетчика на сервисном порту (socat), состояние во временном файле.
+        private sealed class Meter : IDisposable
+        {
+            private readonly Process socat;
+            public readonly string State = Path.GetTempFileName();
+            public readonly string PortName;
+
+            // МЭК 104 на 127.0.0.1:2404
+            public Meter() : this("tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork", "iec104")
+            {
+                for (int i = 0; i < 100 && !Listening(); i++)
+                    Thread.Sleep(50);
+            }
+
+            // FT1.2 на псевдотерминале
+            public Meter(string mode) : this(null, mode)
+            {
+            }
+
+            private Meter(string address, string mode)
+            {
+                PortName = State + ".tty";
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EnipMeter.exe");
+                socat = Process.Start(new ProcessStartInfo("socat", string.Format("{0} \"exec:mono {1} {2} {3}\"",
+                    address ?? "pty,raw,echo=0,link=" + PortName, exe, State, mode)) { UseShellExecute = false });
+                for (int i = 0; i < 100 && address == null && !File.Exists(PortName); i++)
+                    Thread.Sleep(50);
+            }
+
+            private static bool Listening()
+            {
+                try { using (new TcpClient("127.0.0.1", 2404)) return true; }
+                catch (SocketException) { return false; }
+            }
+
+            public void Dispose()
+            {
+                socat.Kill();
+                socat.WaitForExit();
+                File.Delete(State);
+                File.Delete(State + ".service");
+            }
+        }
+
+        private static void Wait(WaitHandle handle)
+        {
+            Assert.True(handle.WaitOne(Timeout), "нет ответа");
+        }
+
+        private static EnipService Service(string portName)
+        {
+            return portName == null ? new EnipService(IPAddress.Loopback, 1) : new EnipService(portName, 19200, Parity.Even);
+        }
+
+        // Читает конфигурацию, как EnipServicePortDialog: ReadHex из обработчика Connected.
+        private static ExtraSettings ReadSettings(string portName, out EnipService service)
+        {
+            var received = new ManualResetEvent(false);
+            int lines = 0;
+            EnipService connected = service = Service(portName);
+            service.Connected += (s, e) => connected.ReadHex();
+            service.HexLineReceived += (s, e) => lines++;
+            service.HexDataReceived += (s, e) => received.Set();
+            service.Connect();
+            Wait(received);
+            Assert.Equal(service.EnipVersion.HexFileLineCount, lines);
+            return new HexIniConverter(service.EnipVersion).ReadHexLines(service.HexLines);
+        }
+
+        // Чтение конфигурации по Ethernet; запись, как EnipServicePortDialog (коэффициенты, очистка памяти,
+        // строки, перезагрузка); чтение записанного.
+        [Fact]
+        public void ConfigurationIsWrittenAndReadBackOverIec104()
+        {
+            using (new Meter())
+            {
+                EnipService service;
+                ExtraSettings settings = ReadSettings(null, out service);
+                Assert.Same(EnipTopBoardVersion.Monster, service.EnipVersion);
+                Assert.Equal(new byte[] { 172, 17, 0, 73 }, settings.IPAddress1.Value);
+                service.Disconnect();
+
+                settings.IPAddress1.SetValue("192.168.5.17");
+                settings.ModbusSettings.Address = 17;
+                string[] hexLines = new HexIniConverter(settings).MakeHexLines();
+                var events = new System.Collections.Generic.List<string>();
+                var written = new ManualResetEvent(false);
+                service = Service(null);
+                service.Connected += (s, e) => service.WriteCoefficients(600, 300);
+                service.CoefficientsWritten += (s, e) => service.WriteHex(hexLines);
+                service.MemoryCleared += (s, e) => events.Add("cleared");
+                service.HexLineWritten += (s, e) => events.Add("line");
+                service.ControllerReset += (s, e) => events.Add("reset");
+                service.HexDataWritten += (s, e) => written.Set();
+                service.Connect();
+                Wait(written);
+                Assert.Equal(new[] { "cleared" }.Concat(hexLines.Select(l => "line")).Concat(new[] { "reset" }), events);
+                service.Disconnect();
+
+                settings = ReadSettings(null, out service);
+                Assert.Equal(600, service.Configuration.CurrentCoefficient);
+                Assert.Equal(300, service.Configuration.VoltageCoefficient);
+                Assert.Equal(new byte[] { 192, 168, 5, 17 }, settings.IPAddress1.Value);
+                Assert.Equal(17, settings.ModbusSettings.Address);
+                service.Disconnect();
+            }
+        }
+
+        // Чтение конфигурации по RS-232 (FT1.2), запись конфигурации портов и ее чтение при следующем подключении.
+        [Fact]
+        public void PortsAreWrittenAndConfigurationReadOverFt12()
+        {
+            using (var meter = new Meter("ft12"))
+            {
+                EnipService service;
+                Assert.Equal(new byte[] { 172, 17, 0, 73 }, ReadSettings(meter.PortName, out service).IPAddress1.Value);
+
+                service.Configuration.Ports[1].Address = 7;
+                service.Configuration.Ports[1].BaudRate = 9600;
+                service.Configuration.Ports[1].Protocol = Ied.ProtocolType.Modbus;
+                var written = new ManualResetEvent(false);
+                service.ConfigurationWritten += (s, e) => written.Set();
+                service.WriteConfiguration();
+                Wait(written);
+                service.Disconnect();
+
+                ReadSettings(meter.PortName, out service);
+                EnipPortConfiguration port = service.Configuration.Ports[1];
+                Assert.Equal(7, port.Address);
+                Assert.Equal(9600, port.BaudRate);
+                Assert.Equal(Ied.ProtocolType.Modbus, port.Protocol);
+                Assert.Equal(1, service.Configuration.Ports[0].Address);
+                service.Disconnect();
+            }
+        }
+
+        // Отказ прибора в записи строки, версия после очистки памяти, отсутствие прибора.
+        [Fact]
+        public void ServiceErrorsAreReported()
+        {
+            using (new Meter())
+            {
+                EnipService service = Service(null);
+                var failed = new ManualResetEvent(false);
+                bool reset = false;
+                service.Connected += (s, e) => service.WriteHex(new[] { ":00000001FE" });
+                service.HexDataWriteErrorOccurred += (s, e) => failed.Set();
+                service.ControllerReset += (s, e) => reset = true;
+                service.Connect();
+                Wait(failed);
+                Assert.False(reset);
+                service.Disconnect();
+
+                service = Service(null);
+                var unknown = new ManualResetEvent(false);
+                service.UnknownVersionEncountered += (s, e) => unknown.Set();
+                service.Connect();
+                Wait(unknown);
+                service.Disconnect();
+            }
+
+            EnipService refused = Service(null);
+            var connectionFailed = new ManualResetEvent(false);
+            refused.ConnectionFailed += (s, e) => connectionFailed.Set();
+            refused.Connect();
+            Wait(connectionFailed);
+        }
+
+        private static byte[] Read(Stream stream, int count)
+        {
+            var bytes = new byte[count];
+            for (int read = 0; read < count; )
+                read += stream.Read(bytes, read, count - read);
+            return bytes;
+        }
+
+        // Номера кадров I, подтверждение кадром S после 8 принятых и при отключении.
+        [Fact]
+        public void Iec104FramesAreNumberedAndConfirmed()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 2404);
+            listener.Start();
+            var transport = new EnipService104(IPAddress.Loopback);
+            var connected = new ManualResetEvent(false);
+            var answered = new AutoResetEvent(false);
+            transport.Connected += (s, e) => connected.Set();
+            transport.AnswerReceived += (s, e) => answered.Set();
+            transport.Connect();
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                NetworkStream stream = client.GetStream();
+                stream.ReadTimeout = Timeout;
+                Assert.Equal(new byte[] { 0x68, 4, 0x07, 0, 0, 0 }, Read(stream, 6));
+                stream.Write(new byte[] { 0x68, 4, 0x0B, 0, 0, 0 }, 0, 6);
+                Wait(connected);
+
+                byte[] asdu = new Asdu(1, COT.ActivationConfirm, SubFunction.ReadInfo).GetBytes();
+                for (int n = 0; n < 9; n++)
+                {
+                    transport.Send(new Asdu(1, COT.Activation, SubFunction.ReadInfo));
+                    byte[] frame = Read(stream, 6 + asdu.Length);
+                    Assert.Equal(new byte[] { 0x68, (byte)(4 + asdu.Length), (byte)(n << 1), 0, (byte)(n << 1), 0 }, frame.Take(6));
+                    byte[] answer = new byte[] { 0x68, (byte)(4 + asdu.Length), (byte)(n << 1), 0, (byte)((n + 1) << 1), 0 }.Concat(asdu).ToArray();
+                    stream.Write(answer, 0, answer.Length);
+                    Wait(answered);
+                    if (n == 7)
+                        Assert.Equal(new byte[] { 0x68, 4, 0x01, 0, 8 << 1, 0 }, Read(stream, 6));
+                }
+
+                transport.Disconnect();
+                Assert.Equal(new byte[] { 0x68, 4, 0x01, 0, 9 << 1, 0, 0x68, 4, 0x13, 0, 0, 0 }, Read(stream, 12));
+            }
+            listener.Stop();
+        }
+
+        // Физический канал теста: запоминает отправленное, принимает данные по частям.
+        private sealed class Link : IEnipServicePhysical
+        {
+            public readonly System.Collections.Generic.List<byte[]> Sent = new System.Collections.Generic.List<byte[]>();
+            public event EventHandler<EnipServicePhysicalEventArgs> Connected, ConnectionFailed, DataReceived;
+            public int BitRate { get { return 19200; } }
+            public bool IsConnected { get { return true; } }
+            public void Connect() { }
+            public void Disconnect() { }
+            public void Resend() { }
+            public void Send(byte[] data) { Sent.Add(data); }
+            public void Receive(params byte[] data) { DataReceived(this, new EnipServicePhysicalEventArgs(data)); }
+        }
+
+        // Кадры FT1.2: запрос, опрос, подтверждение и ответ по частям и с помехой, ошибка контрольной суммы.
+        [Fact]
+        public void Ft12FramesAreBuiltAndChecked()
+        {
+            var link = new Link();
+            var transport = new EnipService101(link);
+            Asdu answer = null;
+            int confirmations = 0, bad = 0;
+            transport.AnswerReceived += (s, e) => answer = e.Asdu;
+            transport.ConfirmationReceived += (s, e) => confirmations++;
+            transport.BadConfirmationReceived += (s, e) => bad++;
+
+            transport.Send(new Asdu(1, COT.Activation, SubFunction.ReadInfo));
+            transport.SendConfirmation();
+            Assert.Equal(new byte[] { 0x68, 11, 11, 0x68, 0x43, 1, 0xA0, 1, 6, 0, 1, 0, 11, 0, 0, 0xF7, 0x16 }, link.Sent[0]);
+            Assert.Equal(new byte[] { 0x10, 0x4A, 1, 0x4B, 0x16 }, link.Sent[1]);
+
+            link.Receive(0xFF, 0x10, 0x20, 1);
+            link.Receive(0x21, 0x16);
+            Assert.Equal(1, confirmations);
+
+            byte[] reply = { 0x68, 13, 13, 0x68, 0x08, 1, 0xA0, 1, 7, 0, 1, 0, 11, 0, 0, 5, 6, 0, 0x16 };
+            reply[17] = SolvoZa.ByteSum.CalcSum(reply, 4, 13);
+            link.Receive(reply.Take(7).ToArray());
+            link.Receive(reply.Skip(7).ToArray());
+            Assert.Equal(COT.ActivationConfirm, answer.COT);
+            Assert.Equal(SubFunction.ReadInfo, answer.SubFunction);
+            Assert.Equal(new byte[] { 5, 6 }, answer.Data);
+
+            reply[17]++;
+            link.Receive(reply);
+            Assert.Equal(1, bad);
+            Assert.Equal(1, confirmations);
+        }
+
+        // Кодирование APCI: 15-битные номера, кадры S и U, отбраковка неверной длины.
+        [Fact]
+        public void Iec104ApduIsEncodedAndAnalyzed()
+        {
+            var asdu = new Asdu(5, COT.Activation, SubFunction.ReadConfiguration, new byte[] { 3, 1 });
+            byte[] apdu = new Ied.Protocols.Iec104.RequestBuilder(new AcpiFormatI(300, 32770), asdu).GetBytes();
+            Assert.Equal(new byte[] { 0x68, 15, 0x58, 0x02, 0x04, 0x00 }, apdu.Take(6));
+
+            var analyzer = new AnswerAnalyzer(apdu);
+            var acpi = (AcpiFormatI)analyzer.Acpi;
+            Assert.Equal(300, acpi.SentNumber);
+            Assert.Equal(2, acpi.ReceivedNumber);
+            Assert.Equal(SubFunction.ReadConfiguration, analyzer.Asdu.SubFunction);
+            Assert.Equal(new byte[] { 3, 1 }, analyzer.Asdu.Data);
+
+            var s = (AcpiFormatS)new AnswerAnalyzer(new Ied.Protocols.Iec104.RequestBuilder(new AcpiFormatS(200)).GetBytes()).Acpi;
+            Assert.Equal(200, s.ReceivedNumber);
+            var u = (AcpiFormatU)new AnswerAnalyzer(new byte[] { 0x68, 4, 0x83, 0, 0, 0 }).Acpi;
+            Assert.Equal(AcpiFormatUCommand.TestConfirm, u.Command);
+
+            apdu[1]++;
+            Assert.Null(new AnswerAnalyzer(apdu).Acpi);
+            Assert.Null(new AnswerAnalyzer(new byte[] { 0x68, 6, 0, 0, 0, 0, 1, 1 }).Acpi);
+        }
+    }
+}
