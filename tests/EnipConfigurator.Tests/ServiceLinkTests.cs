@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using Ied;
 using Ied.ExtraSettings;
 using Ied.Protocols.Iec101;
@@ -20,32 +21,19 @@ namespace EnipConfigurator.Tests
     {
         private const int Timeout = 20000;
 
-        // Заглушка счетчика на сервисном порту (socat), состояние во временном файле.
+        // Заглушка счетчика на сервисном порту: МЭК 104 на 127.0.0.1:2404 или FT1.2 на псевдотерминале PortName.
         private sealed class Meter : IDisposable
         {
             private readonly Process socat;
             public readonly string State = Path.GetTempFileName();
-            public readonly string PortName;
+            public string PortName { get { return State + ".tty"; } }
 
-            // МЭК 104 на 127.0.0.1:2404
-            public Meter() : this("tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork", "iec104")
+            public Meter(bool ethernet)
             {
-                for (int i = 0; i < 100 && !Listening(); i++)
-                    Thread.Sleep(50);
-            }
-
-            // FT1.2 на псевдотерминале
-            public Meter(string mode) : this(null, mode)
-            {
-            }
-
-            private Meter(string address, string mode)
-            {
-                PortName = State + ".tty";
-                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EnipMeter.exe");
                 socat = Process.Start(new ProcessStartInfo("socat", string.Format("{0} \"exec:mono {1} {2} {3}\"",
-                    address ?? "pty,raw,echo=0,link=" + PortName, exe, State, mode)) { UseShellExecute = false });
-                for (int i = 0; i < 100 && address == null && !File.Exists(PortName); i++)
+                    ethernet ? "tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork" : "pty,raw,echo=0,link=" + PortName,
+                    Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EnipMeter.exe"), State, ethernet ? "iec104" : "ft12")) { UseShellExecute = false });
+                for (int i = 0; i < 100 && !(ethernet ? Listening() : File.Exists(PortName)); i++)
                     Thread.Sleep(50);
             }
 
@@ -89,42 +77,40 @@ namespace EnipConfigurator.Tests
             return new HexIniConverter(service.EnipVersion).ReadHexLines(service.HexLines);
         }
 
-        // Чтение конфигурации по Ethernet; запись, как EnipServicePortDialog (коэффициенты, очистка памяти,
-        // строки, перезагрузка); чтение записанного.
-        [Fact]
-        public void ConfigurationIsWrittenAndReadBackOverIec104()
+        // Окно сервисного порта до кнопки OK; возвращает строку состояния.
+        private static string Run(EnipServicePortDialog dialog)
         {
-            using (new Meter())
+            var ok = (Button)dialog.Controls.Find("btnOk", true)[0];
+            dialog.Show();
+            for (var time = Stopwatch.StartNew(); !ok.Enabled && time.ElapsedMilliseconds < Timeout; Thread.Sleep(10))
+                Application.DoEvents();
+            string status = dialog.Controls.Find("lStatus", true)[0].Text;
+            ok.PerformClick();
+            return status;
+        }
+
+        // Чтение конфигурации по Ethernet окном сервисного порта, запись измененной, чтение записанного.
+        [Fact]
+        public void ServicePortDialogWritesAndReadsConfigurationOverIec104()
+        {
+            using (new Meter(true))
             {
-                EnipService service;
-                ExtraSettings settings = ReadSettings(null, out service);
-                Assert.Same(EnipTopBoardVersion.Monster, service.EnipVersion);
+                var dialog = new EnipServicePortDialog(IPAddress.Loopback, 1, null);
+                Assert.Equal("Чтение конфигурации завершено", Run(dialog));
+                ExtraSettings settings = dialog.ExtraSettings;
                 Assert.Equal(new byte[] { 172, 17, 0, 73 }, settings.IPAddress1.Value);
-                service.Disconnect();
+                Assert.Equal(1000, settings.ModbusSettings.CurrentCoefficient);
 
                 settings.IPAddress1.SetValue("192.168.5.17");
                 settings.ModbusSettings.Address = 17;
-                string[] hexLines = new HexIniConverter(settings).MakeHexLines();
-                var events = new System.Collections.Generic.List<string>();
-                var written = new ManualResetEvent(false);
-                service = Service(null);
-                service.Connected += (s, e) => service.WriteCoefficients(600, 300);
-                service.CoefficientsWritten += (s, e) => service.WriteHex(hexLines);
-                service.MemoryCleared += (s, e) => events.Add("cleared");
-                service.HexLineWritten += (s, e) => events.Add("line");
-                service.ControllerReset += (s, e) => events.Add("reset");
-                service.HexDataWritten += (s, e) => written.Set();
-                service.Connect();
-                Wait(written);
-                Assert.Equal(new[] { "cleared" }.Concat(hexLines.Select(l => "line")).Concat(new[] { "reset" }), events);
-                service.Disconnect();
+                settings.ModbusSettings.CurrentCoefficient = 600;
+                Assert.Equal("Запись конфигурации успешно завершена", Run(new EnipServicePortDialog(IPAddress.Loopback, 1, settings)));
 
-                settings = ReadSettings(null, out service);
-                Assert.Equal(600, service.Configuration.CurrentCoefficient);
-                Assert.Equal(300, service.Configuration.VoltageCoefficient);
-                Assert.Equal(new byte[] { 192, 168, 5, 17 }, settings.IPAddress1.Value);
-                Assert.Equal(17, settings.ModbusSettings.Address);
-                service.Disconnect();
+                dialog = new EnipServicePortDialog(IPAddress.Loopback, 1, null);
+                Assert.Equal("Чтение конфигурации завершено", Run(dialog));
+                Assert.Equal(new byte[] { 192, 168, 5, 17 }, dialog.ExtraSettings.IPAddress1.Value);
+                Assert.Equal(17, dialog.ExtraSettings.ModbusSettings.Address);
+                Assert.Equal(600, dialog.ExtraSettings.ModbusSettings.CurrentCoefficient);
             }
         }
 
@@ -132,7 +118,7 @@ namespace EnipConfigurator.Tests
         [Fact]
         public void PortsAreWrittenAndConfigurationReadOverFt12()
         {
-            using (var meter = new Meter("ft12"))
+            using (var meter = new Meter(false))
             {
                 EnipService service;
                 Assert.Equal(new byte[] { 172, 17, 0, 73 }, ReadSettings(meter.PortName, out service).IPAddress1.Value);
@@ -160,7 +146,7 @@ namespace EnipConfigurator.Tests
         [Fact]
         public void ServiceErrorsAreReported()
         {
-            using (new Meter())
+            using (new Meter(true))
             {
                 EnipService service = Service(null);
                 var failed = new ManualResetEvent(false);
