@@ -45,7 +45,8 @@ namespace EnipConfigurator.Tests
 
             public void Dispose()
             {
-                socat.Kill();
+                if (!socat.HasExited)
+                    socat.Kill();
                 socat.WaitForExit();
                 File.Delete(State);
                 File.Delete(State + ".service");
