@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Ports;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -58,26 +57,6 @@ namespace EnipConfigurator.Tests
             Assert.True(handle.WaitOne(Timeout), "нет ответа");
         }
 
-        private static EnipService Service(string portName)
-        {
-            return portName == null ? new EnipService(IPAddress.Loopback, 1) : new EnipService(portName, 19200, Parity.Even);
-        }
-
-        // Читает конфигурацию, как EnipServicePortDialog: ReadHex из обработчика Connected.
-        private static ExtraSettings ReadSettings(string portName, out EnipService service)
-        {
-            var received = new ManualResetEvent(false);
-            int lines = 0;
-            EnipService connected = service = Service(portName);
-            service.Connected += (s, e) => connected.ReadHex();
-            service.HexLineReceived += (s, e) => lines++;
-            service.HexDataReceived += (s, e) => received.Set();
-            service.Connect();
-            Wait(received);
-            Assert.Equal(service.EnipVersion.HexFileLineCount, lines);
-            return new HexIniConverter(service.EnipVersion).ReadHexLines(service.HexLines);
-        }
-
         // Окно сервисного порта до кнопки OK; возвращает строку состояния.
         private static string Run(EnipServicePortDialog dialog)
         {
@@ -115,31 +94,20 @@ namespace EnipConfigurator.Tests
             }
         }
 
-        // Чтение конфигурации по RS-232 (FT1.2), запись конфигурации портов и ее чтение при следующем подключении.
+        // Чтение конфигурации по RS-232 и запись по RS-485 (FT1.2) окном сервисного порта.
         [Fact]
-        public void PortsAreWrittenAndConfigurationReadOverFt12()
+        public void ServicePortDialogReadsAndWritesConfigurationOverFt12()
         {
             using (var meter = new Meter(false))
             {
-                EnipService service;
-                Assert.Equal(new byte[] { 172, 17, 0, 73 }, ReadSettings(meter.PortName, out service).IPAddress1.Value);
+                var dialog = new EnipServicePortDialog(meter.PortName, null);
+                Assert.Equal("Чтение конфигурации завершено", Run(dialog));
+                dialog.ExtraSettings.ClientIP2.SetValue("10.0.0.2");
+                Assert.Equal("Запись конфигурации успешно завершена", Run(new EnipServicePortDialog(meter.PortName, 9600, dialog.ExtraSettings)));
 
-                service.Configuration.Ports[1].Address = 7;
-                service.Configuration.Ports[1].BaudRate = 9600;
-                service.Configuration.Ports[1].Protocol = Ied.ProtocolType.Modbus;
-                var written = new ManualResetEvent(false);
-                service.ConfigurationWritten += (s, e) => written.Set();
-                service.WriteConfiguration();
-                Wait(written);
-                service.Disconnect();
-
-                ReadSettings(meter.PortName, out service);
-                EnipPortConfiguration port = service.Configuration.Ports[1];
-                Assert.Equal(7, port.Address);
-                Assert.Equal(9600, port.BaudRate);
-                Assert.Equal(Ied.ProtocolType.Modbus, port.Protocol);
-                Assert.Equal(1, service.Configuration.Ports[0].Address);
-                service.Disconnect();
+                dialog = new EnipServicePortDialog(meter.PortName, null);
+                Assert.Equal("Чтение конфигурации завершено", Run(dialog));
+                Assert.Equal(new byte[] { 10, 0, 0, 2 }, dialog.ExtraSettings.ClientIP2.Value);
             }
         }
 
@@ -149,7 +117,7 @@ namespace EnipConfigurator.Tests
         {
             using (new Meter(true))
             {
-                EnipService service = Service(null);
+                var service = new EnipService(IPAddress.Loopback, 1);
                 var failed = new ManualResetEvent(false);
                 bool reset = false;
                 service.Connected += (s, e) => service.WriteHex(new[] { ":00000001FE" });
@@ -160,7 +128,7 @@ namespace EnipConfigurator.Tests
                 Assert.False(reset);
                 service.Disconnect();
 
-                service = Service(null);
+                service = new EnipService(IPAddress.Loopback, 1);
                 var unknown = new ManualResetEvent(false);
                 service.UnknownVersionEncountered += (s, e) => unknown.Set();
                 service.Connect();
@@ -168,7 +136,7 @@ namespace EnipConfigurator.Tests
                 service.Disconnect();
             }
 
-            EnipService refused = Service(null);
+            var refused = new EnipService(IPAddress.Loopback, 1);
             var connectionFailed = new ManualResetEvent(false);
             refused.ConnectionFailed += (s, e) => connectionFailed.Set();
             refused.Connect();
