@@ -10,8 +10,6 @@ using Xunit;
 
 namespace EnipConfigurator.Tests
 {
-    // PortConfigurationIsReadAndWrittenThroughServicePort слушает 127.0.0.1:2404, как ServiceLinkTests
-    [Collection("Service port 2404")]
     public class ExtraSettingsDialogTests
     {
         static T Get<T>(object form, string name)

@@ -14,8 +14,6 @@ using Xunit;
 
 namespace EnipConfigurator.Tests
 {
-    // Сервисный порт по МЭК 104 всегда на 127.0.0.1:2404, поэтому эти тесты идут друг за другом.
-    [Collection("Service port 2404")]
     public class ServiceLinkTests
     {
         private const int Timeout = 20000;
