@@ -99,7 +99,7 @@ static class ServicePort
 
     static void RunIec104(Stream input, Stream output)
     {
-        int sent = 0, received = 0, start;
+        int sent = 0, received = 0, confirmed = 0, start;
         while ((start = input.ReadByte()) >= 0)
         {
             if (start != 0x68)
@@ -116,8 +116,11 @@ static class ServicePort
                     Write(output, new byte[] { 0x68, 4, (byte)((command << 1) | 0x03), 0, 0, 0 });
                 continue;
             }
-            if (Number(apdu, 2) != sent)
-                return;     // подтвержден не тот кадр
+            // N(R) подтверждает кадры до N(R)-1: не раньше уже подтвержденных и не дальше отправленных
+            int acknowledged = Number(apdu, 2);
+            if (((sent - acknowledged) & 0x7FFF) > ((sent - confirmed) & 0x7FFF))
+                return;
+            confirmed = acknowledged;
             if ((apdu[0] & 0x01) == 0x01)
                 continue;   // S
             if (Number(apdu, 0) != received || length < 4 + AsduControlLength)
@@ -225,9 +228,9 @@ static class ServicePort
             hex = lines.Skip(1).Where(l => l.Length > 0).ToList();
             return;
         }
-        // Коэффициенты 1000/1000, разрешение 0/0, серийный номер, 3 элемента, тип питания 1, версия 5,
-        // порты 1 и 2: адрес 1, скорость 19200 (индекс 1), протокол 0
-        info = new byte[] { 0xE8, 0x03, 0xE8, 0x03, 0, 0, 0, 0, 0x39, 0x30, 0, 0, 3, 1, 5, 0, 1, 0, 1, 0, 1, 0, 1, 0 };
+        // Коэффициенты 1000/1000, разрешение 5 А (1000) и 57,7 В (10), серийный номер, 3 элемента, тип питания 1,
+        // версия 5, порты 1 и 2: адрес 1, скорость 19200 (индекс 1), протокол 0
+        info = new byte[] { 0xE8, 0x03, 0xE8, 0x03, 0xE8, 0x03, 10, 0, 0x39, 0x30, 0, 0, 3, 1, 5, 0, 1, 0, 1, 0, 1, 0, 1, 0 };
         hex = DefaultHexLines();
     }
 
