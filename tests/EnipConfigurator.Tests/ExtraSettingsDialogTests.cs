@@ -154,6 +154,12 @@ namespace EnipConfigurator.Tests
             return shown;
         }
 
+        static bool Listening()
+        {
+            try { using (new System.Net.Sockets.TcpClient("127.0.0.1", 2404)) return true; }
+            catch (System.Net.Sockets.SocketException) { return false; }
+        }
+
         // «Конфигурация портов 1 и 2...» панели (служебный порт Ethernet): конфигурация читается с прибора (заглушка
         // по МЭК 104 на 127.0.0.1:2404), изменённая записывается в его информационный блок и читается следующим подключением.
         [Fact]
@@ -165,7 +171,8 @@ namespace EnipConfigurator.Tests
                 "tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork \"exec:mono {0} {1} iec104\"", Path.Combine(tests, "EnipMeter.exe"), state)) { UseShellExecute = false });
             try
             {
-                System.Threading.Thread.Sleep(500);
+                for (int i = 0; i < 100 && !Listening(); i++)
+                    System.Threading.Thread.Sleep(50);
                 var enip = new EnipFT3(null, "ЭНИП", 38400, 5) { ServiceConnectionType = EnipServiceConnectionType.Ethernet, ServiceIPAddress = IPAddress.Loopback, ServiceAsduAddress = 1 };
                 var panel = new ExtraSettingsPanel();
                 panel.SetDevice(enip);
