@@ -46,7 +46,7 @@ namespace EnipConfigurator.Tests
                 grid[column, row].Selected = true;
         }
 
-        // «Изменить адреса...» нумерует выбранные адреса подряд с введённого, начиная с адреса первой ячейки;
+        // «Изменить адреса...» предлагает адрес первой выбранной ячейки и нумерует выбранные подряд с введённого;
         // «Установить значение...» задаёт период всем выбранным.
         [Fact]
         public void SetValueDialogAppliesValueToSelectedSettings()
@@ -230,10 +230,20 @@ namespace EnipConfigurator.Tests
             Assert.True(ms.Resolution == EnipResolution.Resolutions[2]);
             Assert.Equal(3000, Get<NumericUpDown>(panel, "nudCurrentCoefficient").Value);
 
-            decimal primary = 0;
-            WhenShown<CoefficientsCalculator>(f => { primary = Get<NumericUpDown>(f, "nudPrimaryCurrent").Value; Get<Button>(f, "btnCancel").PerformClick(); });
+            // повторный вызов: исходный первичный ток по текущему коэффициенту; коэффициент в пределах 1…65535; отмена
+            var seen = new decimal[3];
+            WhenShown<CoefficientsCalculator>(f =>
+            {
+                var nud = Get<NumericUpDown>(f, "nudPrimaryCurrent");
+                seen[0] = nud.Value;
+                nud.Value = 0.01m;
+                seen[1] = f.CurrentCoefficient;
+                nud.Value = 1000000;
+                seen[2] = f.CurrentCoefficient;
+                Get<Button>(f, "btnCancel").PerformClick();
+            });
             Call(panel, "btnCalculator_Click");
-            Assert.Equal(600, primary);
+            Assert.Equal(new decimal[] { 600, 1, 65535 }, seen);
             Assert.Equal(3000, ms.CurrentCoefficient);
         }
     }
