@@ -2086,6 +2086,7 @@ namespace EnipConfigurator
             {
                 foreach (AlgorithmSetting setting in selectedSettings)
                 {
+                    if (setting == null) continue; // пустая ячейка
                     for (int i = 0; i < 8; i++)
                     {
                         if (dialog.CheckStateArray[i] != CheckState.Indeterminate)
