@@ -10,6 +10,7 @@ namespace EnipMeter
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Threading;
 
     internal sealed class Meter
     {
@@ -648,10 +649,20 @@ namespace EnipMeter
             return BitConverter.GetBytes(first).Concat(BitConverter.GetBytes(second)).ToArray();
         }
 
+        /// <summary>
+        /// Sends at the pace of the meter's line (10 bits a byte at its baud rate), as its UART does: a pty carries
+        /// everything at once, and a meter answering at once would drive the program's polling at a rate no line has.
+        /// </summary>
         private void Write(byte[] bytes)
         {
-            output.Write(bytes, 0, bytes.Length);
-            output.Flush();
+            int chunk = Math.Max(1, state.BaudRate / 1000); // 10 ms of the line
+            for (int i = 0; i < bytes.Length; i += chunk)
+            {
+                int n = Math.Min(chunk, bytes.Length - i);
+                Thread.Sleep(n * 10000 / state.BaudRate);
+                output.Write(bytes, i, n);
+                output.Flush();
+            }
         }
     }
 }

@@ -1,0 +1,98 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Ied;
+using Xunit;
+
+namespace EnipConfigurator.Tests
+{
+    // Опрос из главного окна: группа на порту заглушки прибора (MeterFixture), прибор добавлен и проверен,
+    // «Начать опрос» в контекстном меню прибора.
+    public class PollingTests
+    {
+        private const int Timeout = 20000;
+
+        private static object Call(MainForm form, string name, params object[] args)
+        {
+            foreach (MethodInfo method in typeof(MainForm).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                ParameterInfo[] parameters = method.GetParameters();
+                if (method.Name == name && parameters.Length == args.Length &&
+                    (args.Length == 0 || args[0] == null || parameters[0].ParameterType.IsInstanceOfType(args[0])))
+                {
+                    return method.Invoke(form, args);
+                }
+            }
+
+            throw new MissingMethodException(name);
+        }
+
+        private static T Get<T>(MainForm form, string name)
+        {
+            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        // Таблица «ТИ (действ.)» показывает значения прибора в его столбце (строка 0 скрыта и держит прибор, строка 1 —
+        // частота). Читается по таймеру окна: таймер, как и перерисовка, срабатывает, только когда окно не занято
+        // сообщениями опроса, — то есть когда пользователь видит таблицу.
+        [Fact]
+        public void PollingStartedFromTheTreeShowsMeterValuesInTheGrid()
+        {
+            using (var meter = new MeterFixture("address=1"))
+            using (var form = new MainForm())
+            {
+                form.Show();
+                TreeView tree = Get<TreeView>(form, "treeView");
+                tree.SelectedNode = tree.Nodes[0];
+                Call(form, "AddGroup", false);
+                var group = (ComGroup)Call(form, "GetGroup", tree.SelectedNode);
+                group.PortName = meter.PortName;
+                Call(form, "AddDevice", false);
+                var device = (Enip)Call(form, "GetDevice", tree.SelectedNode);
+                try
+                {
+                    Assert.True(Pump(() => device.IsConnected && !group.PortIsOpen));
+
+                    Call(form, "cmiDemandData_Click", null, EventArgs.Empty);
+                    Assert.True(device.DataDemandInProgress);
+
+                    DataGridView grid = Get<DataGridView>(form, "dgvMeasurements");
+                    Assert.Same(device, grid[1, 0].Value);
+                    string shown = null;
+                    using (var timer = new System.Windows.Forms.Timer { Interval = 500 })
+                    {
+                        timer.Tick += (sender, e) => shown = grid[1, 1].FormattedValue as string;
+                        timer.Start();
+                        Assert.True(Pump(() => shown != null && shown != "—"));
+                    }
+
+                    Assert.InRange(float.Parse(shown), 49.9f, 50.1f);
+                    Assert.Equal(new[] { "f, Гц", shown }, new[] { grid[0, 1].Value, grid[1, 1].Value.ToString() });
+                }
+                finally
+                {
+                    device.Disconnect();
+                    group.Dispose();
+                }
+            }
+        }
+
+        private static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(Timeout);
+            while (!done())
+            {
+                if (DateTime.Now > end)
+                {
+                    return false;
+                }
+
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+
+            return true;
+        }
+    }
+}
