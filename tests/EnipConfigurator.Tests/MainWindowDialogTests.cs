@@ -274,7 +274,19 @@ namespace EnipConfigurator.Tests
                 {
                     var grid = Get<DataGridView>(dialog, "dgvValues");
                     Func<DataGridViewRow, int> changes = r => (int)r.Cells[3].Value;
-                    Drive(dialog, () => grid.Rows.Cast<DataGridViewRow>().Any(r => changes(r) > 1) && Click(Get<Button>(dialog, "btnClose")));
+                    Func<bool> changed = () => grid.Rows.Cast<DataGridViewRow>().Any(r => changes(r) > 1);
+                    bool resetClears = false;
+                    Drive(dialog,
+                        () =>
+                        {
+                            if (!changed())
+                                return false;
+                            Click(Get<Button>(dialog, "btnReset"));
+                            resetClears = grid.Rows.Cast<DataGridViewRow>().All(r => changes(r) == 0 && (string)r.Cells[2].Value == "");
+                            return true;
+                        },
+                        () => changed() && Click(Get<Button>(dialog, "btnClose")));
+                    Assert.True(resetClears);
 
                     MeasurementData data = device.MeasurementData;
                     Assert.Equal(data.Count(q => q.ValueType != typeof(DateTime)) + data.Discretes.Count, grid.Rows.Count);
@@ -285,9 +297,6 @@ namespace EnipConfigurator.Tests
                         Assert.Equal(changes(row) > 0, row.DefaultCellStyle.BackColor == System.Drawing.Color.LightYellow);
                     }
                     Assert.False(device.DataDemandInProgress);
-
-                    Click(Get<Button>(dialog, "btnReset"));
-                    Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal(0, changes(r)));
                 }
                 device.Parent.Dispose();
             }
