@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -10,79 +10,130 @@ using Xunit;
 
 namespace EnipConfigurator.Tests
 {
+    // Окна, которые открывает главное окно: открываются вызовами MainForm (как из меню), заполняются и
+    // закрываются так, как это сделал бы пользователь; проверяется то, что главное окно берёт из них.
     public class MainWindowDialogTests
     {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
         static T Get<T>(object obj, string name)
         {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(obj);
+            return (T)obj.GetType().GetField(name, Private).GetValue(obj);
         }
 
-        // Когда откроется модальное окно T, выполняет act над ним (act обычно его закрывает).
-        static void WhenShown<T>(Action<T> act) where T : Form
+        static void Call(object obj, string method, params object[] args)
         {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms)
-                    if (f is T && f.Visible)
-                    {
-                        Application.Idle -= idle;
-                        act((T)f);
-                        return;
-                    }
-            };
-            Application.Idle += idle;
+            obj.GetType().GetMethods(Private).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(obj, args);
         }
 
-        // Показывает окно модально и проходит шаги по таймеру: шаг возвращает true, когда выполнен.
-        // Если шаги не пройдены за 60 с, окно закрывается (Cancel).
-        static DialogResult Drive(Form dialog, params Func<bool>[] steps)
+        static bool Click(Control control, string button)
+        {
+            Get<Button>(control, button).PerformClick();
+            return true;
+        }
+
+        static bool WaitFor(Func<bool> condition, int seconds = 15)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(seconds); !condition() && DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
+            return condition();
+        }
+
+        // Вызывает open (он показывает окно T модально) и по таймеру проходит шаги над открытым окном:
+        // шаг возвращает true, когда выполнен. Если шаги не пройдены за 60 с, окно закрывается.
+        static void Drive<T>(Action open, params Func<T, bool>[] steps) where T : Form
         {
             int step = 0;
+            T dialog = null;
             DateTime end = DateTime.Now.AddSeconds(60);
             var timer = new System.Windows.Forms.Timer { Interval = 20 };
             timer.Tick += (s, e) =>
             {
-                if (step < steps.Length && steps[step]())
+                dialog = dialog ?? Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog != null && step < steps.Length && steps[step](dialog))
                     step++;
                 if (step == steps.Length || DateTime.Now > end)
                 {
                     timer.Stop();
-                    if (step < steps.Length)
+                    if (step < steps.Length && dialog != null)
                         dialog.Close();
                 }
             };
             timer.Start();
-            DialogResult result = dialog.ShowDialog();
+            open();
             timer.Dispose();
             Assert.Equal(steps.Length, step);
-            return result;
         }
 
-        // Устройство, с которым главное окно установило связь (окна коэффициентов и значений открываются для таких).
-        static Enip Connected(MeterFixture meter, Protocol protocol, byte address)
+        // Главное окно с открытым проектом: объект, группы на портах ports (протокол protocol), в первой группе -
+        // устройства с адресами addresses. Окно не закрывается (закрытие пишет автосохранение рядом с тестовым хостом).
+        sealed class MainWindow : IDisposable
         {
-            var group = new ComGroup(new ComObject("Объект"), "Группа", protocol, meter.PortName);
-            Enip device = Enip.Create(group, "Устройство", protocol.BaudRates[0], address);
-            group.Add(device);
-            var done = new ManualResetEvent(false);
-            device.Connected += (s, e) => done.Set();
-            device.Connect();
-            Assert.True(done.WaitOne(5000));
-            return device;
+            public readonly MainForm Form = new MainForm();
+            public readonly TreeView Tree;
+
+            public MainWindow(Protocol protocol, string[] ports, params byte[] addresses)
+            {
+                Form.FormClosing -= (FormClosingEventHandler)Delegate.CreateDelegate(typeof(FormClosingEventHandler), Form, "MainForm_FormClosing");
+                Tree = Get<TreeView>(Form, "treeView");
+                IntPtr handle = Form.Handle;
+
+                var tree = new ComTree();
+                var obj = new ComObject("Подстанция");
+                tree.Add(obj);
+                foreach (string port in ports)
+                    obj.Add(new ComGroup(obj, "Ввод " + port.Length, protocol, port));
+                foreach (byte address in addresses)
+                    obj.Groups[0].Add(Enip.Create(obj.Groups[0], "ЭНИП " + address, protocol.BaudRates[0], address));
+                string path = Path.GetTempFileName();
+                Assert.True(Serializer.Serialize(path, tree));
+                tree.Dispose();
+                Call(Form, "OpenFile", path);
+                File.Delete(path);
+            }
+
+            public ComGroup Group
+            {
+                get { return Get<ComTree>(Form, "comTree").Objects[0].Groups[0]; }
+            }
+
+            /// <summary>
+            /// Выбирает узел дерева (объект, группа, устройство); для устройства ждёт связи, которую главное окно
+            /// проверяет при открытии проекта.
+            /// </summary>
+            public Enip Select(params int[] path)
+            {
+                TreeNode node = Tree.Nodes[path[0]];
+                foreach (int index in path.Skip(1))
+                    node = node.Nodes[index];
+                Tree.SelectedNode = node;
+                if (node.Level < 2)
+                    return null;
+                Enip device = Group.Devices[path[2]];
+                Assert.True(WaitFor(() => device.IsConnected));
+                return device;
+            }
+
+            public void Dispose()
+            {
+                Get<ComTree>(Form, "comTree").Dispose();
+                Form.Dispose();
+            }
         }
 
-        // «О программе» показывает название, версию и права из атрибутов сборки.
+        // «О программе» (меню главного окна) показывает название, версию и права из атрибутов сборки.
         [Fact]
         public void AboutBoxShowsAssemblyAttributes()
         {
-            using (var about = new AboutBox())
+            using (var window = new MainWindow(Protocol.FT3, new string[0]))
             {
-                Assembly asm = typeof(AboutBox).Assembly;
-                Assert.Equal("ЭНИП Конфигуратор", Get<Label>(about, "lProductName").Text);
-                Assert.Equal("Версия " + asm.GetName().Version, Get<Label>(about, "lVersion").Text);
-                Assert.Contains("Copyright", Get<Label>(about, "lCopyright").Text);
-                Assert.Equal("О программе ЭНИП Конфигуратор", about.Text);
+                string[] texts = null;
+                Drive<AboutBox>(() => Call(window.Form, "miAbout_Click", null, EventArgs.Empty), about =>
+                {
+                    texts = new[] { "lProductName", "lVersion", "lCopyright" }.Select(n => Get<Label>(about, n).Text).ToArray();
+                    return Click(about, "btnOK");
+                });
+                Assert.Equal(new[] { "ЭНИП Конфигуратор", "Версия " + typeof(AboutBox).Assembly.GetName().Version, "Copyright © 2008-2026" }, texts);
             }
         }
 
@@ -92,164 +143,135 @@ namespace EnipConfigurator.Tests
         {
             using (var dialog = new AuthorizationDialog())
             {
-                WhenShown<AuthorizationDialog>(f =>
+                Drive<AuthorizationDialog>(() => Assert.Equal(DialogResult.OK, dialog.ShowDialog()), f =>
                 {
                     Get<TextBox>(f, "tbLogin").Text = "оператор";
                     Get<TextBox>(f, "tbPassword").Text = "не тот пароль";
-                    Get<Button>(f, "btnOK").PerformClick();
+                    return Click(f, "btnOK");
                 });
-                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
                 Assert.Equal("", Get<TextBox>(dialog, "tbPassword").Text);
             }
-            FieldInfo field = typeof(Security).GetField("canWriteLocal", BindingFlags.NonPublic | BindingFlags.Static);
-            Assert.False((bool)field.GetValue(null));
+            Assert.False((bool)typeof(Security).GetField("canWriteLocal", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
             Assert.Null(typeof(Security).GetField("user", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
         }
 
-        // Новая группа: имя, первый свободный порт и FT3 по умолчанию; выбранные порт и протокол уходят вызывающему.
-        // Существующая группа: её порт и протокол выбраны; без имени OK недоступна.
+        // Свойства группы: имя и протокол из окна получает группа главного окна; её порт в списке выбран;
+        // без имени OK недоступна.
         [Fact]
-        public void GroupPropertiesGiveNamePortAndProtocol()
+        public void GroupPropertiesRenameGroupAndChangeProtocol()
         {
-            var ports = new List<string> { "COM2", "COM5" };
-            using (var dialog = new GroupPropertiesDialog("Группа 1", ports))
+            using (var window = new MainWindow(Protocol.FT3, new[] { "/dev/enip-test-port" }))
             {
-                Assert.Equal("COM2", dialog.PortName);
-                Assert.Same(Protocol.FT3, dialog.Protocol);
-                WhenShown<GroupPropertiesDialog>(f =>
+                window.Select(0, 0);
+                Drive<GroupPropertiesDialog>(() => Call(window.Form, "cmiProperties_Click", null, EventArgs.Empty), f =>
                 {
-                    Get<TextBox>(f, "tbName").Text = " Щит 2 ";
-                    Get<ComboBox>(f, "cmbPortName").SelectedItem = "COM5";
+                    Assert.Equal("/dev/enip-test-port", f.PortName);
+                    Assert.Same(Protocol.FT3, f.Protocol);
+                    Get<TextBox>(f, "tbName").Text = " ";
+                    Assert.False(Get<Button>(f, "btnOK").Enabled);
+                    Get<TextBox>(f, "tbName").Text = "Щит 2";
                     Get<ComboBox>(f, "cmbProtocol").SelectedItem = Protocol.Modbus;
-                    Get<Button>(f, "btnOK").PerformClick();
+                    return Click(f, "btnOK");
                 });
-                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
-                Assert.Equal("Щит 2", dialog.GroupName);
-                Assert.Equal("COM5", dialog.PortName);
-                Assert.Same(Protocol.Modbus, dialog.Protocol);
-            }
-
-            using (var group = new ComGroup(new ComObject("Объект"), "Группа 3", Protocol.Modbus, "COM5"))
-            using (var dialog = new GroupPropertiesDialog(group, ports))
-            {
-                Assert.Equal("COM5", dialog.PortName);
-                Assert.Same(Protocol.Modbus, dialog.Protocol);
-                Assert.True(Get<Button>(dialog, "btnOK").Enabled);
-                Get<TextBox>(dialog, "tbName").Text = "  ";
-                Assert.False(Get<Button>(dialog, "btnOK").Enabled);
+                Assert.Equal("Щит 2", window.Group.Name);
+                Assert.Same(Protocol.Modbus, window.Group.Protocol);
+                Assert.Equal("/dev/enip-test-port", window.Group.PortName);
+                Assert.StartsWith("Щит 2", window.Tree.Nodes[0].Nodes[0].Text);
             }
         }
 
-        // Новое устройство: скорости - из протокола группы, адрес 1-254, разрешение и порты Ethernet по выбору.
-        // Существующее устройство: его значения, «по данным устройства» даёт null.
+        // Новое устройство: скорость из скоростей протокола группы, адрес, разрешение и порты Ethernet из окна;
+        // главное окно связывается с ним. Свойства существующего: окно показывает его значения, имя меняется.
         [Fact]
-        public void DevicePropertiesGiveConnectionAndUserSettings()
+        public void DevicePropertiesAddAndEditDevice()
         {
-            using (var dialog = new DevicePropertiesDialog("Устройство 1", Protocol.Modbus))
+            using (var meter = new MeterFixture("protocol=Modbus", "address=254"))
+            using (var window = new MainWindow(Protocol.Modbus, new[] { meter.PortName }))
             {
-                Assert.Equal(Protocol.Modbus.BaudRates, Get<ComboBox>(dialog, "cmbBaudRate").Items.Cast<int>());
-                Assert.Equal(19200, dialog.BaudRate);
-                Assert.Equal(1, dialog.Address);
-                Assert.Null(dialog.EnipResolution);
-                Assert.Equal(1, dialog.EthernetPorts);
-                WhenShown<DevicePropertiesDialog>(f =>
+                window.Select(0, 0);
+                Drive<DevicePropertiesDialog>(() => Call(window.Form, "AddDevice", true), f =>
                 {
+                    Assert.Equal(Protocol.Modbus.BaudRates, Get<ComboBox>(f, "cmbBaudRate").Items.Cast<int>());
                     Get<ComboBox>(f, "cmbBaudRate").SelectedItem = 57600;
                     Get<NumericUpDown>(f, "nudAddress").Value = 254;
                     Get<ComboBox>(f, "cmbResolution").SelectedIndex = 4;
                     Get<ComboBox>(f, "cmbEthernetPorts").SelectedIndex = 2;
-                    Get<Button>(f, "btnOK").PerformClick();
+                    return Click(f, "btnOK");
                 });
-                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
-                Assert.Equal(57600, dialog.BaudRate);
-                Assert.Equal(254, dialog.Address);
-                Assert.True(dialog.EnipResolution == EnipResolution.Resolutions[3]);
-                Assert.NotSame(EnipResolution.Resolutions[3], dialog.EnipResolution);
-                Assert.Equal(2, dialog.EthernetPorts);
-                Assert.Equal(254, Get<NumericUpDown>(dialog, "nudAddress").Maximum);
-            }
+                Enip device = Assert.Single(window.Group.Devices);
+                Assert.Equal(57600, device.BaudRate);
+                Assert.Equal(254, device.Address);
+                Assert.True(device.UserDefinedResolution == EnipResolution.Resolutions[3]);
+                Assert.NotSame(EnipResolution.Resolutions[3], device.UserDefinedResolution);
+                Assert.Equal(2, device.UserDefinedEthernetPorts);
+                Assert.True(WaitFor(() => device.IsConnected));
 
-            using (var group = new ComGroup(new ComObject("Объект"), "Группа 1", Protocol.FT3, "COM1"))
-            {
-                Enip device = Enip.Create(group, "Ввод 1", 9600, 17);
-                device.UserDefinedResolution = EnipResolution.Resolutions[1].Clone();
-                device.UserDefinedEthernetPorts = 0;
-                using (var dialog = new DevicePropertiesDialog(device))
+                window.Select(0, 0, 0);
+                Drive<DevicePropertiesDialog>(() => Call(window.Form, "cmiProperties_Click", null, EventArgs.Empty), f =>
                 {
-                    Assert.Equal(Protocol.FT3.BaudRates, Get<ComboBox>(dialog, "cmbBaudRate").Items.Cast<int>());
-                    Assert.Equal("Ввод 1", dialog.DeviceName);
-                    Assert.Equal(9600, dialog.BaudRate);
-                    Assert.Equal(17, dialog.Address);
-                    Assert.True(dialog.EnipResolution == device.UserDefinedResolution);
-                    Assert.Equal(0, dialog.EthernetPorts);
-                    Get<ComboBox>(dialog, "cmbResolution").SelectedIndex = 0;
-                    Assert.Null(dialog.EnipResolution);
-                }
+                    Assert.Equal(new object[] { 57600, (byte)254, 2 }, new object[] { f.BaudRate, f.Address, f.EthernetPorts });
+                    Assert.True(f.EnipResolution == device.UserDefinedResolution);
+                    Get<TextBox>(f, "tbName").Text = "Ввод 3";
+                    Get<ComboBox>(f, "cmbResolution").SelectedIndex = 0;
+                    return Click(f, "btnOK");
+                });
+                Assert.Equal("Ввод 3", device.Name);
+                Assert.Null(device.UserDefinedResolution);
+                Assert.StartsWith("Ввод 3", window.Tree.Nodes[0].Nodes[0].Nodes[0].Text);
             }
         }
 
-        // Поиск по всем группам объекта: порт без прибора пропускается, прибор находится, поиск останавливается,
-        // найденное устройство отдаётся в SearchResult в группе с тем же портом и протоколом.
+        // Поиск по объекту: группа на порту без прибора пропускается, на второй группе прибор находится, поиск
+        // останавливается; найденное устройство главное окно добавляет в свою группу с тем же портом и связывается с ним.
         [Fact]
         public void DeviceSearchFindsTheMeterAndCanBeStopped()
         {
             using (var meter = new MeterFixture("address=3"))
+            using (var window = new MainWindow(Protocol.FT3, new[] { meter.PortName + "-none", meter.PortName }))
             {
-                var obj = new ComObject("Объект");
-                obj.Add(new ComGroup(obj, "Нет порта", Protocol.FT3, meter.PortName + "-none"));
-                obj.Add(new ComGroup(obj, "Прибор", Protocol.FT3, meter.PortName));
-                using (var dialog = new DeviceSearchDialog(obj))
-                {
-                    var found = Get<ListView>(dialog, "lvDevices");
-                    Assert.Equal(DialogResult.OK, Drive(dialog,
-                        () => found.Items.Count > 0 && Click(Get<Button>(dialog, "btnStop")),
-                        () => Get<Button>(dialog, "btnOK").Enabled && Click(Get<Button>(dialog, "btnOK"))));
-                    Assert.StartsWith("Поиск остановлен", Get<Label>(dialog, "lProgress").Text);
+                window.Select(0);
+                string progress = null;
+                Drive<DeviceSearchDialog>(() => Call(window.Form, "SearchDevices"),
+                    f => Get<ListView>(f, "lvDevices").Items.Count > 0 && Click(f, "btnStop"),
+                    f => Get<Button>(f, "btnOK").Enabled && (progress = Get<Label>(f, "lProgress").Text) != null && Click(f, "btnOK"));
+                Assert.StartsWith("Поиск остановлен", progress);
 
-                    Assert.Equal(new[] { meter.PortName + "-none", meter.PortName }, dialog.SearchResult.Groups.Select(g => g.PortName));
-                    Assert.Empty(dialog.SearchResult.Groups[0].Devices);
-                    ComGroup result = dialog.SearchResult.Groups[1];
-                    Assert.Same(Protocol.FT3, result.Protocol);
-                    Enip device = Assert.Single(result.Devices);
-                    Assert.Equal(3, device.Address);
-                    Assert.Equal(Protocol.FT3.BaudRates[0], device.BaudRate);
-                    Assert.True(device.IsConnected);
-                    Assert.Same(result, device.Parent);
-                    Assert.False(result.PortIsOpen);
-                    foreach (ComGroup group in dialog.SearchResult.Groups)
-                        group.Dispose();
-                }
+                ComObject obj = window.Group.Parent;
+                Assert.Empty(obj.Groups[0].Devices);
+                Enip device = Assert.Single(obj.Groups[1].Devices);
+                Assert.Equal(new object[] { (byte)3, Protocol.FT3.BaudRates[0], obj.Groups[1] }, new object[] { device.Address, device.BaudRate, device.Parent });
+                Assert.Single(window.Tree.Nodes[0].Nodes[1].Nodes);
+                Assert.True(WaitFor(() => device.IsConnected));
             }
         }
 
-        static bool Click(Button button)
-        {
-            button.PerformClick();
-            return true;
-        }
-
-        // Коэффициенты читаются из прибора при открытии, записываются и проверяются чтением (FT3 и Modbus).
+        // Коэффициенты: окно читает их из прибора при открытии, записывает изменённые и проверяет чтением (FT3 и Modbus).
         [Fact]
         public void CoefficientsAreReadAndWritten()
         {
             foreach (Protocol protocol in Protocol.Protocols)
             {
                 using (var meter = new MeterFixture("protocol=" + protocol, "ct=40", "vt=35"))
+                using (var window = new MainWindow(protocol, new[] { meter.PortName }, 1))
                 {
-                    Enip device = Connected(meter, protocol, 1);
-                    using (var dialog = new CoefficientsDialog(device))
-                    {
-                        var write = Get<Button>(dialog, "btnWrite");
-                        var current = Get<NumericUpDown>(dialog, "nudCurrentCoefficient");
-                        var voltage = Get<NumericUpDown>(dialog, "nudVoltageCoefficient");
-                        decimal[] read = null;
-                        Drive(dialog,
-                            () => write.Enabled && Click(write, () => { read = new[] { current.Value, voltage.Value }; current.Value = 120; voltage.Value = 60; }),
-                            () => write.Enabled && Click(Get<Button>(dialog, "btnClose")));
-                        Assert.Equal(new decimal[] { 40, 35 }, read);
-                        Assert.Equal("Коэффициенты записаны", Get<SolvoZa.StatusLabel>(dialog, "lStatus").Text);
-                    }
-                    device.Parent.Dispose();
+                    window.Select(0, 0, 0);
+                    decimal[] read = null;
+                    string status = null;
+                    Drive<CoefficientsDialog>(() => Call(window.Form, "cmiWriteCoefficients_Click", null, EventArgs.Empty),
+                        f =>
+                        {
+                            if (!Get<Button>(f, "btnWrite").Enabled)
+                                return false;
+                            var current = Get<NumericUpDown>(f, "nudCurrentCoefficient");
+                            var voltage = Get<NumericUpDown>(f, "nudVoltageCoefficient");
+                            read = new[] { current.Value, voltage.Value };
+                            current.Value = 120;
+                            voltage.Value = 60;
+                            return Click(f, "btnWrite");
+                        },
+                        f => Get<Button>(f, "btnWrite").Enabled && (status = Get<SolvoZa.StatusLabel>(f, "lStatus").Text) != null && Click(f, "btnClose"));
+                    Assert.Equal(new decimal[] { 40, 35 }, read);
+                    Assert.Equal("Коэффициенты записаны", status);
                     string[] state = File.ReadAllLines(meter.StateFile);
                     Assert.Contains("ct=120", state);
                     Assert.Contains("vt=60", state);
@@ -257,48 +279,41 @@ namespace EnipConfigurator.Tests
             }
         }
 
-        static bool Click(Button button, Action before)
-        {
-            before();
-            return Click(button);
-        }
-
-        // Окно опрашивает прибор, показывает значения и отмечает изменившиеся; при закрытии опрос прекращается.
+        // Слежение за значениями: окно опрашивает прибор, показывает значения, отмечает изменившиеся и считает
+        // изменения; «Сбросить» снимает отметки; при закрытии опрос прекращается.
         [Fact]
         public void WatchedValuesAreShownAndChangesMarked()
         {
             using (var meter = new MeterFixture())
+            using (var window = new MainWindow(Protocol.FT3, new[] { meter.PortName }, 1))
             {
-                Enip device = Connected(meter, Protocol.FT3, 1);
-                using (var dialog = new WatchValuesChangeDialog(device))
-                {
-                    var grid = Get<DataGridView>(dialog, "dgvValues");
-                    Func<DataGridViewRow, int> changes = r => (int)r.Cells[3].Value;
-                    Func<bool> changed = () => grid.Rows.Cast<DataGridViewRow>().Any(r => changes(r) > 1);
-                    bool resetClears = false;
-                    Drive(dialog,
-                        () =>
-                        {
-                            if (!changed())
-                                return false;
-                            Click(Get<Button>(dialog, "btnReset"));
-                            resetClears = grid.Rows.Cast<DataGridViewRow>().All(r => changes(r) == 0 && (string)r.Cells[2].Value == "");
-                            return true;
-                        },
-                        () => changed() && Click(Get<Button>(dialog, "btnClose")));
-                    Assert.True(resetClears);
-
-                    MeasurementData data = device.MeasurementData;
-                    Assert.Equal(data.Count(q => q.ValueType != typeof(DateTime)) + data.Discretes.Count, grid.Rows.Count);
-                    Assert.Equal(data.Frequency.Definition.Name + ", " + data.Frequency.Definition.Unit, grid[0, 0].Value);
-                    foreach (DataGridViewRow row in grid.Rows)
+                Enip device = window.Select(0, 0, 0);
+                DataGridView grid = null;
+                Func<DataGridViewRow, int> changes = r => (int)r.Cells[3].Value;
+                Func<bool> changed = () => grid.Rows.Cast<DataGridViewRow>().Any(r => changes(r) > 1);
+                bool resetClears = false;
+                Drive<WatchValuesChangeDialog>(() => Call(window.Form, "cmiWatchValuesChange_Click", null, EventArgs.Empty),
+                    f =>
                     {
-                        Assert.Equal(changes(row) > 0, (string)row.Cells[2].Value != "");
-                        Assert.Equal(changes(row) > 0, row.DefaultCellStyle.BackColor == System.Drawing.Color.LightYellow);
-                    }
-                    Assert.False(device.DataDemandInProgress);
+                        grid = Get<DataGridView>(f, "dgvValues");
+                        if (!changed())
+                            return false;
+                        Click(f, "btnReset");
+                        resetClears = grid.Rows.Cast<DataGridViewRow>().All(r => changes(r) == 0 && (string)r.Cells[2].Value == "");
+                        return true;
+                    },
+                    f => changed() && Click(f, "btnClose"));
+                Assert.True(resetClears);
+
+                MeasurementData data = device.MeasurementData;
+                Assert.Equal(data.Count(q => q.ValueType != typeof(DateTime)) + data.Discretes.Count, grid.Rows.Count);
+                Assert.Equal(data.Frequency.Definition.Name + ", " + data.Frequency.Definition.Unit, grid[0, 0].Value);
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    Assert.Equal(changes(row) > 0, (string)row.Cells[2].Value != "");
+                    Assert.Equal(changes(row) > 0, row.DefaultCellStyle.BackColor == System.Drawing.Color.LightYellow);
                 }
-                device.Parent.Dispose();
+                Assert.False(device.DataDemandInProgress);
             }
         }
     }
