@@ -36,7 +36,7 @@ namespace EnipConfigurator.Tests
 
         static void Call(object target, string method)
         {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { null, EventArgs.Empty });
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[2]);
         }
 
         static void Select(DataGridView grid, int column, params int[] rows)
@@ -46,7 +46,7 @@ namespace EnipConfigurator.Tests
                 grid[column, row].Selected = true;
         }
 
-        // «Изменить адреса...» нумерует выбранные адреса подряд с введённого, начиная с адреса первой ячейки;
+        // «Изменить адреса...» предлагает адрес первой выбранной ячейки и нумерует выбранные подряд с введённого;
         // «Установить значение...» задаёт период всем выбранным.
         [Fact]
         public void SetValueDialogAppliesValueToSelectedSettings()
@@ -131,8 +131,8 @@ namespace EnipConfigurator.Tests
             timer.Start();
         }
 
-        // Открывает диалог конфигурации портов, запоминает показанное, задаёт порту 1 новые значения и записывает.
-        static string[] EditPorts(PortConfigurationDialog dialog, ushort address, int baudRate, ProtocolType protocol)
+        // Открывает из панели диалог конфигурации портов, запоминает показанное, задаёт порту 1 новые значения и записывает.
+        static string[] EditPorts(ExtraSettingsPanel panel, ushort address, int baudRate, ProtocolType protocol)
         {
             var shown = new string[3];
             WhenShown<PortConfigurationDialog>(f =>
@@ -150,12 +150,18 @@ namespace EnipConfigurator.Tests
                     Until(() => write.Enabled, () => { shown[2] = status.Text; f.Close(); });
                 });
             });
-            dialog.ShowDialog();
+            Call(panel, "lPortConfiguration_LinkClicked");
             return shown;
         }
 
-        // Конфигурация портов 1 и 2 читается с прибора (заглушка по МЭК 104 на 127.0.0.1:2404),
-        // изменённая записывается в его информационный блок и читается следующим подключением.
+        static bool Listening()
+        {
+            try { using (new System.Net.Sockets.TcpClient("127.0.0.1", 2404)) return true; }
+            catch (System.Net.Sockets.SocketException) { return false; }
+        }
+
+        // «Конфигурация портов 1 и 2...» панели (служебный порт Ethernet): конфигурация читается с прибора (заглушка
+        // по МЭК 104 на 127.0.0.1:2404), изменённая записывается в его информационный блок и читается следующим подключением.
         [Fact]
         public void PortConfigurationIsReadAndWrittenThroughServicePort()
         {
@@ -165,9 +171,13 @@ namespace EnipConfigurator.Tests
                 "tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork \"exec:mono {0} {1} iec104\"", Path.Combine(tests, "EnipMeter.exe"), state)) { UseShellExecute = false });
             try
             {
-                System.Threading.Thread.Sleep(500);
-                string[] first = EditPorts(new PortConfigurationDialog(IPAddress.Loopback, 1), 12, 4800, ProtocolType.Modbus);
-                string[] second = EditPorts(new PortConfigurationDialog(IPAddress.Loopback, 1), 12, 4800, ProtocolType.Modbus);
+                for (int i = 0; i < 100 && !Listening(); i++)
+                    System.Threading.Thread.Sleep(50);
+                var enip = new EnipFT3(null, "ЭНИП", 38400, 5) { ServiceConnectionType = EnipServiceConnectionType.Ethernet, ServiceIPAddress = IPAddress.Loopback, ServiceAsduAddress = 1 };
+                var panel = new ExtraSettingsPanel();
+                panel.SetDevice(enip);
+                string[] first = EditPorts(panel, 12, 4800, ProtocolType.Modbus);
+                string[] second = EditPorts(panel, 12, 4800, ProtocolType.Modbus);
 
                 Assert.Equal(new[] { "1 19200 0", "1 19200 0", "Конфигурация портов записана" }, first);
                 Assert.Equal(new[] { "12 4800 1", "1 19200 0", "Конфигурация портов записана" }, second);
@@ -190,24 +200,51 @@ namespace EnipConfigurator.Tests
             return bits;
         }
 
-        // Калькулятор: ТТ 600/5 и ТН 10000/100 при разрешении 5 А; 57,7 В дают 120 и 100,
-        // ТТ 600/1 при разрешении 1 А - 600 * 5 (прибор пишет коэффициент / 5).
+        // Калькулятор панели: ТТ 600/5 и ТН 10000/100 при номинале 5 А; 57,7 В дают 120 и 100, ТТ 600/1 при номинале
+        // 1 А - 600 * 5 (ЭНИП 1 А пишет коэффициент по току / 5); результат уходит в настройки Modbus и поля панели,
+        // а следующий вызов начинает с них.
         [Fact]
-        public void CalculatorComputesCoefficientsForResolution()
+        public void CalculatorSetsPanelCoefficients()
         {
-            var calc = new CoefficientsCalculator(1, 1, null);
-            Get<NumericUpDown>(calc, "nudPrimaryCurrent").Value = 600;
-            Get<NumericUpDown>(calc, "nudSecondaryCurrent").Value = 5;
-            Get<NumericUpDown>(calc, "nudPrimaryVoltage").Value = 10000;
-            Get<NumericUpDown>(calc, "nudSecondaryVoltage").Value = 100;
-            Assert.Equal(120, calc.CurrentCoefficient);
-            Assert.Equal(100, calc.VoltageCoefficient);
-            Assert.True(calc.Resolution == EnipResolution.Resolutions[0]);
+            var enip = new EnipFT3(null, "ЭНИП", 38400, 5) { ExtraSettingsEnabled = true };
+            var panel = new ExtraSettingsPanel();
+            panel.SetDevice(enip);
+            ModbusSettings ms = enip.ExtraSettings.ModbusSettings;
 
-            Get<NumericUpDown>(calc, "nudSecondaryCurrent").Value = 1;
-            Get<ComboBox>(calc, "cmbResolution").SelectedIndex = 2;
-            Assert.Equal(3000, calc.CurrentCoefficient);
-            Assert.True(calc.Resolution == EnipResolution.Resolutions[2]);
+            var shown = new ushort[2];
+            WhenShown<CoefficientsCalculator>(f =>
+            {
+                Get<NumericUpDown>(f, "nudPrimaryCurrent").Value = 600;
+                Get<NumericUpDown>(f, "nudSecondaryCurrent").Value = 5;
+                Get<NumericUpDown>(f, "nudPrimaryVoltage").Value = 10000;
+                Get<NumericUpDown>(f, "nudSecondaryVoltage").Value = 100;
+                shown = new[] { f.CurrentCoefficient, f.VoltageCoefficient };
+                Get<NumericUpDown>(f, "nudSecondaryCurrent").Value = 1;
+                Get<ComboBox>(f, "cmbResolution").SelectedIndex = 2;
+                Get<Button>(f, "btnOk").PerformClick();
+            });
+            Call(panel, "btnCalculator_Click");
+
+            Assert.Equal(new ushort[] { 120, 100 }, shown);
+            Assert.Equal(new ushort[] { 3000, 100 }, new[] { ms.CurrentCoefficient, ms.VoltageCoefficient });
+            Assert.True(ms.Resolution == EnipResolution.Resolutions[2]);
+            Assert.Equal(3000, Get<NumericUpDown>(panel, "nudCurrentCoefficient").Value);
+
+            // повторный вызов: исходный первичный ток по текущему коэффициенту; коэффициент в пределах 1…65535; отмена
+            var seen = new decimal[3];
+            WhenShown<CoefficientsCalculator>(f =>
+            {
+                var nud = Get<NumericUpDown>(f, "nudPrimaryCurrent");
+                seen[0] = nud.Value;
+                nud.Value = 0.01m;
+                seen[1] = f.CurrentCoefficient;
+                nud.Value = 1000000;
+                seen[2] = f.CurrentCoefficient;
+                Get<Button>(f, "btnCancel").PerformClick();
+            });
+            Call(panel, "btnCalculator_Click");
+            Assert.Equal(new decimal[] { 600, 1, 65535 }, seen);
+            Assert.Equal(3000, ms.CurrentCoefficient);
         }
     }
 }
