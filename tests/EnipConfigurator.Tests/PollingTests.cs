@@ -7,8 +7,8 @@ using Xunit;
 
 namespace EnipConfigurator.Tests
 {
-    // Опрос из главного окна: группа на порту заглушки прибора (MeterFixture), прибор добавлен и проверен,
-    // «Начать опрос» в контекстном меню прибора.
+    // Опрос из главного окна: группа начального проекта на порту заглушки прибора (MeterFixture), «Проверить
+    // подключение», затем «Начать опрос» в контекстном меню прибора.
     public class PollingTests
     {
         private const int Timeout = 20000;
@@ -43,15 +43,16 @@ namespace EnipConfigurator.Tests
             using (var form = new MainForm())
             {
                 form.Show();
+                // начальный проект: объект, группа на первом порту компьютера, прибор 19200/1
                 TreeView tree = Get<TreeView>(form, "treeView");
-                tree.SelectedNode = tree.Nodes[0];
-                Call(form, "AddGroup", false);
-                var group = (ComGroup)Call(form, "GetGroup", tree.SelectedNode);
+                var group = (ComGroup)Call(form, "GetGroup", tree.Nodes[0].Nodes[0]);
+                Assert.True(Pump(() => !group.PortIsOpen)); // проверка подключения при запуске окончена
                 group.PortName = meter.PortName;
-                Call(form, "AddDevice", false);
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
                 var device = (Enip)Call(form, "GetDevice", tree.SelectedNode);
                 try
                 {
+                    Call(form, "cmiCheckConnection_Click", null, EventArgs.Empty);
                     Assert.True(Pump(() => device.IsConnected && !group.PortIsOpen));
 
                     Call(form, "cmiDemandData_Click", null, EventArgs.Empty);
