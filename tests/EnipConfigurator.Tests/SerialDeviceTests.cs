@@ -92,6 +92,42 @@ namespace EnipConfigurator.Tests
             }
         }
 
+        // Адрес и скорость, применённые к прибору, и смена протокола (как btnApply…_Click и device_ProtocolChanged
+        // в MainForm): прибор отвечает по новому адресу и скорости, а после смены — по другому протоколу.
+        [Theory]
+        [InlineData("FT3")]
+        [InlineData("Modbus")]
+        public void AddressBaudRateAndProtocolChangesAreApplied(string protocol)
+        {
+            using (var meter = new MeterFixture("protocol=" + protocol))
+            {
+                Protocol first = protocol == "FT3" ? Protocol.FT3 : Protocol.Modbus;
+                ComGroup group = NewGroup(first, meter);
+                Enip device = Add(group, 1);
+                try
+                {
+                    Assert.True(Wait(h => device.Connected += h, device.Connect));
+                    Idle(group);
+                    Assert.True(Wait(h => device.Connected += h, () => device.SetAddress(9)));
+                    Assert.Equal(9, device.Address);
+                    Idle(group);
+                    Assert.True(Wait(h => device.Connected += h, () => device.SetBaudRate(19200)));
+                    Assert.Equal(19200, device.BaudRate);
+                    Idle(group);
+
+                    Assert.True(Wait(h => device.ProtocolChanged += h, device.ToggleProtocol));
+                    group.Remove(device);
+                    group.Protocol = first == Protocol.FT3 ? Protocol.Modbus : Protocol.FT3;
+                    device = Add(group, 9, 19200);
+                    Assert.True(Wait(h => device.Connected += h, device.Connect));
+                }
+                finally
+                {
+                    group.Dispose();
+                }
+            }
+        }
+
         // Таблица адресации Modbus, как её читает и пишет ModbusConfigurationDialog: прочитана таблица прибора;
         // записаны изменённая таблица и параметры периодической передачи; после перезапуска прибора читаются
         // записанные, и опрос идёт уже по новой таблице.
@@ -173,9 +209,9 @@ namespace EnipConfigurator.Tests
 
         // Как MainForm.AddDevice и device_Updated: по окончании сеанса порт отдаётся следующему прибору группы
         // (ComGroup.NextOrDisconnect, internal).
-        private static Enip Add(ComGroup group, byte address)
+        private static Enip Add(ComGroup group, byte address, int baudRate = 9600)
         {
-            Enip device = Enip.Create(group, "ЭНИП " + address, 9600, address);
+            Enip device = Enip.Create(group, "ЭНИП " + address, baudRate, address);
             MethodInfo next = typeof(ComGroup).GetMethod("NextOrDisconnect", BindingFlags.NonPublic | BindingFlags.Instance);
             EventHandler updated = (sender, e) => next.Invoke(group, new object[] { sender });
             device.Updated += updated;
