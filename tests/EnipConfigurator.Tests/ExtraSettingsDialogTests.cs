@@ -167,6 +167,7 @@ namespace EnipConfigurator.Tests
         {
             string tests = Path.GetDirectoryName(new Uri(typeof(ExtraSettingsDialogTests).Assembly.CodeBase).LocalPath);
             string state = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Assert.False(Listening(), "127.0.0.1:2404 уже занят другим процессом");
             var socat = Process.Start(new ProcessStartInfo("socat", string.Format(
                 "tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork \"exec:mono {0} {1} iec104\"", Path.Combine(tests, "EnipMeter.exe"), state)) { UseShellExecute = false });
             try

@@ -27,6 +27,8 @@ namespace EnipConfigurator.Tests
 
             public Meter(bool ethernet)
             {
+                // чужая заглушка на этом порту приняла бы запись теста в свой файл состояния
+                Assert.False(ethernet && Listening(), "127.0.0.1:2404 уже занят другим процессом");
                 socat = Process.Start(new ProcessStartInfo("socat", string.Format("{0} \"exec:mono {1} {2} {3}\"",
                     ethernet ? "tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork" : "pty,raw,echo=0,link=" + PortName,
                     Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EnipMeter.exe"), State, ethernet ? "iec104" : "ft12")) { UseShellExecute = false });
@@ -89,6 +91,59 @@ namespace EnipConfigurator.Tests
                 Assert.Equal(new byte[] { 192, 168, 5, 17 }, dialog.ExtraSettings.IPAddress1.Value);
                 Assert.Equal(17, dialog.ExtraSettings.ModbusSettings.Address);
                 Assert.Equal(600, dialog.ExtraSettings.ModbusSettings.CurrentCoefficient);
+            }
+        }
+
+        // Когда откроется окно, для которого match истинно, выполняет над ним act (опрос таймером окна).
+        private static void When(Func<Form, bool> match, Action<Form> act)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.Visible && match(f))
+                    {
+                        timer.Dispose();
+                        act(f);
+                        return;
+                    }
+            };
+            timer.Start();
+        }
+
+        // Кнопка панели дополнительных настроек: окно сервисного порта до кнопки OK; возвращает строку состояния.
+        private static string Run(ExtraSettingsPanel panel, string handler)
+        {
+            string status = null;
+            When(f => f is EnipServicePortDialog && f.Controls.Find("btnOk", true)[0].Enabled, f =>
+            {
+                status = f.Controls.Find("lStatus", true)[0].Text;
+                ((Button)f.Controls.Find("btnOk", true)[0]).PerformClick();
+            });
+            typeof(ExtraSettingsPanel).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(panel, new object[2]);
+            return status;
+        }
+
+        // Панель дополнительных настроек по Ethernet: чтение, введённый коэффициент по току, запись (на предупреждение,
+        // что компьютер не клиент, - «Да»), чтение записанного.
+        [Fact]
+        public void PanelWritesTypedCoefficientOverIec104()
+        {
+            using (var meter = new Meter(true))
+            {
+                var enip = new EnipFT3(null, "ЭНИП", 38400, 5) { ExtraSettingsEnabled = true, ServiceConnectionType = EnipServiceConnectionType.Ethernet, ServiceIPAddress = IPAddress.Loopback, ServiceAsduAddress = 1 };
+                var panel = new ExtraSettingsPanel();
+                panel.SetDevice(enip);
+                Assert.Equal("Чтение конфигурации завершено", Run(panel, "btnRead_Click"));
+                Assert.Equal(1000, enip.ExtraSettings.ModbusSettings.CurrentCoefficient);
+
+                ((NumericUpDown)panel.Controls.Find("nudCurrentCoefficient", true)[0]).Value = 600;
+                When(f => f.GetType().Name == "MessageBoxForm", f => f.DialogResult = DialogResult.Yes);
+                Assert.Equal("Запись конфигурации успешно завершена", Run(panel, "btnWrite_Click"));
+                Assert.True(File.ReadAllLines(meter.State + ".service").Length > 1);
+
+                Assert.Equal("Чтение конфигурации завершено", Run(panel, "btnRead_Click"));
+                Assert.Equal(600, enip.ExtraSettings.ModbusSettings.CurrentCoefficient);
             }
         }
 
