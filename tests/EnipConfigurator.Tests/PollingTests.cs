@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -7,8 +8,8 @@ using Xunit;
 
 namespace EnipConfigurator.Tests
 {
-    // Опрос из главного окна: группа начального проекта на порту заглушки прибора (MeterFixture), «Проверить
-    // подключение», затем «Начать опрос» в контекстном меню прибора.
+    // Опрос из главного окна: проект с группой на порту заглушки прибора (MeterFixture), «Начать опрос» в
+    // контекстном меню прибора.
     public class PollingTests
     {
         private const int Timeout = 20000;
@@ -43,16 +44,23 @@ namespace EnipConfigurator.Tests
             using (var form = new MainForm())
             {
                 form.Show();
-                // начальный проект: объект, группа на первом порту компьютера, прибор 19200/1
+                // проект с группой на порту заглушки прибора, открытый окном (оно само проверяет подключение)
+                var project = new ComTree();
+                var obj = new ComObject("Объект 1");
+                project.Add(obj);
+                obj.Add(new ComGroup(obj, "Группа 1", Protocol.FT3, meter.PortName));
+                obj.Groups[0].Add(Enip.Create(obj.Groups[0], "Устройство 1", 19200, 1));
+                string path = Path.GetTempFileName();
+                Assert.True(Serializer.Serialize(path, project));
+                project.Dispose();
+                Call(form, "OpenFile", path);
+                File.Delete(path);
                 TreeView tree = Get<TreeView>(form, "treeView");
-                var group = (ComGroup)Call(form, "GetGroup", tree.Nodes[0].Nodes[0]);
-                Assert.True(Pump(() => !group.PortIsOpen)); // проверка подключения при запуске окончена
-                group.PortName = meter.PortName;
                 tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
                 var device = (Enip)Call(form, "GetDevice", tree.SelectedNode);
+                ComGroup group = device.Parent;
                 try
                 {
-                    Call(form, "cmiCheckConnection_Click", null, EventArgs.Empty);
                     Assert.True(Pump(() => device.IsConnected && !group.PortIsOpen));
 
                     Call(form, "cmiDemandData_Click", null, EventArgs.Empty);
