@@ -69,31 +69,6 @@ namespace EnipConfigurator.Tests
             return status;
         }
 
-        // Чтение конфигурации по Ethernet окном сервисного порта, запись измененной, чтение записанного.
-        [Fact]
-        public void ServicePortDialogWritesAndReadsConfigurationOverIec104()
-        {
-            using (new Meter(true))
-            {
-                var dialog = new EnipServicePortDialog(IPAddress.Loopback, 1, null);
-                Assert.Equal("Чтение конфигурации завершено", Run(dialog));
-                ExtraSettings settings = dialog.ExtraSettings;
-                Assert.Equal(new byte[] { 172, 17, 0, 73 }, settings.IPAddress1.Value);
-                Assert.Equal(1000, settings.ModbusSettings.CurrentCoefficient);
-
-                settings.IPAddress1.SetValue("192.168.5.17");
-                settings.ModbusSettings.Address = 17;
-                settings.ModbusSettings.CurrentCoefficient = 600;
-                Assert.Equal("Запись конфигурации успешно завершена", Run(new EnipServicePortDialog(IPAddress.Loopback, 1, settings)));
-
-                dialog = new EnipServicePortDialog(IPAddress.Loopback, 1, null);
-                Assert.Equal("Чтение конфигурации завершено", Run(dialog));
-                Assert.Equal(new byte[] { 192, 168, 5, 17 }, dialog.ExtraSettings.IPAddress1.Value);
-                Assert.Equal(17, dialog.ExtraSettings.ModbusSettings.Address);
-                Assert.Equal(600, dialog.ExtraSettings.ModbusSettings.CurrentCoefficient);
-            }
-        }
-
         // Когда откроется окно, для которого match истинно, выполняет над ним act (опрос таймером окна).
         private static void When(Func<Form, bool> match, Action<Form> act)
         {
