@@ -63,10 +63,9 @@ namespace EnipConfigurator.Tests
             }
         }
 
-        // Опрос по FT3, по Modbus и по Modbus с плавающей точкой (расширенная модель, пункт меню «Значения с
-        // плавающей точкой»): получены значения прибора (57,7 В, 4 А, 50 Гц при разрешении 5 А / 100 В).
+        // Опрос по Modbus и по Modbus с плавающей точкой (расширенная модель, пункт меню «Значения с плавающей
+        // точкой»): получены значения прибора (57,7 В, 4 А, 50 Гц при разрешении 5 А / 100 В). Опрос по FT3 — PollingTests.
         [Theory]
-        [InlineData("FT3", "base")]
         [InlineData("Modbus", "base")]
         [InlineData("Modbus", "extended")]
         public void PollingReceivesMeterValues(string protocol, string model)
