@@ -7,38 +7,12 @@ using System.Windows.Forms;
 using Ied;
 using Ied.ExtraSettings;
 using Xunit;
+using static EnipConfigurator.Tests.Ui;
 
 namespace EnipConfigurator.Tests
 {
     public class ExtraSettingsDialogTests
     {
-        static T Get<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        // Когда откроется модальное окно T, выполняет act над ним (и act обычно его закрывает).
-        static void WhenShown<T>(Action<T> act) where T : Form
-        {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms)
-                    if (f is T && f.Visible)
-                    {
-                        Application.Idle -= idle;
-                        act((T)f);
-                        return;
-                    }
-            };
-            Application.Idle += idle;
-        }
-
-        static void Call(object target, string method)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[2]);
-        }
-
         static void Select(DataGridView grid, int column, params int[] rows)
         {
             grid.ClearSelection();
@@ -68,13 +42,13 @@ namespace EnipConfigurator.Tests
                     Get<Button>(f, "btnOk").PerformClick();
                 });
                 ushort first = settings[0, 1].Address;
-                Call(dialog, "cmiSetValues_Click");
+                Call(dialog, "cmiSetValues_Click", null, null);
                 Assert.Equal(first, shown);
                 Assert.Equal(new ushort[] { 3000, 3001, 3002 }, new[] { settings[0, 1].Address, settings[0, 2].Address, settings[0, 3].Address });
 
                 Select(grid, 3, 0, 4);
                 WhenShown<SetValueDialog>(f => { Get<NumericUpDown>(f, "nudValue").Value = 7.5m; Get<Button>(f, "btnOk").PerformClick(); });
-                Call(dialog, "cmiSetValues_Click");
+                Call(dialog, "cmiSetValues_Click", null, null);
                 // период хранится кратным своему множителю (не более 0,256 с)
                 Assert.InRange(settings[0, 0].Period.ScaledValue, 7.5f - 0.26f, 7.5f + 0.26f);
                 Assert.InRange(settings[0, 4].Period.ScaledValue, 7.5f - 0.26f, 7.5f + 0.26f);
@@ -105,7 +79,7 @@ namespace EnipConfigurator.Tests
                     Get<CheckBox>(f, "chbGroup2C100").Checked = true;
                     Get<Button>(f, "btnOk").PerformClick();
                 });
-                Call(dialog, "cmiGroups_Click");
+                Call(dialog, "cmiGroups_Click", null, null);
 
                 Assert.Equal(new[] { CheckState.Checked, CheckState.Indeterminate, CheckState.Unchecked }, new[] { shown[0], shown[1], shown[2] });
                 Assert.False(c101Enabled);
@@ -150,7 +124,7 @@ namespace EnipConfigurator.Tests
                     Until(() => write.Enabled, () => { shown[2] = status.Text; f.Close(); });
                 });
             });
-            Call(panel, "lPortConfiguration_LinkClicked");
+            Call(panel, "lPortConfiguration_LinkClicked", null, null);
             return shown;
         }
 
@@ -224,7 +198,7 @@ namespace EnipConfigurator.Tests
                 Get<ComboBox>(f, "cmbResolution").SelectedIndex = 2;
                 Get<Button>(f, "btnOk").PerformClick();
             });
-            Call(panel, "btnCalculator_Click");
+            Call(panel, "btnCalculator_Click", null, null);
 
             Assert.Equal(new ushort[] { 120, 100 }, shown);
             Assert.Equal(new ushort[] { 3000, 100 }, new[] { ms.CurrentCoefficient, ms.VoltageCoefficient });
@@ -243,7 +217,7 @@ namespace EnipConfigurator.Tests
                 seen[2] = f.CurrentCoefficient;
                 Get<Button>(f, "btnCancel").PerformClick();
             });
-            Call(panel, "btnCalculator_Click");
+            Call(panel, "btnCalculator_Click", null, null);
             Assert.Equal(new decimal[] { 600, 1, 65535 }, seen);
             Assert.Equal(3000, ms.CurrentCoefficient);
         }

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Ied;
 using Xunit;
+using static EnipConfigurator.Tests.Ui;
 
 namespace EnipConfigurator.Tests
 {
@@ -14,29 +15,10 @@ namespace EnipConfigurator.Tests
     // закрываются так, как это сделал бы пользователь; проверяется то, что главное окно берёт из них.
     public class MainWindowDialogTests
     {
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static T Get<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, Private).GetValue(obj);
-        }
-
-        static void Call(object obj, string method, params object[] args)
-        {
-            obj.GetType().GetMethods(Private).Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(obj, args);
-        }
-
         static bool Click(Control control, string button)
         {
             Get<Button>(control, button).PerformClick();
             return true;
-        }
-
-        static bool WaitFor(Func<bool> condition, int seconds = 15)
-        {
-            for (DateTime end = DateTime.Now.AddSeconds(seconds); !condition() && DateTime.Now < end; Thread.Sleep(20))
-                Application.DoEvents();
-            return condition();
         }
 
         // Вызывает open (он показывает окно T модально) и по таймеру проходит шаги над открытым окном:

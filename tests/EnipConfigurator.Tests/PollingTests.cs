@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Ied;
 using Xunit;
+using static EnipConfigurator.Tests.Ui;
 
 namespace EnipConfigurator.Tests
 {
@@ -12,28 +13,6 @@ namespace EnipConfigurator.Tests
     // контекстном меню прибора.
     public class PollingTests
     {
-        private const int Timeout = 20000;
-
-        private static object Call(MainForm form, string name, params object[] args)
-        {
-            foreach (MethodInfo method in typeof(MainForm).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance))
-            {
-                ParameterInfo[] parameters = method.GetParameters();
-                if (method.Name == name && parameters.Length == args.Length &&
-                    (args.Length == 0 || args[0] == null || parameters[0].ParameterType.IsInstanceOfType(args[0])))
-                {
-                    return method.Invoke(form, args);
-                }
-            }
-
-            throw new MissingMethodException(name);
-        }
-
-        private static T Get<T>(MainForm form, string name)
-        {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         // Таблица «ТИ (действ.)» показывает значения прибора в его столбце (строка 0 скрыта и держит прибор, строка 1 —
         // частота). Читается по таймеру окна: таймер, как и перерисовка, срабатывает, только когда окно не занято
         // сообщениями опроса, — то есть когда пользователь видит таблицу.
@@ -61,7 +40,7 @@ namespace EnipConfigurator.Tests
                 ComGroup group = device.Parent;
                 try
                 {
-                    Assert.True(Pump(() => device.IsConnected && !group.PortIsOpen));
+                    Assert.True(WaitFor(() => device.IsConnected && !group.PortIsOpen, 20));
 
                     Call(form, "cmiDemandData_Click", null, EventArgs.Empty);
                     Assert.True(device.DataDemandInProgress);
@@ -73,7 +52,7 @@ namespace EnipConfigurator.Tests
                     {
                         timer.Tick += (sender, e) => shown = grid[1, 1].FormattedValue as string;
                         timer.Start();
-                        Assert.True(Pump(() => shown != null && shown != "—"));
+                        Assert.True(WaitFor(() => shown != null && shown != "—", 20));
                     }
 
                     Assert.InRange(float.Parse(shown), 49.9f, 50.1f);
@@ -85,23 +64,6 @@ namespace EnipConfigurator.Tests
                     group.Dispose();
                 }
             }
-        }
-
-        private static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(Timeout);
-            while (!done())
-            {
-                if (DateTime.Now > end)
-                {
-                    return false;
-                }
-
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-
-            return true;
         }
     }
 }

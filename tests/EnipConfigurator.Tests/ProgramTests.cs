@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static EnipConfigurator.Tests.Ui;
 
 namespace EnipConfigurator.Tests
 {
@@ -13,19 +14,11 @@ namespace EnipConfigurator.Tests
         public void UnhandledExceptionIsShownInErrorReportWindow()
         {
             string report = null;
-            EventHandler idle = null;
-            idle = (s, e) =>
+            WhenShown<ExceptionInformation>(f =>
             {
-                foreach (Form f in Application.OpenForms)
-                    if (f is ExceptionInformation && f.Visible)
-                    {
-                        Application.Idle -= idle;
-                        report = f.Controls.Find("tbReport", true)[0].Text;
-                        ((Button)f.Controls.Find("btnClose", true)[0]).PerformClick();
-                        return;
-                    }
-            };
-            Application.Idle += idle;
+                report = f.Controls.Find("tbReport", true)[0].Text;
+                ((Button)f.Controls.Find("btnClose", true)[0]).PerformClick();
+            });
 
             MethodInfo handler = typeof(MainForm).Assembly.GetType("EnipConfigurator.Program")
                 .GetMethod("Application_ThreadException", BindingFlags.NonPublic | BindingFlags.Static);
