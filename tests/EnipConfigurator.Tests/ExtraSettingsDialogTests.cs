@@ -128,26 +128,13 @@ namespace EnipConfigurator.Tests
             return shown;
         }
 
-        static bool Listening()
-        {
-            try { using (new System.Net.Sockets.TcpClient("127.0.0.1", 2404)) return true; }
-            catch (System.Net.Sockets.SocketException) { return false; }
-        }
-
         // «Конфигурация портов 1 и 2...» панели (служебный порт Ethernet): конфигурация читается с прибора (заглушка
         // по МЭК 104 на 127.0.0.1:2404), изменённая записывается в его информационный блок и читается следующим подключением.
         [Fact]
         public void PortConfigurationIsReadAndWrittenThroughServicePort()
         {
-            string tests = Path.GetDirectoryName(new Uri(typeof(ExtraSettingsDialogTests).Assembly.CodeBase).LocalPath);
-            string state = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Assert.False(Listening(), "127.0.0.1:2404 уже занят другим процессом");
-            var socat = Process.Start(new ProcessStartInfo("socat", string.Format(
-                "tcp-listen:2404,bind=127.0.0.1,reuseaddr,fork \"exec:mono {0} {1} iec104\"", Path.Combine(tests, "EnipMeter.exe"), state)) { UseShellExecute = false });
-            try
+            using (var meter = new ServiceLinkTests.Meter(true))
             {
-                for (int i = 0; i < 100 && !Listening(); i++)
-                    System.Threading.Thread.Sleep(50);
                 var enip = new EnipFT3(null, "ЭНИП", 38400, 5) { ServiceConnectionType = EnipServiceConnectionType.Ethernet, ServiceIPAddress = IPAddress.Loopback, ServiceAsduAddress = 1 };
                 var panel = new ExtraSettingsPanel();
                 panel.SetDevice(enip);
@@ -157,13 +144,7 @@ namespace EnipConfigurator.Tests
                 Assert.Equal(new[] { "1 19200 0", "1 19200 0", "Конфигурация портов записана" }, first);
                 Assert.Equal(new[] { "12 4800 1", "1 19200 0", "Конфигурация портов записана" }, second);
                 // порт 1: адрес 12, индекс скорости 3 (4800), Modbus; порт 2 по умолчанию
-                Assert.Equal("0C00030101000100", File.ReadAllLines(state + ".service")[0].Substring(32, 16));
-            }
-            finally
-            {
-                Process.Start("kill", socat.Id.ToString()).WaitForExit();
-                socat.WaitForExit();
-                File.Delete(state + ".service");
+                Assert.Equal("0C00030101000100", File.ReadAllLines(meter.State + ".service")[0].Substring(32, 16));
             }
         }
 

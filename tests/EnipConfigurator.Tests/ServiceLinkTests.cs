@@ -19,7 +19,7 @@ namespace EnipConfigurator.Tests
         private const int Timeout = 20000;
 
         // Заглушка счетчика на сервисном порту: МЭК 104 на 127.0.0.1:2404 или FT1.2 на псевдотерминале PortName.
-        private sealed class Meter : IDisposable
+        internal sealed class Meter : IDisposable
         {
             private readonly Process socat;
             public readonly string State = Path.GetTempFileName();
