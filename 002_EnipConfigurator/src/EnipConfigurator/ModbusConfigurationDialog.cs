@@ -461,7 +461,7 @@ namespace EnipConfigurator
                     }
                     foreach (ListViewItem item in lv.SelectedItems)
                     {
-                        number += configuration.Measurements[item.Index].RegisterCount;
+                        number += configuration.Measurements[lv.Items.IndexOf(item)].RegisterCount;
                     }
                     selectedTooManyItems = number > 236;
                 }
@@ -493,17 +493,17 @@ namespace EnipConfigurator
             {
                 var item = selectedItems[i];
                 int index = targetIndex;
-                if ((action == ListViewItemAction.Move) && (index == item.Index))
+                if ((action == ListViewItemAction.Move) && (index == lv.Items.IndexOf(item)))
                 {
                     return;
                 }
 
-                if (action == ListViewItemAction.Copy || ((index < item.Index) && i > 0))
+                if (action == ListViewItemAction.Copy || ((index < lv.Items.IndexOf(item)) && i > 0))
                 {
                     index = targetIndex + i;
                 }
 
-                results[i] = MoveOrCopyItem(action, item.Index, index);
+                results[i] = MoveOrCopyItem(action, lv.Items.IndexOf(item), index);
             }
 
             for (int i = 0; i < results.Length; i++)
@@ -548,11 +548,11 @@ namespace EnipConfigurator
 
             if (direction == ListViewItemMoveDirection.Up)
             {
-                MoveOrCopyItem(ListViewItemAction.Move, selectedItems[0].Index - 1, selectedItems[selectedItems.Length - 1].Index);
+                MoveOrCopyItem(ListViewItemAction.Move, lv.Items.IndexOf(selectedItems[0]) - 1, lv.Items.IndexOf(selectedItems[selectedItems.Length - 1]));
             }
             else
             {
-                MoveOrCopyItem(ListViewItemAction.Move, selectedItems[selectedItems.Length - 1].Index + 1, selectedItems[0].Index);
+                MoveOrCopyItem(ListViewItemAction.Move, lv.Items.IndexOf(selectedItems[selectedItems.Length - 1]) + 1, lv.Items.IndexOf(selectedItems[0]));
             }
 
             for (int i = 0; i < selectedItems.Length; i++)
@@ -592,11 +592,11 @@ namespace EnipConfigurator
             {
                 if (discretes)
                 {
-                    configuration.RemoveDiscreteRegister(selectedItems[i].Index);
+                    configuration.RemoveDiscreteRegister(lv.Items.IndexOf(selectedItems[i]));
                 }
                 else
                 {
-                    configuration.RemoveMeasurementRegister(selectedItems[i].Index);
+                    configuration.RemoveMeasurementRegister(lv.Items.IndexOf(selectedItems[i]));
                 }
 
                 lv.Items.Remove(selectedItems[i]);
@@ -974,6 +974,8 @@ namespace EnipConfigurator
 
         private void saveFileDialog_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            configuration.Periodical.Enabled = chbPeriodicalModbus.Checked;
+            configuration.Periodical.Interval = (ushort)(10 * nudPeriodicalModbusInterval.Value);
             bool saved = Serializer.Serialize(saveFileDialog.FileName, configuration);
             if (saved)
             {
