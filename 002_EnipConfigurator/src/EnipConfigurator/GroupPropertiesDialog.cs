@@ -29,6 +29,8 @@ namespace EnipConfigurator
         public GroupPropertiesDialog(ComGroup group, List<string> unusedPorts)
             : this(group.Name, unusedPorts, group.PortName, group.Protocol)
         {
+            // протокол устройств меняется командой «Сменить протокол»
+            cmbProtocol.Enabled = group.Devices.Count == 0;
         }
 
         private GroupPropertiesDialog(string name, List<string> unusedPorts, string portName, Protocol protocol)
