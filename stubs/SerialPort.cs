@@ -108,6 +108,9 @@ namespace System.IO.Ports
                 tcsetattr(fd, 0, termios);
             }
 
+            // a real port drops what arrived while it was closed
+            tcflush(fd, 0);
+
             lock (received)
             {
                 received.Clear();

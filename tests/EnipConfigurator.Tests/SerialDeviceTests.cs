@@ -82,6 +82,8 @@ namespace EnipConfigurator.Tests
                     Idle(group);
                     Assert.True(Wait(h => device.MeasurementDataReceived += h, () => device.StartDataDemand(100)));
                     AssertMeterValues(device.MeasurementData);
+                    // температура — последний регистр читаемого блока
+                    Assert.InRange((float)device.MeasurementData.Temperature.Value, 24.7f, 25.3f);
                 }
                 finally
                 {

@@ -797,7 +797,7 @@ namespace Ied
 
             counter = mi;
 
-            while ((startIndex < (mStartingAddress + mRegisterCount - 1)) && (counter < configuration.Measurements.Count))
+            while ((startIndex < (mStartingAddress + mRegisterCount)) && (counter < configuration.Measurements.Count))
             {
                 startIndex += configuration.Measurements[counter++].RegisterCount;
             }
