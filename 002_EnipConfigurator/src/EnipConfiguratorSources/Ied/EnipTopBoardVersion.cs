@@ -11,7 +11,7 @@ namespace Ied
         public static readonly EnipTopBoardVersion Second       = new EnipTopBoardVersion(1101003, 06042009, 343, 5476, 1123);
         public static readonly EnipTopBoardVersion Third        = new EnipTopBoardVersion(1101004, 21122009, 343, 5476, 1123);
         public static readonly EnipTopBoardVersion ThirdModified= new EnipTopBoardVersion(1102004, 24032010, 343, 5476, 1123);
-        public static readonly EnipTopBoardVersion Monster      = new EnipTopBoardVersion(2012003000, 10112010, 883, 14124, 2975);
+        public static readonly EnipTopBoardVersion Monster      = new EnipTopBoardVersion(2012003000, 10112010, 883, 14124, 2986);
 		public static readonly EnipTopBoardVersion SchM120		= new EnipTopBoardVersion(2112003001, 29062011, 235, 3748,  900);
 		
         private static ReadOnlyCollection<EnipTopBoardVersion> knownVersions =

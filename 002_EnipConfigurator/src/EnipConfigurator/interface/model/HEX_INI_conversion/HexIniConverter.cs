@@ -469,8 +469,10 @@ namespace Ied.ExtraSettings
                                 }
                                 else if (_enipVersion > EnipTopBoardVersion.First)
                                 {
-                                    algorithmFirstSectionNumber = 7;
-                                    apertureFirstSectionNumber = 10;
+                                    // разделы битов сокетов, затем их алгоритмы и апертуры: до версии Monster - по 3 сокета
+                                    int sockCount = _enipVersion < EnipTopBoardVersion.Monster ? 3 : es.ClientBitSettings.Count;
+                                    algorithmFirstSectionNumber = 4 + sockCount;
+                                    apertureFirstSectionNumber = algorithmFirstSectionNumber + sockCount;
                                 }
                             }
                         }
@@ -493,9 +495,9 @@ namespace Ied.ExtraSettings
                                         throw new FormatException(string.Format("Неверный формат параметра {0} (раздел: {1}, строка: {2})", parametrHeader, sectionTitle, lineNumber), avx);
                                     }
                                 }
-                                else if (++parametrNumber == 8)
+                                else if (parametrHeader == es.ExtraInfo.IniName)
                                     es.ExtraInfo.SetValue(strPar);
-                                else if (parametrNumber == 9)
+                                else if (parametrHeader == es.ModbusSettings.IniName)
                                 {
                                     try
                                     {
@@ -518,11 +520,16 @@ namespace Ied.ExtraSettings
                                     es.GlobalBitSettings.UseLocalTimeSynchronization.SetValue(parameterValue);
                                     parametrCount--;
                                 }
+                                else if (parametrNumber == 2)
+                                    es.GlobalBitSettings.EnableEthernetPortReservation.SetValue(parameterValue);
                                 parametrNumber++;
                             }
                             else if (_enipVersion > EnipTopBoardVersion.First
                                 && sectionNumber < algorithmFirstSectionNumber)
                             {
+                                if (parametrHeader.Length == 0) // резерв версии Monster после битов последнего сокета
+                                    continue;
+
                                 if (es.ClientBitSettings[sectionNumber - 4].Length <= parametrNumber)
                                 {
                                     sr.Close();
