@@ -138,7 +138,7 @@ namespace EnipConfigurator.Tests
         }
 
         // Свойства группы: имя и протокол из окна получает группа главного окна; её порт в списке выбран;
-        // без имени OK недоступна.
+        // без имени OK недоступна; протокол группы с устройствами не меняется.
         [Fact]
         public void GroupPropertiesRenameGroupAndChangeProtocol()
         {
@@ -159,6 +159,18 @@ namespace EnipConfigurator.Tests
                 Assert.Same(Protocol.Modbus, window.Group.Protocol);
                 Assert.Equal("/dev/enip-test-port", window.Group.PortName);
                 Assert.StartsWith("Щит 2", window.Tree.Nodes[0].Nodes[0].Text);
+            }
+
+            // у группы с устройствами протокол не меняется (устройства остаются устройствами своего протокола)
+            using (var window = new MainWindow(Protocol.Modbus, new[] { "/dev/enip-test-port" }, 1))
+            {
+                window.Select(0, 0);
+                Drive<GroupPropertiesDialog>(() => Call(window.Form, "cmiProperties_Click", null, EventArgs.Empty), f =>
+                {
+                    Assert.False(Get<ComboBox>(f, "cmbProtocol").Enabled);
+                    return Click(f, "btnOK");
+                });
+                Assert.Same(Protocol.Modbus, window.Group.Protocol);
             }
         }
 
@@ -258,6 +270,54 @@ namespace EnipConfigurator.Tests
                     Assert.Contains("ct=120", state);
                     Assert.Contains("vt=60", state);
                 }
+            }
+        }
+
+        // Адресация Modbus (прибор не отвечает — таблица по умолчанию): после удаления двух соседних строк и дубликата
+        // таблица та же, что в списке; файл хранит периодическую передачу (флажок, адреса, период) и открывается с ней.
+        [Fact]
+        public void ModbusAddressingKeepsListAndFileInStep()
+        {
+            string file = Path.GetTempFileName();
+            using (var window = new MainWindow(Protocol.Modbus, new[] { "/dev/enip-test-port" }, 1))
+            {
+                window.Tree.SelectedNode = window.Tree.Nodes[0].Nodes[0].Nodes[0];
+                string[] list = null, table = null;
+                decimal[] saved = null, opened = null;
+                Func<Form, decimal[]> periodical = f => new[] { Get<CheckBox>(f, "chbPeriodicalModbus").Checked ? 1m : 0m }
+                    .Concat(new[] { "Starting", "Ending" }.Select(n => Get<NumericUpDown>(f, "nudPeriodicalModbus" + n + "Address").Value))
+                    .Concat(new[] { Get<NumericUpDown>(f, "nudPeriodicalModbusInterval").Value }).ToArray();
+                Drive<ModbusConfigurationDialog>(() => Call(window.Form, "btnConfigureModbus_Click", null, EventArgs.Empty), f =>
+                {
+                    var lv = Get<ListView>(f, "lvMeasurementRegisters");
+                    if (lv.Items.Count == 0)
+                        return false;
+                    lv.Items[1].Selected = lv.Items[2].Selected = true;
+                    Click(f, "btnDelete");
+                    lv.Items[3].Selected = true;
+                    Click(f, "btnDuplicate");
+                    list = lv.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text).ToArray();
+                    table = Get<ModbusAddressConfiguration>(f, "configuration").Measurements.Select(m => m.Id.ToString()).ToArray();
+
+                    Get<CheckBox>(f, "chbPeriodicalModbus").Checked = true;
+                    Get<NumericUpDown>(f, "nudPeriodicalModbusEndingAddress").Value = Get<NumericUpDown>(f, "nudPeriodicalModbusStartingAddress").Value + 5;
+                    Get<NumericUpDown>(f, "nudPeriodicalModbusInterval").Value = 2.5m;
+                    saved = periodical(f);
+                    Get<SaveFileDialog>(f, "saveFileDialog").FileName = file;
+                    Call(f, "saveFileDialog_FileOk", null, new System.ComponentModel.CancelEventArgs());
+                    Get<CheckBox>(f, "chbPeriodicalModbus").Checked = false;
+                    Get<OpenFileDialog>(f, "openFileDialog").FileName = file;
+                    Call(f, "openFileDialog_FileOk", null, new System.ComponentModel.CancelEventArgs());
+                    opened = periodical(f);
+                    return Click(f, "btnClose");
+                });
+                File.Delete(file);
+
+                ushort[] ids = ModbusAddressConfiguration.BaseModelDefault.Measurements.Select(m => m.Id).ToArray();
+                Assert.Equal(new[] { ids[0], ids[3], ids[4], ids[5], ids[5] }.Select(i => i.ToString()), list.Take(5));
+                Assert.Equal(list, table);
+                Assert.Equal(1m, saved[0]);
+                Assert.Equal(saved, opened);
             }
         }
 
