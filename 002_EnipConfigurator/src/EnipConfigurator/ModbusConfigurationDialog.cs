@@ -492,18 +492,19 @@ namespace EnipConfigurator
             for (int i = 0; i < selectedItems.Length; i++)
             {
                 var item = selectedItems[i];
+                int itemIndex = lv.Items.IndexOf(item);
                 int index = targetIndex;
-                if ((action == ListViewItemAction.Move) && (index == lv.Items.IndexOf(item)))
+                if ((action == ListViewItemAction.Move) && (index == itemIndex))
                 {
                     return;
                 }
 
-                if (action == ListViewItemAction.Copy || ((index < lv.Items.IndexOf(item)) && i > 0))
+                if (action == ListViewItemAction.Copy || ((index < itemIndex) && i > 0))
                 {
                     index = targetIndex + i;
                 }
 
-                results[i] = MoveOrCopyItem(action, lv.Items.IndexOf(item), index);
+                results[i] = MoveOrCopyItem(action, itemIndex, index);
             }
 
             for (int i = 0; i < results.Length; i++)
