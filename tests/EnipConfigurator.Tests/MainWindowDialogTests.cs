@@ -283,6 +283,7 @@ namespace EnipConfigurator.Tests
             {
                 window.Tree.SelectedNode = window.Tree.Nodes[0].Nodes[0].Nodes[0];
                 string[] list = null, table = null;
+                int[] discretes = null;
                 decimal[] saved = null, opened = null;
                 Func<Form, decimal[]> periodical = f => new[] { Get<CheckBox>(f, "chbPeriodicalModbus").Checked ? 1m : 0m }
                     .Concat(new[] { "Starting", "Ending" }.Select(n => Get<NumericUpDown>(f, "nudPeriodicalModbus" + n + "Address").Value))
@@ -298,6 +299,9 @@ namespace EnipConfigurator.Tests
                     Click(f, "btnDuplicate");
                     list = lv.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text).ToArray();
                     table = Get<ModbusAddressConfiguration>(f, "configuration").Measurements.Select(m => m.Id.ToString()).ToArray();
+                    Get<TabControl>(f, "tabControl").SelectedIndex = 1;
+                    Get<NumericUpDown>(f, "nudDiscreteDataStartingAddress").Value = 20;
+                    discretes = Get<ListView>(f, "lvDiscreteRegisters").Items.Cast<ListViewItem>().Select(i => int.Parse(i.Text)).ToArray();
 
                     Get<CheckBox>(f, "chbPeriodicalModbus").Checked = true;
                     Get<NumericUpDown>(f, "nudPeriodicalModbusEndingAddress").Value = Get<NumericUpDown>(f, "nudPeriodicalModbusStartingAddress").Value + 5;
@@ -316,6 +320,7 @@ namespace EnipConfigurator.Tests
                 ushort[] ids = ModbusAddressConfiguration.BaseModelDefault.Measurements.Select(m => m.Id).ToArray();
                 Assert.Equal(new[] { ids[0], ids[3], ids[4], ids[5], ids[5] }.Select(i => i.ToString()), list.Take(5));
                 Assert.Equal(list, table);
+                Assert.Equal(Enumerable.Range(20, ModbusAddressConfiguration.BaseModelDefault.Discretes.Count), discretes);
                 Assert.Equal(1m, saved[0]);
                 Assert.Equal(saved, opened);
             }

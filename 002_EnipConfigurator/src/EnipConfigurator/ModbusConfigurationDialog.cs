@@ -336,7 +336,7 @@ namespace EnipConfigurator
             }
             else
             {
-                int firstAddr = configuration.DiscretesStartingAddress + startIndex - 1;
+                int firstAddr = configuration.DiscretesStartingAddress + (startIndex > 0 ? startIndex - 1 : 0);
                 lvDiscreteRegisters.BeginUpdate();
                 for (int j = startIndex > 0 ? startIndex - 1 : startIndex;
                      j < lvDiscreteRegisters.Items.Count;
