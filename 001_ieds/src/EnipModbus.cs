@@ -350,7 +350,11 @@ namespace IED
 
                 if (length > 2)
                 {
-                    if (LastPacketSent[1] == Modbus.PRESET_SINGLE_REGISTER)
+                    if ((buffer[1] & 0x80) == 0x80)
+                    {
+                        AnswerLength = 5;
+                    }
+                    else if (LastPacketSent[1] == Modbus.PRESET_SINGLE_REGISTER)
                     {
                         AnswerLength = LastPacketSent.Length;
                     }
@@ -483,6 +487,7 @@ namespace IED
                     OnProtocolChanged();
                     return;
                 case Request.ReadCoefficients:
+                case Request.ReadCoefficientsCorrupt:
                     OnCoefficientsReceived(data);
                     return;
                 case Request.WriteCoefficients:
