@@ -45,7 +45,7 @@ namespace Ied
 
         public override string ToString()
         {
-            return Value.ToString("#.###");
+            return Value.ToString("0.###");
         }
     }
 
