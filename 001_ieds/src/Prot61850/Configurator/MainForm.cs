@@ -102,15 +102,15 @@ namespace SM120Configurator {
 				return;
 			}
 
-			nudCurrentCoefficient.Value = cfg.CurrentCoefficient;
-			nudVoltageCoefficient.Value = cfg.VoltageCoefficient;
 			configuration.Unwrap(cfg.AddressConfiguration);
 
 			UpdateGUI();
+			nudCurrentCoefficient.Value = cfg.CurrentCoefficient;
+			nudVoltageCoefficient.Value = cfg.VoltageCoefficient;
 
 			if(cfg.PeriodicalModbus != null) {
-				chbPeriodicalModbus.Checked = cfg.PeriodicalModbus.Enabled;
 				UpdatePeriodicalModbusControls(cfg.PeriodicalModbus.StartingAddress, cfg.PeriodicalModbus.RegisterCount, cfg.PeriodicalModbus.Interval);
+				chbPeriodicalModbus.Checked = cfg.PeriodicalModbus.Enabled;
 			}
 			
 			SetStatusMessage("Файл открыт");
@@ -235,12 +235,15 @@ namespace SM120Configurator {
 			int start = (int)(nudPeriodicalModbusStartingAddress.Value - nudMeasurementDataStartingAddress.Value);
 			int end = (int)(nudPeriodicalModbusEndingAddress.Value - nudMeasurementDataStartingAddress.Value);
 			lvMeasurementRegisterAddressConfiguration.BeginUpdate();
+			int offset = 0;
 			for(int i = 0; i < lvMeasurementRegisterAddressConfiguration.Items.Count; i++) {
 				Color color = Color.Transparent;
-				if(i >= start && i <= end) {
+				int count = configuration.MeasurementRegisterLocations[i].RegisterCount;
+				if(offset <= end && offset + count - 1 >= start) {
 					color = chbPeriodicalModbus.Checked ? Color.LightYellow : Color.Ivory;
 				}
 				lvMeasurementRegisterAddressConfiguration.Items[i].BackColor = color;
+				offset = offset + count;
 			}
 			lvMeasurementRegisterAddressConfiguration.EndUpdate();
 		}
@@ -445,6 +448,9 @@ namespace SM120Configurator {
 		#region Connection management methods
 
 		private void SetConnection() {
+			if(cmbPortName.SelectedItem == null) {
+				return;
+			}
 			enip.SetConnection(cmbPortName.SelectedItem.ToString(), (int)cmbBaudRate.SelectedItem, (byte)nudAddress.Value);
 		}
 
@@ -1001,7 +1007,7 @@ namespace SM120Configurator {
 					nudAddress.Value = settings.Address;
 				}
 			}
-			if(cmbPortName.SelectedIndex == -1) {
+			if(cmbPortName.SelectedIndex == -1 && cmbPortName.Items.Count > 0) {
 				cmbPortName.SelectedIndex = 0;
 			}
 			if(cmbBaudRate.SelectedIndex == -1) {
@@ -1043,12 +1049,12 @@ namespace SM120Configurator {
 			enip.PeriodicalModbusSettingsWriteError += enip_PeriodicalModbusSettingsWriteError;
 			
 			#endregion
+			UpdateGUI();
 			#region Autosave
 			if(System.IO.File.Exists(Application.StartupPath + @"\Конфигуратор ЩМ120.autosave.xml")) {
 				OpenFile(Application.StartupPath + @"\Конфигуратор ЩМ120.autosave.xml");
 			}
 			#endregion
-			UpdateGUI();
 			SetConnection();
 		}
 
