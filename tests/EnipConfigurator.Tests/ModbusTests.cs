@@ -35,6 +35,16 @@ namespace EnipConfigurator.Tests
 
             Assert.Equal(Ids(configuration), Ids(restored));
             Assert.Equal(configuration.Discretes.Select(d => d.Id), restored.Discretes.Select(d => d.Id));
+
+            // копии двухрегистрового измерения сверх 236 слов таблицы: в таблицу идут первые 236 слов
+            var copies = new ModbusAddressConfiguration();
+            copies.AddMeasurementRegister(ModbusMeasurementRegister.GetById(81));
+            copies.AddMeasurementRegister(ModbusMeasurementRegister.GetById(50));
+            while (copies.Measurements.Count < ModbusAddressConfiguration.MaximumMeasurementRegistersCount)
+                copies.CopyMeasurementRegister(1, 1);
+            words = copies.GetConfigurationDataArray();
+            Assert.Equal(254, words.Length);
+            Assert.Equal(new ushort[] { 51, 50 }, words.Skip(252));
         }
 
         // Правила перемещения, копирования и удаления, которыми пользуется ModbusConfigurationDialog.

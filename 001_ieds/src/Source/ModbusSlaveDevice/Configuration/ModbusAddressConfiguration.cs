@@ -618,7 +618,7 @@ namespace Ied
             {
                 if (j < this._measurements.Count)
                 {
-                    for (int k = 0; k < this._measurements[j].RegisterCount; k++)
+                    for (int k = 0; k < this._measurements[j].RegisterCount && start < data.Length; k++)
                     {
                         data[start] = (ushort)(this._measurements[j].Id + k);
                         start++;
