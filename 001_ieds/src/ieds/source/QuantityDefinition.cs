@@ -380,6 +380,8 @@ namespace IED
 
             FirstHarmonicAverageVoltage, FirstHarmonicAverageCurrent,
 
+            LineVoltageAB, LineVoltageAC, LineVoltageBC,
+
             ABVoltageAngle, BCVoltageAngle, CAVoltageAngle,
 
             AVoltageCurrentAngle, BVoltageCurrentAngle, CVoltageCurrentAngle,
@@ -400,7 +402,9 @@ namespace IED
 
             CurrentCoefficient, VoltageCoefficient,
 
-            CurrentResolution, VoltageResolution
+            CurrentResolution, VoltageResolution,
+
+            Discretes
         };
 
         public static readonly QuantityDefinition Empty = new QuantityDefinition(PhysicalMeaning.None, "(пусто)", "пусто");
