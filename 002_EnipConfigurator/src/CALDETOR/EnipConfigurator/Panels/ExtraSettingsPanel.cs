@@ -1353,6 +1353,7 @@ namespace EnipConfigurator
         {
             if (_usbDevices.Count > 0)
             {
+                cmbUsbDevices.DataSource = null;
                 cmbUsbDevices.DataSource = _usbDevices;
             }
             else
