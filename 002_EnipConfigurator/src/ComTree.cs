@@ -65,7 +65,10 @@ namespace Ied
 		public void ReadXml(XmlReader reader)
 		{
 			int domVersion = Convert.ToInt32(reader["Version"]);
+			bool isEmpty = reader.IsEmptyElement;
             reader.Read();
+			if (isEmpty)
+				return;
             while (reader.MoveToContent() == XmlNodeType.Element && 
                 (reader.Name == "ComObject" || reader.Name == "ECObject"))
 			{

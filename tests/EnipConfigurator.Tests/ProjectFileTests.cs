@@ -71,6 +71,13 @@ namespace EnipConfigurator.Tests
             Assert.Equal(new[] { 1002, 6, 25 }, new int[] { readConfiguration.Periodical.StartingAddress,
                 readConfiguration.Periodical.Count, readConfiguration.Periodical.Interval });
             read.Dispose();
+
+            // проект без объектов (всё удалено) тоже открывается
+            Assert.True(Serializer.Serialize(path, new ComTree()));
+            read = Serializer.Deserialize<ComTree>(path);
+            File.Delete(path);
+            Assert.NotNull(read);
+            Assert.Empty(read.Objects);
         }
     }
 }
