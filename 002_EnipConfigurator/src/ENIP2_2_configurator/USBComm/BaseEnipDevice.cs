@@ -233,7 +233,7 @@ namespace UsbHid
 				
 				if (input == null)
 				{
-					input = new byte[report[reportIndex]];
+					input = new byte[BitConverter.ToUInt16(report, reportIndex)];
 					reportIndex += 2;
 				}
 				var count = Math.Min(report.Length - reportIndex, input.Length - length);
