@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
@@ -146,6 +147,31 @@ namespace EnipConfigurator.Tests
                 // порт 1: адрес 12, индекс скорости 3 (4800), Modbus; порт 2 по умолчанию
                 Assert.Equal("0C00030101000100", File.ReadAllLines(meter.State + ".service")[0].Substring(32, 16));
             }
+        }
+
+        // «Условия передачи» панели: запрет синхронизации, заданный нескольким выбранным клиентам, получает каждый
+        // из них; адреса АСДУ клиентов остаются свои.
+        [Fact]
+        public void ClientSettingsApplyToSelectedClients()
+        {
+            var enip = new EnipFT3(null, "ЭНИП", 38400, 5) { ExtraSettingsEnabled = true };
+            var panel = new ExtraSettingsPanel();
+            panel.SetDevice(enip);
+            ExtraSettings es = enip.ExtraSettings;
+            es.ClientAsduAddresses.Value = new byte[] { 1, 2, 3, 4 };
+
+            WhenShown<ClientSettingsDialog>(f =>
+            {
+                var list = Get<ListBox>(f, "lbClientIP");
+                list.SetSelected(1, true);
+                list.SetSelected(2, true);
+                Get<CheckBox>(f, "chbAllowSynchronization").Checked = false;
+                Get<Button>(f, "btnOk").PerformClick();
+            });
+            Call(panel, "btnClientSettings_Click", null, null);
+
+            Assert.Equal(new[] { true, true, true, false }, new[] { 0, 1, 2, 3 }.Select(i => es.ClientBitSettings[i].DenySynchronization.Value));
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, es.ClientAsduAddresses.Value);
         }
 
         static string Bits(AlgorithmSetting setting)

@@ -501,7 +501,10 @@ namespace EnipConfigurator
             foreach (int num in lbClientIP.SelectedIndices)
             {
                 ClientBitSettings s = clientBitSettings[num];
-                asduAddresses[num] = (byte)nudAsduAddress.Value;
+                if (sender == nudAsduAddress)
+                {
+                    asduAddresses[num] = (byte)nudAsduAddress.Value;
+                }
                 if (chbAllowSynchronization.CheckState != CheckState.Indeterminate)
                 {
                     s.DenySynchronization.Value = !chbAllowSynchronization.Checked;
