@@ -639,7 +639,7 @@ namespace Ied
                 Parent.Noise = true;
             }
 
-            if (MeasurementsRequested)
+            if (MeasurementsRequested && (sentRequest != RequestType.TryReadPeriodicalModbusSettings))
             {
                 _getModbusConfigurationData();
             }
