@@ -376,6 +376,12 @@ namespace EnipConfigurator
                 return;
             }
 
+            if (this.pGraph.Width <= 0 || this.pGraph.Height <= 0)
+            {
+                graphics.Dispose();
+                return;
+            }
+
             var bitmap = new Bitmap(this.pGraph.Width, this.pGraph.Height);
             var target = Graphics.FromImage(bitmap);
             target.SmoothingMode = SmoothingMode.HighSpeed;
