@@ -469,8 +469,8 @@ namespace Ied.ExtraSettings
                                 }
                                 else if (_enipVersion > EnipTopBoardVersion.First)
                                 {
-                                    // разделы битов сокетов, затем их алгоритмы и апертуры: до версии Monster - по 3 сокета
-                                    int sockCount = _enipVersion < EnipTopBoardVersion.Monster ? 3 : es.ClientBitSettings.Count;
+                                    // разделы битов сокетов, затем их алгоритмы и апертуры: до версии Monster - по 3 сокета, SchM120 - 2
+                                    int sockCount = _enipVersion == EnipTopBoardVersion.SchM120 ? 2 : _enipVersion < EnipTopBoardVersion.Monster ? 3 : es.ClientBitSettings.Count;
                                     algorithmFirstSectionNumber = 4 + sockCount;
                                     apertureFirstSectionNumber = algorithmFirstSectionNumber + sockCount;
                                 }
