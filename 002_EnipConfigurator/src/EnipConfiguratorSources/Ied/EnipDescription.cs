@@ -70,6 +70,8 @@ namespace Ied
             this.RatedCurrent = this.Resolution.Current.Value / 200;
             if (this.Resolution.Voltage == (ushort)40)
                 this.RatedVoltage = 380;
+            else if (this.Resolution.Voltage == (ushort)20)
+                this.RatedVoltage = 220;
             else
                 this.RatedVoltage = 100;
 
