@@ -316,13 +316,13 @@ namespace Ied
         }
         public static bool operator ==(Quantity p1, Quantity p2)
         {
-            return (p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning) && (p1.Value == p2.Value);
+            if (ReferenceEquals(p1, p2)) return true;
+            if (ReferenceEquals(p1, null) || ReferenceEquals(p2, null)) return false;
+            return (p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning) && Equals(p1.Value, p2.Value);
         }
         public static bool operator !=(Quantity p1, Quantity p2)
         {
-            return (!ReferenceEquals(p1, null) && !ReferenceEquals(p2, null)
-                    && (p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning) && (p1.Value != p2.Value))
-                || !ReferenceEquals(p1, null) || !ReferenceEquals(p2, null);
+            return !(p1 == p2);
         }
         public static bool operator >(Quantity p1, Quantity p2)
         {
