@@ -88,17 +88,13 @@ namespace Ied.Protocols.Modbus
                     {
                         switch (this.Request[1])
                         {
+                            case 1:
                             case 2:
+                            case 3:
                             case 4:
                                 {
-                                    break;
-                                }
-
-                            case 1:
-                            case 3:
-                                {
                                     int size = this.Request[5] * 2;
-                                    if (this.Request[1] == 1)
+                                    if (this.Request[1] == 1 || this.Request[1] == 2)
                                     {
                                         size = (int)Math.Ceiling(this.Request[5] / 8.0);
                                     }
