@@ -255,6 +255,10 @@ namespace EnipConfigurator
             }
 
             TreeNode parentNode = treeView.SelectedNode;
+            if (parentNode == null)
+            {
+                return;
+            }
             while (parentNode.Level != 0)
             {
                 parentNode = parentNode.Parent;
@@ -304,7 +308,7 @@ namespace EnipConfigurator
         private void AddDevice(bool showDialog)
         {
             TreeNode parentNode = treeView.SelectedNode;
-            if (parentNode.Level == 0)
+            if (parentNode == null || parentNode.Level == 0)
             {
                 return;
             }
@@ -1311,9 +1315,9 @@ namespace EnipConfigurator
             {
                 RenameNode();
             }
-            else if ((e.KeyCode == Keys.Return || e.KeyCode == Keys.Escape) && treeView.SelectedNode.IsEditing)
+            else if ((e.KeyCode == Keys.Return || e.KeyCode == Keys.Escape) && (treeView.SelectedNode == null || treeView.SelectedNode.IsEditing))
             {
-                treeView.SelectedNode.EndEdit(e.KeyCode == Keys.Escape);
+                treeView.SelectedNode?.EndEdit(e.KeyCode == Keys.Escape);
             }
             else if (e.KeyCode == Keys.Delete)
             {

@@ -159,6 +159,14 @@ namespace EnipConfigurator.Tests
                 Assert.Same(Protocol.Modbus, window.Group.Protocol);
                 Assert.Equal("/dev/enip-test-port", window.Group.PortName);
                 Assert.StartsWith("Щит 2", window.Tree.Nodes[0].Nodes[0].Text);
+
+                // в дереве ничего не выбрано (например, всё удалено): кнопки добавления и Enter ничего не делают
+                window.Tree.SelectedNode = null;
+                Call(window.Form, "btnAddGroup_Click", null, EventArgs.Empty);
+                Call(window.Form, "btnAddDevice_Click", null, EventArgs.Empty);
+                Call(window.Form, "treeView_KeyDown", window.Tree, new KeyEventArgs(Keys.Return));
+                Assert.Single(Get<ComTree>(window.Form, "comTree").Objects[0].Groups);
+                Assert.Empty(window.Group.Devices);
             }
 
             // у группы с устройствами протокол не меняется (устройства остаются устройствами своего протокола)
