@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Ied;
 using Ied.Protocols.FT3;
 using Xunit;
@@ -38,6 +39,13 @@ namespace EnipConfigurator.Tests
                 data.Discretes.Select(d => d.Value));
             Assert.Equal("ТС1", data.Discretes[0].Name);
             Assert.Equal("ТУ1", data.Discretes[5].Name);
+
+            // ответ с байтом 0xFF впереди приходит по частям, первая - FF 05 64
+            enip.ReadDateTime();
+            byte[] reply = new byte[] { 0xFF }.Concat(Reply(5, new Dictionary<int, ushort> { { 28, 2500 } })).ToArray();
+            ModbusTests.Exchange(enip, reply.Take(3).ToArray());
+            typeof(Enip).GetMethod("Process", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(enip, new object[] { reply.Skip(3).ToArray() });
+            Assert.Equal(0.5f, (float)enip.MeasurementData.PhaseACurrent.Value, 4);
         }
 
         // Кадр FT3: 05 64, затем блоки по 14 байт, каждый со своей CRC; Data[2] - адрес прибора.

@@ -22,7 +22,7 @@ namespace Ied.Protocols.FT3
             if (Response == null)
             {
                 // предыдущая итерация - пакетные данные
-                if (dataLength < 3 || Buffer != null)
+                if (dataLength < 3 + (data[0] == 0xFF ? 1 : 0) || Buffer != null)
                 {
                     if (Buffer == null)
                     {
