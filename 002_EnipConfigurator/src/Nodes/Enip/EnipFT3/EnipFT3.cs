@@ -464,7 +464,7 @@ namespace Ied
                 IsConnected = false;
                 OnConnectionFailed();
             }
-            if (sentRequest != RequestType.ReadResolution)
+            if (sentRequest != RequestType.ReadResolution && sentRequest != RequestType.ReadFT3Specials)
                 sentRequest = RequestType.None;
         }
 
