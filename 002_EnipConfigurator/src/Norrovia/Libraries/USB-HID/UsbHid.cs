@@ -588,10 +588,14 @@ namespace UsbHid
 			productId = -1;
 			if (!string.IsNullOrEmpty(path))
 			{
-				string vendor = path.Substring(path.IndexOf("vid") + 4, 4);
-				string product = path.Substring(path.IndexOf("pid") + 4, 4);
-				int.TryParse(vendor, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out vendorId);
-				int.TryParse(product, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out productId);
+				int vidIndex = path.IndexOf("vid", StringComparison.OrdinalIgnoreCase);
+				int pidIndex = path.IndexOf("pid", StringComparison.OrdinalIgnoreCase);
+				string vendor = (vidIndex >= 0 && vidIndex + 8 <= path.Length) ? path.Substring(vidIndex + 4, 4) : null;
+				string product = (pidIndex >= 0 && pidIndex + 8 <= path.Length) ? path.Substring(pidIndex + 4, 4) : null;
+				if (vendor != null)
+					int.TryParse(vendor, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out vendorId);
+				if (product != null)
+					int.TryParse(product, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out productId);
 			}
 		}
 	}
