@@ -69,7 +69,7 @@ namespace Ied
 
         public void ReadXml(XmlReader reader)
         {
-            ReadXml(reader, 0);
+            ReadXml(reader, reader["Index"] != null ? 0 : 1);
         }
 
         public void ReadXml(XmlReader reader, int version)
