@@ -103,6 +103,7 @@ namespace EnipConfigurator
             msg.Body = tbReport.Text;
             smtpClient.Host = "smtp.gmail.com";
             smtpClient.Port = 587;
+            smtpClient.EnableSsl = true;
             smtpClient.Credentials = credentials;
             smtpClient.SendCompleted += new SendCompletedEventHandler(smtpClient_SendCompleted);
             try
