@@ -19,7 +19,7 @@ namespace EnipConfigurator
                 fileStream = new FileStream(path, FileMode.Create);
                 streamWriter = new StreamWriter(fileStream, Encoding.UTF8);
 
-                xmlSerializer = new XmlSerializer(typeof(T));
+                xmlSerializer = new XmlSerializer(target == null ? typeof(T) : target.GetType());
                 xmlSerializer.Serialize(streamWriter, target);
 
                 streamWriter.Close();
