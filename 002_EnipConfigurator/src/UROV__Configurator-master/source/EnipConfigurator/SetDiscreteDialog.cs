@@ -230,6 +230,7 @@ namespace EnipConfigurator
         {
             if (!CanWriteLocal())
             {
+                DialogResult = DialogResult.Cancel;
                 return;
             }
 
