@@ -52,12 +52,12 @@ namespace Ied
 
 		public void Connect()
 		{
-			if (!port.IsOpen)
+			if ((port != null) && !port.IsOpen)
 			{
 				port.Open();
 			}
 
-			if (port.IsOpen)
+			if ((port != null) && port.IsOpen)
 			{
 				if (Connected != null)
 				{
@@ -83,6 +83,13 @@ namespace Ied
 
 		public void SetConnection(string portName, int baudRate, Parity parity)
 		{
+			if (port == null)
+			{
+				port = new SerialPort(portName, baudRate, parity, 8, StopBits.One);
+				port.DataReceived += port_DataReceived;
+				return;
+			}
+
 			if (port.IsOpen)
 				port.Close();
 			
@@ -100,12 +107,12 @@ namespace Ied
 		public void Send(byte[] data)
 		{
 			LastPacketSent = data;
-			if (!port.IsOpen)
+			if (!IsConnected)
 			{
 				Connect();
 			}
 
-			if (port.IsOpen)
+			if (IsConnected)
 			{
 				port.Write(data, 0, data.Length);
 			}
