@@ -60,7 +60,7 @@ namespace Ied
         {
             this.PhysicalMeaning = physicalMeaning;
             this.Multiplier = multiplier;
-            this.Divider = (UInt16)(1 / multiplier);
+            this.Divider = (UInt16)Math.Round(1 / multiplier);
         }
 
         public Normalization(PhysicalMeaning physicalMeaning, UInt16 divider)
