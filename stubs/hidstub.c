@@ -2,7 +2,7 @@
  * Замена для Windows-библиотек hid.dll, setupapi.dll и функций RegisterDeviceNotification /
  * UnregisterDeviceNotification из user32.dll: запуск конфигуратора ЭНИП под Mono вне Windows.
  *
- * UsbHid.Hid (002_EnipConfigurator/src/Norrovia/Libraries/USB-HID/UsbHid.cs) вызывает эти функции уже при
+ * UsbHid.Hid (002_EnipConfigurator/src/UsbHid/UsbHid.cs) вызывает эти функции уже при
  * создании главного окна и панели дополнительных настроек. Стека HID Windows здесь нет, и библиотека
  * отвечает так, как отвечает Windows на компьютере без подключённых HID-устройств: в классе интерфейсов
  * HID нет ни одного устройства, уведомления регистрируются, но ни одно не приходит, а функции, которым
