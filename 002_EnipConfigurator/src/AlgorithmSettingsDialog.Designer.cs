@@ -61,7 +61,7 @@ namespace EnipConfigurator
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.Exit = new System.Windows.Forms.ToolStripMenuItem();
             this.pPadding = new System.Windows.Forms.Panel();
-            this.tabControl = new SolvoZa.TalneZo();
+            this.tabControl = new SolvoZa.TabControlEx();
             this.tpAlgorithms = new System.Windows.Forms.TabPage();
             this.scAlgorithms = new System.Windows.Forms.SplitContainer();
             this.tvAlgorithms = new EnipConfigurator.AlgorithmSettingsDialog.ClientTreeView();
@@ -92,23 +92,23 @@ namespace EnipConfigurator
             this.chbTypeFixedFast = new System.Windows.Forms.CheckBox();
             this.chbTypeSlow = new System.Windows.Forms.CheckBox();
             this.chbTypeFast = new System.Windows.Forms.CheckBox();
-            this.dgvAlgorithms = new SolvoZa.AlsaZa();
+            this.dgvAlgorithms = new SolvoZa.DataGridViewEx();
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.scMain = new System.Windows.Forms.SplitContainer();
             this.tvGroups = new EnipConfigurator.AlgorithmSettingsDialog.ClientTreeView();
             this.scFastSlow = new System.Windows.Forms.SplitContainer();
             this.scFast = new System.Windows.Forms.SplitContainer();
-            this.lvFast = new SolvoZa.LordaBex();
+            this.lvFast = new SolvoZa.ListViewEx();
             this.panel1 = new System.Windows.Forms.Panel();
             this.label2 = new System.Windows.Forms.Label();
-            this.lvFixedFast = new SolvoZa.LordaBex();
+            this.lvFixedFast = new SolvoZa.ListViewEx();
             this.panel2 = new System.Windows.Forms.Panel();
             this.label4 = new System.Windows.Forms.Label();
             this.scSlow = new System.Windows.Forms.SplitContainer();
-            this.lvSlow = new SolvoZa.LordaBex();
+            this.lvSlow = new SolvoZa.ListViewEx();
             this.panel3 = new System.Windows.Forms.Panel();
             this.label3 = new System.Windows.Forms.Label();
-            this.lvFixedSlow = new SolvoZa.LordaBex();
+            this.lvFixedSlow = new SolvoZa.ListViewEx();
             this.panel4 = new System.Windows.Forms.Panel();
             this.label5 = new System.Windows.Forms.Label();
             this.lStatus = new SolvoZa.StatusLabel();
@@ -1024,7 +1024,7 @@ namespace EnipConfigurator
 
         #endregion
 
-        private SolvoZa.AlsaZa dgvAlgorithms;
+        private SolvoZa.DataGridViewEx dgvAlgorithms;
         private System.Windows.Forms.Label label14;
         private System.Windows.Forms.Label label13;
         private System.Windows.Forms.Label label12;
@@ -1064,24 +1064,24 @@ namespace EnipConfigurator
         private System.Windows.Forms.Panel pBrightColor4;
         private System.Windows.Forms.Panel pBrightColor3;
         private System.Windows.Forms.Panel pBrightColor2;
-        private SolvoZa.TalneZo tabControl;
+        private SolvoZa.TabControlEx tabControl;
         private System.Windows.Forms.TabPage tpAlgorithms;
         private System.Windows.Forms.TabPage tabPage2;
         private System.Windows.Forms.SplitContainer scMain;
         private AlgorithmSettingsDialog.ClientTreeView tvGroups;
         private System.Windows.Forms.SplitContainer scFastSlow;
         private System.Windows.Forms.SplitContainer scFast;
-        private SolvoZa.LordaBex lvFast;
+        private SolvoZa.ListViewEx lvFast;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Label label2;
-        private SolvoZa.LordaBex lvFixedFast;
+        private SolvoZa.ListViewEx lvFixedFast;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.SplitContainer scSlow;
-        private SolvoZa.LordaBex lvSlow;
+        private SolvoZa.ListViewEx lvSlow;
         private System.Windows.Forms.Panel panel3;
         private System.Windows.Forms.Label label3;
-        private SolvoZa.LordaBex lvFixedSlow;
+        private SolvoZa.ListViewEx lvFixedSlow;
         private System.Windows.Forms.Panel panel4;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Panel panel6;

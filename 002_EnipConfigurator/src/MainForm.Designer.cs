@@ -45,14 +45,14 @@ namespace EnipConfigurator {
         private System.Windows.Forms.ContextMenuStrip cmsDataGridView;
         private System.Windows.Forms.ToolStripMenuItem cmiDiscreteControl;
 
-        private SolvoZa.TalneZo tabControl;
+        private SolvoZa.TabControlEx tabControl;
 
         private System.Windows.Forms.TabPage tpConfiguration;
             private System.Windows.Forms.Label lName;
 
         #region Measurement Tab
         private System.Windows.Forms.TabPage tpMeasurementData;
-            private SolvoZa.AlsaZa dgvMeasurements;
+            private SolvoZa.DataGridViewEx dgvMeasurements;
 
             private System.Windows.Forms.Panel pAveragedData;
                 private System.Windows.Forms.CheckBox chbAveragedData;
@@ -60,12 +60,12 @@ namespace EnipConfigurator {
 
         #region First Harmonics Tab
         private System.Windows.Forms.TabPage tpFirstHarmonicData;
-            private SolvoZa.AlsaZa dgvFirstHarmonics;
+            private SolvoZa.DataGridViewEx dgvFirstHarmonics;
         #endregion First Harmonics Tab
 
         #region Discretes Tab
         private System.Windows.Forms.TabPage tpDiscretes;
-            private SolvoZa.AlsaZa dgvDiscretes;
+            private SolvoZa.DataGridViewEx dgvDiscretes;
         #endregion Discretes Tab
 
         private System.Windows.Forms.Panel pTitle;
@@ -196,7 +196,7 @@ namespace EnipConfigurator {
             this.lSerialNumber = new System.Windows.Forms.ToolStripStatusLabel();
             this.splitContainer = new System.Windows.Forms.SplitContainer();
             this.treeView = new System.Windows.Forms.TreeView();
-            this.tabControl = new SolvoZa.TalneZo();
+            this.tabControl = new SolvoZa.TabControlEx();
             this.tpConfiguration = new System.Windows.Forms.TabPage();
             this.pExtra = new ExtraSettingsPanel();
             this.pConfiguration = new System.Windows.Forms.Panel();
@@ -220,13 +220,13 @@ namespace EnipConfigurator {
             this.pTitle = new System.Windows.Forms.Panel();
             this.lName = new System.Windows.Forms.Label();
             this.tpMeasurementData = new System.Windows.Forms.TabPage();
-            this.dgvMeasurements = new SolvoZa.AlsaZa();
+            this.dgvMeasurements = new SolvoZa.DataGridViewEx();
             this.pAveragedData = new System.Windows.Forms.Panel();
             this.chbAveragedData = new System.Windows.Forms.CheckBox();
             this.tpFirstHarmonicData = new System.Windows.Forms.TabPage();
-            this.dgvFirstHarmonics = new SolvoZa.AlsaZa();
+            this.dgvFirstHarmonics = new SolvoZa.DataGridViewEx();
             this.tpDiscretes = new System.Windows.Forms.TabPage();
-            this.dgvDiscretes = new SolvoZa.AlsaZa();
+            this.dgvDiscretes = new SolvoZa.DataGridViewEx();
             this.tpGraphs = new System.Windows.Forms.TabPage();
             this.tlpGraph = new System.Windows.Forms.TableLayoutPanel();
             miSeparator1 = new System.Windows.Forms.ToolStripSeparator();

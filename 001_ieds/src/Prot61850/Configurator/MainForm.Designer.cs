@@ -60,7 +60,7 @@ namespace SM120Configurator {
             this.tabControl = new System.Windows.Forms.TabControl();
             this.tpMeasurementConfig = new System.Windows.Forms.TabPage();
             this.panel2 = new System.Windows.Forms.Panel();
-            this.lvMeasurementRegisterAddressConfiguration = new SolvoZa.LordaBex();
+            this.lvMeasurementRegisterAddressConfiguration = new SolvoZa.ListViewEx();
             this.columnHeader7 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader9 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader10 = new System.Windows.Forms.ColumnHeader();
@@ -82,7 +82,7 @@ namespace SM120Configurator {
             this.label4 = new System.Windows.Forms.Label();
             this.tpDiscretesConfig = new System.Windows.Forms.TabPage();
             this.panel4 = new System.Windows.Forms.Panel();
-            this.lvDiscreteRegisterAddressConfiguration = new SolvoZa.LordaBex();
+            this.lvDiscreteRegisterAddressConfiguration = new SolvoZa.ListViewEx();
             this.columnHeader12 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader13 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader14 = new System.Windows.Forms.ColumnHeader();
@@ -1310,12 +1310,12 @@ namespace SM120Configurator {
 		private System.Windows.Forms.ToolStripMenuItem miHelp;
 		private System.Windows.Forms.ToolStripMenuItem miAbout;
 		private System.Windows.Forms.Button btnChangeBaudRateOrAddress;
-		private SolvoZa.LordaBex lvMeasurementRegisterAddressConfiguration;
+		private SolvoZa.ListViewEx lvMeasurementRegisterAddressConfiguration;
 		private System.Windows.Forms.ColumnHeader columnHeader7;
 		private System.Windows.Forms.ColumnHeader columnHeader9;
 		private System.Windows.Forms.ColumnHeader columnHeader10;
 		private System.Windows.Forms.ColumnHeader columnHeader11;
-		private SolvoZa.LordaBex lvDiscreteRegisterAddressConfiguration;
+		private SolvoZa.ListViewEx lvDiscreteRegisterAddressConfiguration;
 		private System.Windows.Forms.ColumnHeader columnHeader12;
 		private System.Windows.Forms.ColumnHeader columnHeader13;
 		private System.Windows.Forms.ColumnHeader columnHeader14;

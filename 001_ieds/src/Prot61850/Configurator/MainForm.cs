@@ -250,7 +250,7 @@ namespace SM120Configurator {
 
 		private ListViewItem MoveOrCopyItem(ListViewItemAction action, int fromIndex, int toIndex) {
 			bool registerType = tabControl.SelectedIndex == 1;
-			LordaBex lv = registerType ? lvDiscreteRegisterAddressConfiguration : lvMeasurementRegisterAddressConfiguration;
+			ListViewEx lv = registerType ? lvDiscreteRegisterAddressConfiguration : lvMeasurementRegisterAddressConfiguration;
 
 			if(registerType) {
 				if(action == ListViewItemAction.Copy) {
@@ -283,7 +283,7 @@ namespace SM120Configurator {
 		private void MoveOrCopySelectedItems(ListViewItemAction action, int targetIndex) {
 			bool registerType = tabControl.SelectedIndex == 1;
 
-			LordaBex lv = registerType ? lvDiscreteRegisterAddressConfiguration : lvMeasurementRegisterAddressConfiguration;
+			ListViewEx lv = registerType ? lvDiscreteRegisterAddressConfiguration : lvMeasurementRegisterAddressConfiguration;
 
 			int firstSelected = lv.SelectedIndices[0];
 			if(targetIndex < 0 || (action == ListViewItemAction.Move && targetIndex >= lv.Items.Count)) {
@@ -352,7 +352,7 @@ namespace SM120Configurator {
 
 		private void MoveSelectedItemsUpOrDown(ListViewMoveDirection direction) {
 			bool registerType = tabControl.SelectedIndex == 1;
-			LordaBex lv = registerType ? lvDiscreteRegisterAddressConfiguration : lvMeasurementRegisterAddressConfiguration;
+			ListViewEx lv = registerType ? lvDiscreteRegisterAddressConfiguration : lvMeasurementRegisterAddressConfiguration;
 
 			int firstSelected = lv.SelectedIndices[0];
 
@@ -383,7 +383,7 @@ namespace SM120Configurator {
 		}
 
 		private void DeleteSelectedItems() {
-			LordaBex lv = (tabControl.SelectedIndex == 0) ? lvMeasurementRegisterAddressConfiguration : lvDiscreteRegisterAddressConfiguration;
+			ListViewEx lv = (tabControl.SelectedIndex == 0) ? lvMeasurementRegisterAddressConfiguration : lvDiscreteRegisterAddressConfiguration;
 			if(lv.SelectedIndices.Count == 0) {
 				return;
 			}
@@ -418,7 +418,7 @@ namespace SM120Configurator {
 
 		void CopyItemsTextToClipboard() {
 			bool registerType = tabControl.SelectedIndex == 1;
-			LordaBex lv = registerType ? lvDiscreteRegisterAddressConfiguration : lvMeasurementRegisterAddressConfiguration;
+			ListViewEx lv = registerType ? lvDiscreteRegisterAddressConfiguration : lvMeasurementRegisterAddressConfiguration;
 			StringBuilder builder = new StringBuilder();
 			for(int i = 0; i < lv.Columns.Count; i++) {
 				builder.Append(lv.Columns[i].Text);

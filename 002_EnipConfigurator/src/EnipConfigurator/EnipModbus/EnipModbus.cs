@@ -850,13 +850,13 @@ namespace Ied
 
                         if (register.Definition.PhysicalMeaning == PhysicalMeaning.TimeStampWMilliseconds)
                         {
-                            q.Value = DorraLin.FromUnix(ModbusBitConverter.ToUInt32(data, dataIndex), ModbusBitConverter.ToUInt16(data, dataIndex + 4));
+                            q.Value = UnixTime.FromUnix(ModbusBitConverter.ToUInt32(data, dataIndex), ModbusBitConverter.ToUInt16(data, dataIndex + 4));
                             break;
                         }
 
                         if (register.Definition.PhysicalMeaning == PhysicalMeaning.TimeStamp)
                         {
-                            q.Value = DorraLin.FromUnix(ModbusBitConverter.ToUInt32(data, dataIndex));
+                            q.Value = UnixTime.FromUnix(ModbusBitConverter.ToUInt32(data, dataIndex));
                             break;
                         }
 

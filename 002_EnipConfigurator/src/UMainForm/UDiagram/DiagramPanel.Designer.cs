@@ -24,7 +24,7 @@ namespace EnipConfigurator {
         private System.Windows.Forms.ContextMenuStrip cmiVisibleValues;
         private System.Windows.Forms.Label lTitle;
         private System.Windows.Forms.Panel panel1;
-        private SolvoZa.AlsaZa dgvAngles;
+        private SolvoZa.DataGridViewEx dgvAngles;
 
         /// <summary>
         /// Required method for Designer support - do not modify
@@ -41,7 +41,7 @@ namespace EnipConfigurator {
             this.pGraph = new System.Windows.Forms.Panel();
             this.cmiVisibleValues = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.panel1 = new System.Windows.Forms.Panel();
-            this.dgvAngles = new SolvoZa.AlsaZa();
+            this.dgvAngles = new SolvoZa.DataGridViewEx();
             this.pTitle.SuspendLayout();
             this.pBorder.SuspendLayout();
             this.panel1.SuspendLayout();

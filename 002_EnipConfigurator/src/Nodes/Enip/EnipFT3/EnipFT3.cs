@@ -160,7 +160,7 @@ namespace Ied
 
         public override void SetDateTime(DateTime dateTime)
         {
-            newDateTime = DorraLin.ToUnix(dateTime);
+            newDateTime = UnixTime.ToUnix(dateTime);
             sentRequest = RequestType.WriteDateTime;
             Send(new byte[0]);
         }
@@ -422,7 +422,7 @@ namespace Ied
                 now = DateTime.Now;
             } while (now.Millisecond <= 994 && now.Millisecond >= 6);
             if (unixTime == 0) {
-                unixTime = DorraLin.ToUnix(DateTime.Now);
+                unixTime = UnixTime.ToUnix(DateTime.Now);
             }
             Request = new RequestBuilder(Address, Command.SetDateTime, BitConverter.GetBytes(unixTime)).GetBytes();
         }
@@ -632,8 +632,8 @@ namespace Ied
             }
             else
             {
-                mi.TimeStamp.Value = DorraLin.FromUnix(time, BitConverter.ToUInt16(data, 86));
-                mi.TimeStampEnergy.Value = DorraLin.FromUnix(BitConverter.ToUInt32(data, 92));
+                mi.TimeStamp.Value = UnixTime.FromUnix(time, BitConverter.ToUInt16(data, 86));
+                mi.TimeStampEnergy.Value = UnixTime.FromUnix(BitConverter.ToUInt32(data, 92));
 
                 mi.HalfAnHourActiveEnergyConsumed.Value = (float)BitConverter.ToUInt16(data, 96);
                 mi.HalfAnHourActiveEnergyReturned.Value = (float)BitConverter.ToUInt16(data, 98);

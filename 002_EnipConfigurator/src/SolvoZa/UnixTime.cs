@@ -5,7 +5,7 @@ namespace SolvoZa
     /// <summary>
     /// Перевод меток времени прибора (секунды с 01.01.1970, без поправки на часовой пояс) в DateTime и обратно
     /// </summary>
-    public static class DorraLin
+    public static class UnixTime
     {
         private static readonly DateTime Epoch = new DateTime(1970, 1, 1);
 

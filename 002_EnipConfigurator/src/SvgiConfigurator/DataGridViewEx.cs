@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 namespace SolvoZa
 {
-    public class AlsaZa : DataGridView
+    public class DataGridViewEx : DataGridView
     {
         [DefaultValue(false)]
         public new bool AllowUserToAddRows
@@ -70,7 +70,7 @@ namespace SolvoZa
             set { base.RowHeadersVisible = value; }
         }
 
-        public AlsaZa()
+        public DataGridViewEx()
         {
             AllowUserToAddRows = false;
             AllowUserToDeleteRows = false;

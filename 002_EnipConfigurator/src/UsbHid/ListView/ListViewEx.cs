@@ -26,7 +26,7 @@ namespace SolvoZa
     /// </summary>
 
     [ToolboxBitmap(typeof(ListView))]
-    public class LordaBex : ListView
+    public class ListViewEx : ListView
     {
         #region Fields
 
@@ -61,7 +61,7 @@ namespace SolvoZa
 
         #region Constructors
 
-        public LordaBex()
+        public ListViewEx()
         {
             InitializePen();
 

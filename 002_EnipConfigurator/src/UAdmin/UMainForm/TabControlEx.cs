@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace SolvoZa {
+    public class TabControlEx : TabControl {
+        public TabControlEx() {
+        }
+    }
+}

@@ -1,8 +1,0 @@
-using System.Windows.Forms;
-
-namespace SolvoZa {
-    public class TalneZo : TabControl {
-        public TalneZo() {
-        }
-    }
-}
