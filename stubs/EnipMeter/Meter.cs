@@ -1,6 +1,6 @@
 // Stand-in for the ENIP meter's RS-485 port (an ЭНИП-3 with a real-time clock, of the base model with its Modbus
 // address table, or of the extended model with the fixed layout and float registers): answers,
-// at its own address, the FT3 and Modbus RTU requests of the configurator (GAPS.md §5, EnipFT3.cs, EnipModbus.cs)
+// at its own address, the FT3 and Modbus RTU requests of the configurator (EnipFT3.cs, EnipModbus.cs)
 // with measurement values of its own (a steady three-phase load with slight variation over time), and keeps
 // what the program writes in the state file (MeterState). It speaks one protocol at a time, telling the
 // frames apart (FT3: 05 64 …, 18 bytes; Modbus: 8 bytes with CRC), and switches when the program toggles it.
@@ -578,8 +578,8 @@ namespace EnipMeter
                 case 94: return (ushort)u;
                 case 95: return (ushort)i;
                 case 97: case 98: return Half(clock - (clock % 1800), id - 97); // начало получаса
-                case 99: return (ushort)(3 * 2008 / 2);
-                case 101: return (ushort)(3 * 1131 / 2);
+                case 99: return 3 * 2008 / 2;
+                case 101: return 3 * 1131 / 2;
                 case 178: return state.CurrentCoefficient;
                 case 179: return state.VoltageCoefficient;
                 case 180: return state.CurrentResolution;

@@ -69,7 +69,7 @@ namespace Ied
 
         public void ReadXml(XmlReader reader)
         {
-            ReadXml(reader, reader["Index"] != null ? 0 : 1);
+            ReadXml(reader, reader["Index"] != null ? 0 : ComTree.Version);
         }
 
         public void ReadXml(XmlReader reader, int version)

@@ -68,9 +68,9 @@ namespace Ied
 
             this.Resolution.RestoreFromBinaryData(data, index, modbus);
             this.RatedCurrent = this.Resolution.Current.Value / 200;
-            if (this.Resolution.Voltage == (ushort)40)
+            if (this.Resolution.Voltage == 40)
                 this.RatedVoltage = 380;
-            else if (this.Resolution.Voltage == (ushort)20)
+            else if (this.Resolution.Voltage == 20)
                 this.RatedVoltage = 220;
             else
                 this.RatedVoltage = 100;

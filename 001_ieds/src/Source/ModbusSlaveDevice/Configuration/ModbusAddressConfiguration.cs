@@ -662,7 +662,7 @@ namespace Ied
 
         public void ReadXml(XmlReader reader)
         {
-            ReadXml(reader, 1);
+            ReadXml(reader, ComTree.Version);
         }
 
         /// <summary>
@@ -695,7 +695,7 @@ namespace Ied
 
         public void WriteXml(XmlWriter writer)
         {
-            WriteXml(writer, 1);
+            WriteXml(writer, ComTree.Version);
         }
 
         /// <summary>
