@@ -146,6 +146,14 @@ namespace EnipConfigurator.Tests
                 Assert.Equal(new[] { "12 4800 1", "1 19200 0", "Конфигурация портов записана" }, second);
                 // порт 1: адрес 12, индекс скорости 3 (4800), Modbus; порт 2 по умолчанию
                 Assert.Equal("0C00030101000100", File.ReadAllLines(meter.State + ".service")[0].Substring(32, 16));
+
+                // служебный порт USB, USB-устройств нет: диалог (по Ethernet) не открывается
+                enip.ServiceConnectionType = EnipServiceConnectionType.Usb;
+                panel.SetDevice(enip);
+                bool opened = false;
+                WhenShown<PortConfigurationDialog>(f => { opened = true; f.Close(); });
+                Call(panel, "lPortConfiguration_LinkClicked", null, null);
+                Assert.False(opened);
             }
         }
 

@@ -1271,6 +1271,12 @@ namespace EnipConfigurator
 
         private void lPortConfiguration_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
+            if (rbServiceUsb.Checked && _usbDevices.Count == 0)
+            {
+                Notifier.Show("Не обнаружено ни одного USB-устройства");
+                return;
+            }
+
             string portName = (string)cmbServicePortName.SelectedItem;
             IPAddress ipAddress = IPAddress.Parse(tbServiceIPAddress.Text);
             PortConfigurationDialog dialog = null;
@@ -1279,7 +1285,9 @@ namespace EnipConfigurator
             OnPortNeeded(portName);
 
             // Создание диалогового окна
-            if (rbServiceRs232.Checked && !chbServiceRs485.Checked)
+            if (rbServiceUsb.Checked)
+                dialog = new PortConfigurationDialog(cmbUsbDevices.SelectedItem as EnipUsb);
+            else if (rbServiceRs232.Checked && !chbServiceRs485.Checked)
                 dialog = new PortConfigurationDialog(portName);
             else if (rbServiceRs232.Checked && chbServiceRs485.Checked)
                 dialog = new PortConfigurationDialog(portName, (int)cmbServiceBaudRate.SelectedItem);

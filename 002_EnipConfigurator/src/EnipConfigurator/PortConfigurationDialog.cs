@@ -3,6 +3,7 @@ using System.Net;
 using System.Windows.Forms;
 using EnipConfigurator.Properties;
 using Ied;
+using UsbHid;
 
 namespace EnipConfigurator
 {
@@ -18,6 +19,14 @@ namespace EnipConfigurator
         private NumericUpDown[] addresses;
         private ComboBox[] baudRates;
         private ComboBox[] protocols;
+
+        /// <summary>
+        /// Служебный порт USB.
+        /// </summary>
+        public PortConfigurationDialog(EnipUsb enipUsb)
+            : this(new EnipService(enipUsb))
+        {
+        }
 
         /// <summary>
         /// Служебный порт RS-232.
