@@ -46,6 +46,10 @@ namespace EnipConfigurator.Tests
             ModbusTests.Exchange(enip, reply.Take(3).ToArray());
             typeof(Enip).GetMethod("Process", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(enip, new object[] { reply.Skip(3).ToArray() });
             Assert.Equal(0.5f, (float)enip.MeasurementData.PhaseACurrent.Value, 4);
+
+            // ещё не прочитанная величина (null) не больше и не меньше прочитанной
+            Quantity unread = new MeasurementData().PhaseACurrent;
+            Assert.False(unread > data.PhaseACurrent || unread < data.PhaseACurrent);
         }
 
         // Кадр FT3: 05 64, затем блоки по 14 байт, каждый со своей CRC; Data[2] - адрес прибора.

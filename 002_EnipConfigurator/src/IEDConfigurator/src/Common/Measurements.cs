@@ -326,11 +326,11 @@ namespace Ied
         }
         public static bool operator >(Quantity p1, Quantity p2)
         {
-            return (p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning) && ((float)p1.Value > (float)p2.Value);
+            return (p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning) && ((float?)p1.Value > (float?)p2.Value);
         }
         public static bool operator <(Quantity p1, Quantity p2)
         {
-            return (p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning) && ((float)p1.Value < (float)p2.Value);
+            return (p1.Definition.PhysicalMeaning == p2.Definition.PhysicalMeaning) && ((float?)p1.Value < (float?)p2.Value);
         }
     }
 }
