@@ -794,11 +794,11 @@ namespace Ied.ExtraSettings
                 }
             }
 
+            settings.ExtraInfo.SetValue(data, dataIndex);
+            dataIndex += settings.ExtraInfo.BytesCount;
             if (_enipVersion == EnipTopBoardVersion.First)
                 dataIndex += 6;
 
-            settings.ExtraInfo.SetValue(data, dataIndex);
-            dataIndex += settings.ExtraInfo.BytesCount;
             settings.ModbusSettings.Version = _enipVersion;
             settings.ModbusSettings.SetValue(data, dataIndex);
             dataIndex += settings.ModbusSettings.BytesCount;
